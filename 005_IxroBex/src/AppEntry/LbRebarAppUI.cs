@@ -392,7 +392,7 @@ namespace IxroBex.AppEntry
             // If GetLBUserInfo returns null, this line throws. The code does not guard against
             // that.
             bool bLogin = !string.IsNullOrEmpty(m_UserInfo.strNickName);
-            if (m_UserInfo.nUserType == ObraRen.LB_USER_TYPE.LB_USER_TYPE_UNKNOWN && !bLogin)
+            if (m_UserInfo.nUserType == ObraRen.LB_USER_TYPE.UNKNOW_USER && !bLogin)
             {
                 this.m_accountInBtn.Visible = false;
                 this.m_accountInBtn.ToolTip = "";
@@ -422,7 +422,7 @@ namespace IxroBex.AppEntry
             // This version string is passed to CheckCertFile as a fixed literal.
             string strVersion = @"1.0.0";
             bool bRet = true;
-            if (!ObraRen.LubanNetNamedPileServer.GetInstance().CheckCertFile(strVersion) && m_UserInfo.nUserType == ObraRen.LB_USER_TYPE.LB_USER_TYPE_UNKNOWN)
+            if (!ObraRen.LubanNetNamedPileServer.GetInstance().CheckCertFile(strVersion) && m_UserInfo.nUserType == ObraRen.LB_USER_TYPE.UNKNOW_USER)
             {
                 bRet = false;
             }
@@ -454,7 +454,7 @@ namespace IxroBex.AppEntry
             // update check, and no update check follows in the same call, even after a successful
             // login.
             bool bLogin = !string.IsNullOrEmpty(m_UserInfo.strNickName);
-            if (m_UserInfo.nUserType == ObraRen.LB_USER_TYPE.LB_USER_TYPE_UNKNOWN && !bLogin)
+            if (m_UserInfo.nUserType == ObraRen.LB_USER_TYPE.UNKNOW_USER && !bLogin)
             {
                 ObraRen.LubanNetNamedPileServer.GetInstance().ShowChangeAccountDlg();
                 this.RefreshAccountState();

@@ -7,8 +7,8 @@ using Autodesk.Revit.UI;
 using System.Windows.Forms;
 using IxroBex.CommonClasses;
 using IxroBex.ShowDialog;
-using IxroBex.CommonToolUnit;
-using IxroBex.CreationUnit;
+using CommonToolUnit;
+using CreationUnit;
 using View = Autodesk.Revit.DB.View;
 
 

@@ -13,7 +13,6 @@ using RevitMgr;
 using RevitLog;
 using IxroBex.CommonClasses;
 using IxroBex.ShowDialog.PilePlatform;
-using IxroBex.DataProcessing;
 
 namespace IxroBex.MappingRebar
 {

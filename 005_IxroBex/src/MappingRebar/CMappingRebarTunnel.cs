@@ -5,10 +5,10 @@ using Autodesk.Revit.DB.Structure;
 using Autodesk.Revit.UI;
 using Autodesk.Revit.UI.Selection;
 using IxroBex.CommonClasses;
-using IxroBex.CommonToolUnit;
-using IxroBex.CreationUnit;
-using IxroBex.RevitLog;
-using IxroBex.RevitMgr;
+using CommonToolUnit;
+using CreationUnit;
+using RevitLog;
+using RevitMgr;
 using IxroBex.ShowDialog.Tunnel;
 
 

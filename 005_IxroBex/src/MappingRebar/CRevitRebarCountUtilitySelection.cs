@@ -5,7 +5,6 @@ using Autodesk.Revit.UI.Selection;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.UI;
 using Autodesk.Revit.DB.Structure;
-using ConstDefine;
 using CommonToolUnit;
 using RevitMgr;
 using IxroBex.MappingRebar;

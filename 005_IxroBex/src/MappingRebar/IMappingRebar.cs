@@ -1,5 +1,4 @@
 using Autodesk.Revit.DB;
-using CommonCalcUnit;
 using CommonToolUnit;
 using RevitMgr;
 using RevitLog;

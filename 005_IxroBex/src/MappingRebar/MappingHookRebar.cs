@@ -15,19 +15,9 @@ using Autodesk.Revit.DB.ExtensibleStorage;
 using IxroBex.CommonClasses;
 using RevitMgr;
 using IxroBex.ShowDialog.HookRebar;
-using UISelections;
 using CreationUnit;
-using ConfigSetting;
-using LBDataBaseAccess;
-using DataConvertUnit;
 using CommonToolUnit;
 using RevitLog;
-using ConnectRebar;
-using ExtrusionRebar;
-using LBExtensibleStorage;
-using CommandUnit;
-using RevitRebarDataUpdate;
-using RebarJoint;
 #endregion
 
 namespace IxroBex.MappingRebar

@@ -10,8 +10,7 @@ using System.Windows.Forms;
 using RevitMgr;
 using RevitLog;
 using KnScrollBarPackage;
-using IxroBex.CreationUnit;
-using IxroBex.Geometry;
+using CreationUnit;
 using IxroBex.CommonClasses;
 using IxroBex.ShowDialog.Platform;
 using CommonToolUnit;
@@ -448,7 +447,7 @@ namespace IxroBex.MappingRebar
             }
 
             IList<Curve> offsetCurves = GetOffsetCurves(dSpace);
-            if (ERebarLayoutType.enum_MinimumClearSpacing == loopRebarData.LayoutStyle)
+            if (ELoopRebarLayourStyle.enum_Continued == loopRebarData.LayoutStyle)
             {
                 GeneratingTransverseLoopRebarWithContinued(dSpace, nCount, offsetCurves);
             }

@@ -4,7 +4,6 @@ using System.Linq;
 
 using RevitMgr;
 using RevitLog;
-using IxroBex.Configure;
 using IxroBex.CommonClasses;
 using IxroBex.AppEntry;
 

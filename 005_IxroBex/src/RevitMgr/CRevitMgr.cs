@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using CommonToolUnit.MyException;
 using CommonToolUnit;
 using Autodesk.Revit.UI;
 using Autodesk.Revit.DB;

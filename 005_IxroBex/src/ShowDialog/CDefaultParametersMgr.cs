@@ -1,9 +1,7 @@
 using System;
 using System.Collections.Generic;
-using LbToolsPackage;
 using System.Xml;
 using System.IO;
-using ConstDefine;
 using CommonToolUnit;
 
 namespace IxroBex.ShowDialog

@@ -7,10 +7,8 @@ using Autodesk.Revit.DB.Structure;
 
 using Autodesk.Revit.UI;
 using CommonToolUnit;
-using LBRevitUnit_Tool;
 using IxroBex.CommonClasses;
-using IxroBex.IFC2Revit;
-using IxroBex.RevitMgr;
+using RevitMgr;
 
 
 

@@ -7,7 +7,6 @@ using IxroBex.CommonClasses;
 using CommonToolUnit;
 using RevitMgr;
 using LBControls;
-using LbConfigUnit;
 
 namespace IxroBex.ShowDialog.Platform
 {

@@ -156,7 +156,7 @@ namespace IxroBex.ShowDialog.Platform
         /// </summary>
         private void LoadDefaultUIConfigParam()
         {
-            m_mapXMLConfigUIParam = IxroBex.CDefaultParametersMgr.CreateInstance().
+            m_mapXMLConfigUIParam = CDefaultParametersMgr.CreateInstance().
                 GetUIConfigInfoByName("承台", "中间钢筋参数");
             // When no defaults exist, controls keep their designer values.
             if (m_mapXMLConfigUIParam == null)

@@ -1,5 +1,4 @@
 using IxroBex.CommonClasses;
-using IxroBex.Model;
 using System;
 using System.Drawing;
 using System.Windows.Forms;
