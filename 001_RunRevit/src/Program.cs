@@ -90,9 +90,9 @@ namespace RunRevit
     private static string GetPathName()
     {
       string path = Assembly.GetExecutingAssembly().Location;
-      int index = path.LastIndexOf("\\");
+      int index = path.LastIndexOf(System.IO.Path.DirectorySeparatorChar);
       path = path.Substring(0, index);
-      path = path + @"\live.conf";
+      path = path + System.IO.Path.DirectorySeparatorChar + "live.conf";
 
       StringBuilder returnvalue = new StringBuilder(255);
       GetPrivateProfileString("PRODUCT OPTION", "PATHNAME", "", returnvalue, 255, path);

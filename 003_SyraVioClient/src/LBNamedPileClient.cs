@@ -24,7 +24,7 @@ namespace SyraVioClient
         {
             try
             {
-                using (this.m_PipeClient = new NamedPipeClientStream("localhost", strPileName))
+                using (this.m_PipeClient = new NamedPipeClientStream(".", strPileName))
                 {
                     this.m_PipeClient.Connect();
 

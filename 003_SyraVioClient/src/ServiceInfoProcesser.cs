@@ -209,7 +209,7 @@ namespace SyraVioClient
 				         m_RevitBimAppProxy = new LBNetService.CRevitBimAppProxy();
 			         }
                      LBNetService.eCheckState nCheckState = m_RevitBimAppProxy.CheckAppLicense();
-			         strResult = nCheckState.ToString();
+			         strResult = ((int)nCheckState).ToString();
                      break;
 
                  case ELBNetMath.EGetLbimFile: //get lim file

@@ -424,16 +424,15 @@ namespace ObraRen
         {
             // 获取客户端程序的路径
             string ClientPath = Assembly.GetExecutingAssembly().Location.ToString();
-            // Cuts the assembly's file name to leave its folder, e.g. "C:\\A\\B.dll" becomes
-            // "C:\\A".
-            int nPos = ClientPath.LastIndexOf("\\");
+            // Cuts the assembly's file name at the platform's separator to leave its folder.
+            int nPos = ClientPath.LastIndexOf(Path.DirectorySeparatorChar);
             if (nPos != -1)
                 ClientPath = ClientPath.Remove(nPos, ClientPath.Length - nPos);
             try
             {
                 // 启动命名管道客户程序
                 ProcessStartInfo startInfo = new ProcessStartInfo();
-                startInfo.FileName = ClientPath + "\\SyraVioClientForSteel.exe";
+                startInfo.FileName = ClientPath + Path.DirectorySeparatorChar + "SyraVioClientForSteel.exe";
                 // "runas" asks Windows for elevation. If the user declines, Process.Start throws
                 // and this returns false.
                 startInfo.Verb = "runas"; //以管理员权限启动
