@@ -59,6 +59,7 @@ namespace Tests
                 object result = method.Invoke(server, args);
                 Assert.True(result == null || false.Equals(result) || "eUnLoadDll" == result.ToString(), method.Name);
             }
+            Directory.Delete(folder, true);
         }
     }
 }

@@ -5,7 +5,7 @@ using Xunit;
 
 namespace Tests
 {
-    public class RunRevitTests
+    public class RunRevitTests : IDisposable
     {
         private readonly string m_sFolder = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString());
         private readonly string m_sProducts = File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "RevitProducts.txt"));
@@ -26,6 +26,11 @@ namespace Tests
             });
             run.WaitForExit();
             return run;
+        }
+
+        public void Dispose()
+        {
+            Directory.Delete(m_sFolder, true);
         }
 
         private string LiveConf()
