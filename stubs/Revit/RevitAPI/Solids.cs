@@ -182,10 +182,13 @@ namespace Autodesk.Revit.DB
         }
         public override double Area => m_loops.Sum(l =>
         {
-            var p = LoopCurves(l).SelectMany(c => { var q = c.Polyline(32); return q.Take(q.Count - 1); }).Select(Inv).ToList();
+            // the polygon of the curve ends, plus the circular segment of each arc on the side it bulges to
+            var cs = LoopCurves(l).ToList();
+            var p = cs.SelectMany(c => c is Arc || c is Line ? new[] { c.GetEndPoint(0) } : c.Polyline(32).Take(c.Polyline(32).Count - 1)).Select(Inv).ToList();
             double a = 0;
-            for (int i = 0; i < p.Count; i++) { UV x = p[i], y = p[(i + 1) % p.Count]; a += x.U * y.V - y.U * x.V; }
-            return a / 2 * Math.Sign(m_plane.Normal.DotProduct(m_n));
+            for (int i = 0; i < p.Count; i++) { UV x = p[i], y = p[(i + 1) % p.Count]; a += (x.U * y.V - y.U * x.V) / 2; }
+            foreach (Arc c in cs.OfType<Arc>()) { double t = Math.Abs(c.m_t1 - c.m_t0); a += c.m_r * c.m_r / 2 * (t - Math.Sin(t)) * Math.Sign(c.Normal.DotProduct(m_plane.Normal)); }
+            return a * Math.Sign(m_plane.Normal.DotProduct(m_n));
         });
     }
 
@@ -213,7 +216,7 @@ namespace Autodesk.Revit.DB
         internal override Face Xf(Transform t)
         {
             XYZ x = t.OfVector(m_x), y = t.OfVector(m_y), a = t.OfVector(m_a);
-            return new CylindricalFace(t.OfPoint(m_c), x, y, a, m_r * x.GetLength(), m_u0, m_u1, m_h, m_sign * Math.Sign(x.CrossProduct(y).DotProduct(a)) * Math.Sign(m_x.CrossProduct(m_y).DotProduct(m_a)));
+            return new CylindricalFace(t.OfPoint(m_c), x.Normalize(), y.Normalize(), a.Normalize(), m_r * x.GetLength(), m_u0, m_u1, m_h * a.GetLength(), m_sign);
         }
         internal override IEnumerable<double> Roots(Curve c)
         {
@@ -301,10 +304,9 @@ namespace Autodesk.Revit.DB
                     {
                         // outward is away from the axis when the arc turns counter-clockwise about d
                         double sign = a.Normal.DotProduct(d) > 0 ? 1 : -1;
-                        XYZ y = d.CrossProduct(a.m_x);
-                        double u0 = Math.Atan2(a.m_x.DotProduct(y) * 0 + (a.P(a.m_t0) - a.m_c).DotProduct(y), (a.P(a.m_t0) - a.m_c).DotProduct(a.m_x));
-                        double span = Math.Abs(a.m_t1 - a.m_t0) * sign;
-                        f = new CylindricalFace(a.m_c, a.m_x, y, d, a.m_r, u0, u0 + span, h.GetLength(), sign);
+                        // u runs counter-clockwise about d: it is the arc's angle, or minus it when the arc turns the other way
+                        double u0 = sign > 0 ? a.m_t0 : -a.m_t1;
+                        f = new CylindricalFace(a.m_c, a.m_x, d.CrossProduct(a.m_x), d, a.m_r, u0, u0 + Math.Abs(a.m_t1 - a.m_t0), h.GetLength(), sign);
                     }
                     else
                     {
