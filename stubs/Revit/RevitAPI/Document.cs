@@ -251,9 +251,7 @@ namespace Autodesk.Revit.DB
         internal readonly List<Element[]> m_cuts = new List<Element[]>();
 
         public string PathName { get; }
-        public string Title => Path.GetFileNameWithoutExtension(PathName);
         public bool IsFamilyDocument => false;
-        public bool IsModifiable => m_tx != null;
         public Settings Settings { get; }
         public Creation.Document Create { get; }
         public View ActiveView { get; internal set; }

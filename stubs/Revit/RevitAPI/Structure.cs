@@ -55,7 +55,8 @@ namespace Autodesk.Revit.DB.Structure
         readonly Element m_host;
         RebarCoverType m_common;
         readonly Dictionary<int, RebarCoverType> m_faces = new Dictionary<int, RebarCoverType>();
-        RebarHostData(Element host) { m_host = host; }
+        // a new host starts with the project's first cover type, as hosts start with the template's default cover
+        RebarHostData(Element host) { m_host = host; m_common = host.Document?.m_elems.Values.OfType<RebarCoverType>().FirstOrDefault(); }
         /// <summary>Null for an element without solid geometry, which cannot host bars.</summary>
         public static RebarHostData GetRebarHostData(Element host) =>
             host.m_geom.OfType<Solid>().Any() ? host.m_hostData ?? (host.m_hostData = new RebarHostData(host)) : null;
