@@ -251,7 +251,7 @@ namespace CommonToolUnit
         }
 
         /// <summary>
-        /// 一条线的法向：线所在的最接近竖直的平面的法向，作为 CreateOffset 的参考向量使线在水平方向偏移
+        /// 一条线的法向：与线垂直、最接近竖直的方向，作为 CreateOffset 的参考向量时线在水平方向偏移
         /// </summary>
         public static XYZ GetCurveNormal(Line line)
         {
@@ -1047,7 +1047,8 @@ namespace CommonToolUnit
         /// <summary>
         /// 把曲线整理成能建钢筋的曲线组及其平面法向：先连成首尾相接的链，再按共面拆分。
         /// 默认法向与组的平面法向平行时采用默认法向，否则取平面法向并与默认法向同侧；
-        /// 单根直线取默认法向（与线垂直时），否则取与线垂直的水平或竖直方向
+        /// 单根直线取默认法向（与线垂直时），否则取与线垂直的水平或竖直方向。
+        /// 总长不超过 弯曲直径 + 2 倍直径 + 26mm 的组做不成钢筋，不返回（带弯钩的创建按此假定单段组足够长）
         /// </summary>
         public static IDictionary<IList<Curve>, XYZ> GetCurvesSuitRebar(IList<Curve> listCurves, XYZ xyzDefNormal, RebarBarType barType)
         {
@@ -1078,17 +1079,11 @@ namespace CommonToolUnit
                         xyzGroupNormal = xyzNormal;
                         continue;
                     }
-                    if (listGroup.Count > 0)
-                    {
-                        dicCurvesNormals.Add(listGroup, GetRebarNormal(listGroup, xyzGroupNormal, xyzDefNormal));
-                    }
+                    AddRebarGroup(dicCurvesNormals, listGroup, xyzGroupNormal, xyzDefNormal, barType);
                     listGroup = new List<Curve>() { curve };
                     xyzGroupNormal = curve is Arc ? (curve as Arc).Normal.Normalize() : null;
                 }
-                if (listGroup.Count > 0)
-                {
-                    dicCurvesNormals.Add(listGroup, GetRebarNormal(listGroup, xyzGroupNormal, xyzDefNormal));
-                }
+                AddRebarGroup(dicCurvesNormals, listGroup, xyzGroupNormal, xyzDefNormal, barType);
             }
             return dicCurvesNormals;
         }
@@ -1739,6 +1734,22 @@ namespace CommonToolUnit
             }
             xyzNormal = xyzPlaneNormal;
             return true;
+        }
+
+        /// <summary>
+        /// 够长的曲线组连同法向加入结果
+        /// </summary>
+        private static void AddRebarGroup(IDictionary<IList<Curve>, XYZ> dicCurvesNormals, IList<Curve> listGroup, XYZ xyzGroupNormal, XYZ xyzDefNormal, RebarBarType barType)
+        {
+            if (listGroup.Count == 0)
+            {
+                return;
+            }
+            if (null != barType && GetLength(listGroup) <= barType.StandardBendDiameter + barType.BarDiameter * 2.0 + 0.0853018372703406)
+            {
+                return;
+            }
+            dicCurvesNormals.Add(listGroup, GetRebarNormal(listGroup, xyzGroupNormal, xyzDefNormal));
         }
 
         /// <summary>
