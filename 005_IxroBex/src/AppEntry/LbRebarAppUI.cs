@@ -64,7 +64,7 @@ namespace IxroBex.AppEntry
         /// <summary>
         /// Builds the whole tab, so it must be called only once per session. Revit rejects a second
         /// CreateRibbonTab or CreateRibbonPanel with the same names. It returns false only when the
-        /// assembly path has no backslash, and then the tab is created with no panels. Every item
+        /// assembly path has no directory separator, and then the tab is created with no panels. Every item
         /// is stored in the singleton so that later calls can change its visibility.
         /// </summary>
         public bool InitializeAppUI(UIControlledApplication rvtAppUI)
@@ -74,11 +74,11 @@ namespace IxroBex.AppEntry
             rvtAppUI.CreateRibbonTab("鲁班钢筋(Civil版)");
 
             string path = m_strExecutingAssemblyPath;
-            // Strips the file name to get the install folder. For example,
+            // Strips the file name at the platform's separator to get the install folder. For example,
             // "C:\x\bin\IxroBex.dll" becomes "C:\x\bin". Icons are then loaded from the
             // sibling folder "C:\x\res". A missing image file makes BitmapImage throw, which
             // aborts the rest of the ribbon setup.
-            int lastSeparatorIndex = path.LastIndexOf("\\");
+            int lastSeparatorIndex = path.LastIndexOf(System.IO.Path.DirectorySeparatorChar);
             if (lastSeparatorIndex != -1)
                 m_strLbimAppPath = path.Remove(lastSeparatorIndex, (path.Length - lastSeparatorIndex));
             else

@@ -181,6 +181,9 @@ namespace Autodesk.Revit.UI
     /// <summary>The ribbon part of the application handed to OnStartup; what it creates shows in Autodesk.Windows.ComponentManager.Ribbon.</summary>
     public class UIControlledApplication
     {
+        public event EventHandler<Events.ViewActivatedEventArgs> ViewActivated;
+        /// <summary>Stand-in only: the host activates a view (of a document it opened).</summary>
+        public void ActivateView(UIApplication application) => ViewActivated?.Invoke(application, new Events.ViewActivatedEventArgs());
         public void CreateRibbonTab(string tabName)
         {
             if (Tab(tabName) != null) throw new Exceptions.ArgumentException("Tab " + tabName + " already exists.");
@@ -196,6 +199,11 @@ namespace Autodesk.Revit.UI
         }
         static Autodesk.Windows.RibbonTab Tab(string name) => Autodesk.Windows.ComponentManager.Ribbon.Tabs.FirstOrDefault(t => t.Id == name);
     }
+}
+
+namespace Autodesk.Revit.UI.Events
+{
+    public class ViewActivatedEventArgs : Autodesk.Revit.DB.Events.RevitAPIEventArgs { }
 }
 
 namespace Autodesk.Revit.UI.Selection
