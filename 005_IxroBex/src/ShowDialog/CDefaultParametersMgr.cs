@@ -136,7 +136,7 @@ namespace IxroBex.ShowDialog
             // The template is read from one folder above the module path, while the recorded file
             // lives in the module folder itself. Both paths are built by plain string
             // concatenation.
-            string configFilePath = modulePath + @".." + @"\UIParamTemplate.xml";
+            string configFilePath = modulePath + @".." + Path.DirectorySeparatorChar + "UIParamTemplate.xml";
             this.GetXMLInformation(configFilePath);
         }
 

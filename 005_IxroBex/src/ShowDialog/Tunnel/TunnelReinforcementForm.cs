@@ -287,14 +287,14 @@ namespace IxroBex.ShowDialog.Tunnel
             {
                 // The pictures are read from a res folder one level above the tool folder. Each
                 // node choice switches both the node picture and the style picture.
-                strPath = CommonTools.GetFolderPath() + "\\..\\res\\TNodeOne.png";
-                strstylePath = CommonTools.GetFolderPath() + "\\..\\res\\TStyleOne.png";
+                strPath = System.IO.Path.Combine(CommonTools.GetFolderPath(), "..", "res", "TNodeOne.png");
+                strstylePath = System.IO.Path.Combine(CommonTools.GetFolderPath(), "..", "res", "TStyleOne.png");
                 SetSecondTypeNodeState(false);
             }
             else if ("节点二" == strSelectedItem)
             {
-                strPath = CommonTools.GetFolderPath() + "\\..\\res\\TNodeTwo.png";
-                strstylePath = CommonTools.GetFolderPath() + "\\..\\res\\TStyleTwo.png";
+                strPath = System.IO.Path.Combine(CommonTools.GetFolderPath(), "..", "res", "TNodeTwo.png");
+                strstylePath = System.IO.Path.Combine(CommonTools.GetFolderPath(), "..", "res", "TStyleTwo.png");
                 SetSecondTypeNodeState(true);
             }
 
