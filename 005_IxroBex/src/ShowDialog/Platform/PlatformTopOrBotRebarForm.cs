@@ -221,6 +221,11 @@ namespace IxroBex.ShowDialog.Platform
 
         private void dataGridViewTopRebar_RowsRemoved(object sender, DataGridViewRowsRemovedEventArgs e)
         {
+            // No row follows a removal at the end (Mono removes the new row when the grid binds, and every row on dispose).
+            if (e.RowIndex >= this.dataGridViewRebar.Rows.Count)
+            {
+                return;
+            }
             for (int iRowIndex = 0; iRowIndex < e.RowCount; iRowIndex++)
             {
                 // Renumber rows from 1 after a removal so row numbers stay consecutive. The two
