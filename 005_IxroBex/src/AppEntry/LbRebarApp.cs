@@ -11,7 +11,7 @@ namespace IxroBex.AppEntry
     public class LbRebarApp : IExternalApplication
     {
         /// <summary>
-        /// 创建鲁班钢筋页签并刷新账号按钮；未通过证书检查且未登录时，页签上的面板不可用
+        /// 创建插件页签并刷新账号按钮；未通过证书检查且未登录时，页签上的面板不可用
         /// </summary>
         public Result OnStartup(UIControlledApplication application)
         {

@@ -5,7 +5,7 @@ using Autodesk.Revit.UI;
 using IxroBex.AppEntry;
 using IxroBex.MappingRebar;
 
-// 鲁班钢筋页签上各按钮的命令（LbRebarAppUI 按类名登记）
+// 插件页签上各按钮的命令（LbRebarAppUI 按类名登记）
 namespace LbRebarAppCmd
 {
     /// <summary>

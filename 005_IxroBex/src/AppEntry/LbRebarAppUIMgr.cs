@@ -5,7 +5,7 @@ using RevitMgr;
 namespace IxroBex.AppEntry
 {
     /// <summary>
-    /// 按刚执行的命令设置鲁班钢筋页签上布筋面板的可用状态。有待完成的钢筋时只保留能接着这批钢筋
+    /// 按刚执行的命令设置插件页签上布筋面板的可用状态。有待完成的钢筋时只保留能接着这批钢筋
     /// 操作的面板，完成、取消及一次完成的命令之后恢复初始状态
     /// </summary>
     public class LbRebarAppUIMgr
