@@ -152,6 +152,13 @@ namespace Autodesk.Revit.DB
         public static SketchPlane Create(Document document, Reference planarFaceReference)
         {
             Element e = document.GetElement(planarFaceReference);
+            if (e is ReferencePlane rp)
+            {
+                // as Revit: a reference plane's reference is a planar reference too
+                var spr = Create(document, rp.GetPlane());
+                spr.m_dependsOn.Add(rp.Id);
+                return spr;
+            }
             if (!(e?.GetGeometryObjectFromReference(planarFaceReference) is PlanarFace f)) throw new Exceptions.ArgumentException("The reference is not a planar face.");
             Transform t = e.Xform;
             var sp = Create(document, new Plane(t.OfVector(f.XVector), t.OfVector(f.YVector), t.OfPoint(f.Origin), true));
