@@ -478,20 +478,17 @@ namespace IxroBex.MappingRebar
                 double dRadio = 1.0 / dMainRebarNum;                 
                 for (int i = 0; i < (int)m_mainRebarData.LayoutValue; i++)
                 {
-                    List<XYZ> mainRebarPts = null;
                     XYZ startPt2 = null;
                     XYZ startPt3 = null;
                     XYZ startPt4 = null;
 
                     startPt2 = pileTopCircle[i % 2].Evaluate(dRadio * i, true);
-                    mainRebarPts = GetSingleMainRebarPoints(firstMainRebar, startPt2);
-                    GeneratingSingleMainRebarByPoints(mainRebarPts, firstMainRebar.rebarBarType);
+                    GeneratingSingleMainRebar(ref firstMainRebar, startPt2);
                     if (EZJStyle.E_ZJStyleFirst != eMainRebarType)
                     {
                         // 处理其他的钢筋
                         startPt3 = trans2.OfPoint(startPt2);
-                        mainRebarPts = GetSingleMainRebarPoints(secondMainRebar, startPt3);
-                        GeneratingSingleMainRebarByPoints(mainRebarPts, secondMainRebar.rebarBarType);
+                        GeneratingSingleMainRebar(ref secondMainRebar, startPt3);
 
                         if (EZJStyle.E_ZJStyleThird == eMainRebarType)
                         {
@@ -500,8 +497,7 @@ namespace IxroBex.MappingRebar
                             XYZ normal = (m_pilePlatformData.pTopPt - startPt4).Normalize();
                             startPt4 = startPt4 + normal * dMainRebarInterval;
 
-                            mainRebarPts = GetSingleMainRebarPoints(thirdMainRebar, startPt4);
-                            GeneratingSingleMainRebarByPoints(mainRebarPts, thirdMainRebar.rebarBarType);
+                            GeneratingSingleMainRebar(ref thirdMainRebar, startPt4);
                         }
                     }
                 }
