@@ -787,7 +787,7 @@ namespace IxroBex.MappingRebar
             List<IList<Curve>> circleList = new List<IList<Curve>>();
             // The ring count is the number of whole spacings within the bend height. The rings
             // start one spacing above the pile top.
-            int iCircleNum = (int)(mainRebarTopLength / m_TMDWRebarData.DistriuteSpacing);
+            int iCircleNum = (int)(mainRebarTopLength / m_TMDWRebarData.DistriuteSpacing + 1e-9);
             double dSpacingOffset = slope * m_TMDWRebarData.DistriuteSpacing;
             double dOriginZOffset = m_TMDWRebarData.DistriuteSpacing;
 
@@ -830,7 +830,8 @@ namespace IxroBex.MappingRebar
 
                 //创建和构件布置相关的环形圆柱
                 List<IList<Curve>> circleList = new List<IList<Curve>>();
-                int iCircleNum = (int)(dbendHeight / m_DBDWRebarData.DistriuteSpacing);
+                // 加容差再取整：英尺长度之商可略小于整数（如600/200得2.999...），其余计数同此
+                int iCircleNum = (int)(dbendHeight / m_DBDWRebarData.DistriuteSpacing + 1e-9);
                 double dSpacingOffset = slope * m_DBDWRebarData.DistriuteSpacing;
                 double dOriginZOffset = m_DBDWRebarData.DistriuteSpacing;
                 for (int i = 1; i <= iCircleNum; i++)
@@ -906,7 +907,7 @@ namespace IxroBex.MappingRebar
                 }
      
                 // 计算间距分布数量
-                int iLayout = (int)(dDistance / m_BracedRebarData.DistriuteSpacing);
+                int iLayout = (int)(dDistance / m_BracedRebarData.DistriuteSpacing + 1e-9);
                 if (iLayout > 0)
                 {
                     // The count is iLayout + 1 so that both end positions are included. The arrays
@@ -993,7 +994,7 @@ namespace IxroBex.MappingRebar
         {
             // The loop uses <= so that one bar is made at each end. For example, a height of 10
             // with a spacing of 2 gives 6 bars.
-            int iNum = (int)(dHeight / dSpacing);
+            int iNum = (int)(dHeight / dSpacing + 1e-9);
             for (int i = 0; i <= iNum; i++)
             {
                 Rebar rebar = null;
@@ -1107,7 +1108,7 @@ namespace IxroBex.MappingRebar
             SetDaJieLength(rebar, rebarData);
 
             // 阵列(dHeight/DistriuteSpacingOffset)
-            int iLayout = (int)(dHeight / rebarData.DistriuteSpacing);
+            int iLayout = (int)(dHeight / rebarData.DistriuteSpacing + 1e-9);
             if (iLayout > 0)
             {
                 rebar.SetLayoutAsNumberWithSpacing(iLayout + 1, rebarData.DistriuteSpacing, true, true, true);   
