@@ -470,14 +470,19 @@ namespace IxroBex.MappingRebar
                     // 如果只有一个交点
                     double c = rawCurveParam[0];
                     // With a single hit, cS measures it against the start after going back one
-                    // full turn (2π) in parameter; whichever end the hit lies nearer becomes the
+                    // full turn (2π) in parameter, so a hit before the end (at a trimmed start) is
+                    // taken one turn on first; whichever end the hit lies nearer becomes the
                     // one moved, and the offset in radians is added at the start or subtracted at
                     // the end.
+                    if (c < dEndParam - 1e-06)
+                    {
+                        c += 2 * Math.PI;
+                    }
                     double cS = c - 2 * Math.PI - dStartParam;
                     double cE = c - dEndParam;
                     if (Math.Abs(cS) < cE)
                     {
-                        dStartParam = cS + offParam;
+                        dStartParam += cS + offParam;
                     }
                     else
                     {
@@ -488,10 +493,10 @@ namespace IxroBex.MappingRebar
                 {
                     // 如果有多个交点
                     double c = rawCurveParam[0];
-                    // If even the smallest hit parameter lies past the arc's end, all hits are on
-                    // the far side of the arc's circle: the lowest one bounds the end and the
-                    // highest, taken back one turn, bounds the start.
-                    if (c > dEndParam)
+                    // If even the smallest hit parameter lies at or past the arc's end (within
+                    // 1e-06), all hits are on the far side of the arc's circle: the lowest one
+                    // bounds the end and the highest, taken back one turn, bounds the start.
+                    if (c > dEndParam - 1e-06)
                     {
                         dEndParam = c - offParam;
                         c = rawCurveParam[iRawCurveParamCount - 1];
