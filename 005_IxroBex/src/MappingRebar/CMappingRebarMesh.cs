@@ -1071,9 +1071,9 @@ namespace IxroBex.MappingRebar
 
                 CommonTools.ModifyRebarConstraint(listRebarInfosH, m_FaceData.m_FaceRebar, 0, RebarConstraintType.ToCover);
               
-                // V bars are constrained one V bar diameter further from the cover, so they clear
+                // V bars are constrained one H bar diameter further from the cover, so they clear
                 // the H layer. They sit at the cover itself when no H bars were created.
-                double dbMove = rebarParamV.m_rebarBartype.BarDiameter;
+                double dbMove = rebarParamH.m_rebarBartype.BarDiameter;
                 if (listRebarInfosH.Count == 0)
                 {
                     dbMove = 0;
