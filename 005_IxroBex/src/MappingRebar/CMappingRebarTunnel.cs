@@ -1117,6 +1117,7 @@ namespace IxroBex.MappingRebar
                 // stray, go after them.
                 if (dbMax < dbTemp)
                 {
+                    dbMin = dbMax;
                     dbMax = dbTemp;
                     listInCurves.Insert(0, listTemp);
                 }
