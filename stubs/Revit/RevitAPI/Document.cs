@@ -302,7 +302,8 @@ namespace Autodesk.Revit.DB
         }
 
         /// <summary>Loads a placeholder family file (a stand-in for an .rfa): UTF-8 text lines "Category=OST_...",
-        /// "Symbol=name" (one or more) and "Parameter=name" (instance parameters, double); the family is named after the file.</summary>
+        /// "Symbol=name" (one or more), "Parameter=name" (instance parameters, double) and optionally "Box=dx,dy,dz"
+        /// (its solid in feet: a box from the family origin along X, centred on Y and Z); the family is named after the file.</summary>
         public bool LoadFamily(string filename)
         {
             Modify();
@@ -313,8 +314,16 @@ namespace Autodesk.Revit.DB
             string family = Path.GetFileNameWithoutExtension(path);
             if (FamilySymbols().Any(s => s.m_family == family)) return false;
             var cat = (BuiltInCategory)Enum.Parse(typeof(BuiltInCategory), all("Category").FirstOrDefault() ?? "OST_GenericModel");
+            double[] box = all("Box").Select(b => b.Split(',').Select(v => double.Parse(v, System.Globalization.CultureInfo.InvariantCulture)).ToArray()).FirstOrDefault();
+            var geom = new List<GeometryObject>();
+            if (box != null)
+            {
+                var c = new[] { new XYZ(0, -box[1] / 2, -box[2] / 2), new XYZ(0, box[1] / 2, -box[2] / 2), new XYZ(0, box[1] / 2, box[2] / 2), new XYZ(0, -box[1] / 2, box[2] / 2) };
+                var loop = CurveLoop.Create(c.Select((p, i) => (Curve)Line.CreateBound(p, c[(i + 1) % 4])).ToList());
+                geom.Add(GeometryCreationUtilities.CreateExtrusionGeometry(new List<CurveLoop> { loop }, XYZ.BasisX, box[0]));
+            }
             foreach (string name in all("Symbol"))
-                Add(new FamilySymbol { m_family = family, Name = name, Category = Settings.Categories[cat], m_instanceParams = all("Parameter").ToList() });
+                Add(new FamilySymbol { m_family = family, Name = name, Category = Settings.Categories[cat], m_instanceParams = all("Parameter").ToList(), m_geom = geom });
             return true;
         }
         internal IEnumerable<FamilySymbol> FamilySymbols() => m_elems.Values.OfType<FamilySymbol>();
