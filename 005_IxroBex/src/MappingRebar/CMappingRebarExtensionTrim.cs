@@ -501,7 +501,7 @@ namespace IxroBex.MappingRebar
                         dEndParam = c - offParam;
                         c = rawCurveParam[iRawCurveParamCount - 1];
                         double cS = c - 2 * Math.PI - dStartParam;
-                        dStartParam = cS + offParam;
+                        dStartParam += cS + offParam;
                     }
                     else
                     {
