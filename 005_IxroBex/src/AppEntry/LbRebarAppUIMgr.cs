@@ -74,8 +74,9 @@ namespace IxroBex.AppEntry
         }
 
         /// <summary>
-        /// 命令之后可用的面板，null表示恢复初始状态。隧道、平面布筋的后续命令和完成都作用于
-        /// 最后一个参数，剖面上的几种钢筋共用剖面并在下一个命令前收集参数(CRebarExecute)
+        /// 命令之后可用的面板，null表示恢复初始状态。隧道的后续命令作用于最后一个参数；平面布筋
+        /// 只有一个待完成参数，完成或取消前不能再开始；剖面上的几种钢筋共用剖面并在下一个命令前
+        /// 收集参数(CRebarExecute)
         /// </summary>
         private static IList<string> GetEnabledPanels(FunctionType eFunc)
         {
@@ -88,7 +89,7 @@ namespace IxroBex.AppEntry
                 case FunctionType.enum_Tunnel_Down_ModelCurve:
                     return new string[] { "隧道" };
                 case FunctionType.enum_Mesh_Rebar:
-                    return new string[] { "平面布筋" };
+                    return new string[0];
                 case FunctionType.enum_Profile_Rebar:
                 case FunctionType.enum_Profile_ParallelEdge:
                 case FunctionType.enum_Free_Rebar:
