@@ -107,7 +107,9 @@ namespace Autodesk.Revit.DB
     public abstract class CurveElement : Element
     {
         public Curve GeometryCurve { get; set; }
-        public Element LineStyle { get; set; }
+        Element m_lineStyle;
+        /// <summary>Undone with the transaction or group it was set in, as in Revit.</summary>
+        public Element LineStyle { get => m_lineStyle; set { Element old = m_lineStyle; m_doc?.Journal(() => m_lineStyle = old); m_lineStyle = value; } }
         public SketchPlane SketchPlane { get; internal set; }
         internal override void MoveBy(XYZ v) => GeometryCurve = GeometryCurve.Xf(Transform.CreateTranslation(v));
     }
