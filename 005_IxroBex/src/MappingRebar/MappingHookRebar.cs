@@ -808,8 +808,8 @@ namespace IxroBex.MappingRebar
                             continue;
                         }
 
-                        // Section normals are kept in element coordinates and are mapped to model
-                        // space for creation.
+                        // Section curves and normals are kept in element coordinates and are mapped
+                        // to model space for creation.
                         XYZ hostNormal = m_eleTrans.OfVector(rebarCurve.m_xyzCurPlaneNormal);
                         
                         
@@ -824,7 +824,7 @@ namespace IxroBex.MappingRebar
                             XYZ tangent = CommonTools.GetDirection(curve, 0.0);
                             double dAngle0 = hostNormal.AngleTo(tangent);
 
-                            IList<Rebar> hookRebars = CRevitCreation.LBCreateHookFromCurve(m_clsReference.m_hostele, m_hookRebarParam.m_rebarType, curve, hostNormal, rebarHookType);
+                            IList<Rebar> hookRebars = CRevitCreation.LBCreateHookFromCurve(m_clsReference.m_hostele, m_hookRebarParam.m_rebarType, curve.CreateTransformed(m_eleTrans), hostNormal, rebarHookType);
                             foreach (var rebar in hookRebars)
                             {
                                 resultRebars.Add(rebar);
