@@ -221,7 +221,7 @@ namespace Autodesk.Revit.UI.Selection
     public class Selection
     {
         readonly Document m_doc;
-        readonly Queue<Reference> m_picks = new Queue<Reference>();
+        readonly Queue<Func<Reference>> m_picks = new Queue<Func<Reference>>();
         internal Selection(Document doc) { m_doc = doc; }
 
         public Reference PickObject(ObjectType objectType, string statusPrompt) => PickObject(objectType, null, statusPrompt);
@@ -230,7 +230,7 @@ namespace Autodesk.Revit.UI.Selection
             Console.WriteLine("[Pick] " + statusPrompt);
             while (m_picks.Count > 0)
             {
-                Reference r = Accept(objectType, selectionFilter, m_picks.Dequeue());
+                Reference r = Accept(objectType, selectionFilter, m_picks.Dequeue()());
                 if (r != null) return r;
             }
             throw new Exceptions.OperationCanceledException("The user aborted the pick operation.");
@@ -243,7 +243,7 @@ namespace Autodesk.Revit.UI.Selection
             bool finished = false;
             while (m_picks.Count > 0 && !finished)
             {
-                Reference q = m_picks.Dequeue();
+                Reference q = m_picks.Dequeue()();
                 if (q == null) { finished = true; continue; }
                 Reference r = Accept(objectType, selectionFilter, q);
                 if (r != null) list.Add(r);
@@ -264,9 +264,11 @@ namespace Autodesk.Revit.UI.Selection
 
         #region Stand-in only: a host program or a test plays the user
         /// <summary>Queues a click on an element (new Reference(element)) or on a face or edge of its geometry (face.Reference, edge.Reference).</summary>
-        public void QueuePick(Reference reference) => m_picks.Enqueue(reference);
+        public void QueuePick(Reference reference) => m_picks.Enqueue(() => reference);
+        /// <summary>Queues a click on what the command shows by then (as markers it creates for the pick), found when the pick comes.</summary>
+        public void QueuePick(Func<Reference> reference) => m_picks.Enqueue(reference);
         /// <summary>Queues a press of Finish, which ends a PickObjects.</summary>
-        public void QueueFinish() => m_picks.Enqueue(null);
+        public void QueueFinish() => m_picks.Enqueue(() => null);
         #endregion
     }
 }
