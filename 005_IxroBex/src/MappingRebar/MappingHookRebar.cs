@@ -265,8 +265,7 @@ namespace IxroBex.MappingRebar
             ExtendRebarCurve();
 
             ConnectRebarCurve(false);
-            CalcHookRebar();
-            return true; 
+            return CalcHookRebar();
 
         }
 
