@@ -647,7 +647,9 @@ namespace IxroBex.MappingRebar
                      // the loop.
                      Line line = Line.CreateBound(pxEnd, pxStart);
                      ModelCurve curModelCurve = RevitMgr.CRevitMgr.GetInstance.GetRvtDoc().Create.NewModelCurve(line, curModelCurves[0].SketchPlane);
-                     m_dicModelCurveIds.Add(m_dicModelCurveIds.Count,curModelCurve.Id);
+                     // It joins the chain, so the pass below files it as the last outline line.
+                     linkedCurves0.Add(line);
+                     curModelCurves.Add(curModelCurve);
                      RevitMgr.CRevitMgr.GetInstance.CommitTransaction();
                 }
                 catch(System.Exception ex)
