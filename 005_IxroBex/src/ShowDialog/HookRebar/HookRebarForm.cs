@@ -69,7 +69,7 @@ namespace IxroBex.ShowDialog.HookRebar
         }
 
         /// <summary>
-        /// 以参考边在当前视图平面内与水平向的夹角（0~180度）作为生成方向
+        /// 以参考边在当前视图平面内与水平向的夹角（0~180度，不含180）作为生成方向
         /// </summary>
         public void SetSelectEdge(Curve curve)
         {
@@ -83,11 +83,9 @@ namespace IxroBex.ShowDialog.HookRebar
                 right = XYZ.BasisZ.CrossProduct(viewDir).Normalize();
                 up = viewDir.CrossProduct(right);
             }
-            if (dir.AngleTo(up) > Math.PI / 2)
-            {
-                dir = -dir;
-            }
-            textBoxDirection.Text = Math.Round(dir.AngleTo(right) * 180 / Math.PI, 2).ToString();
+            // 边不分方向：取 [0, 180)，水平边为 0
+            double dbAngle = Math.Round(Math.Atan2(dir.DotProduct(up), dir.DotProduct(right)) * 180 / Math.PI, 2);
+            textBoxDirection.Text = ((dbAngle % 180 + 180) % 180).ToString();
             if (null != m_mapXMLConfigUIParam && m_mapXMLConfigUIParam.ContainsKey(textBoxDirection.Name))
             {
                 m_mapXMLConfigUIParam[textBoxDirection.Name] = textBoxDirection.Text;
