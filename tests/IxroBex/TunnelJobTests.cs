@@ -118,7 +118,7 @@ namespace Tests
             Assert.True(JobHarness.Run(FunctionType.enum_Tunnel_Up_Edge));
             Pick(invert);
             Assert.True(JobHarness.Run(FunctionType.enum_Tunnel_Down_ModelCurve));
-            Assert.Equal(4, Count<ModelCurve>());
+            Assert.Equal(new[] { "仰拱", "仰拱", "二衬", "二衬" }, new FilteredElementCollector(m_doc).OfClass(typeof(ModelCurve)).Cast<ModelCurve>().Select(l => l.LineStyle.Name));
             Assert.True(JobHarness.Run(FunctionType.enum_Execute));
             Assert.Null(JobHarness.LastError);
 
