@@ -87,9 +87,10 @@ namespace IxroBex.MappingRebar
             }
 
             m_eFunc = eFunc;
-            // Rebars from earlier runs of this shared instance are dropped. Each stage appends
-            // what it creates.
+            // Rebars and mat depths from earlier runs of this shared instance are dropped. Each
+            // stage appends what it creates; a mat left off keeps its depth at zero.
             m_allRebars = new List<Rebar>();
+            m_dTopLen = m_dBotLen = 0;
             if (!GetUIConfigParameter())
             {
                 return false;
