@@ -18,7 +18,7 @@ namespace RevitLog
             }
 
             string sFile;
-            sFile = Directory.GetCurrentDirectory() + "\\LogFile.txt";
+            sFile = Path.Combine(Directory.GetCurrentDirectory(), "LogFile.txt");
             FileInfo fi = new FileInfo(sFile);
 
             if (!fi.Exists)
@@ -35,10 +35,10 @@ namespace RevitLog
                 // 大于10M后，自动创建新的log文件
                 string oldfile;
                 string copyfile;
-                oldfile = Directory.GetCurrentDirectory() + "\\LogFile.txt";
+                oldfile = Path.Combine(Directory.GetCurrentDirectory(), "LogFile.txt");
                 // The time of day formats as hh:mm:ss.fffffff, so the first 8 characters without
                 // colons give, for 14:03:27, "140327LogFile.txt".
-                copyfile = Directory.GetCurrentDirectory() + "\\" + DateTime.Now.TimeOfDay.ToString().Substring(0, 8).Replace(":", "") + "LogFile.txt";
+                copyfile = Path.Combine(Directory.GetCurrentDirectory(), DateTime.Now.TimeOfDay.ToString().Substring(0, 8).Replace(":", "") + "LogFile.txt");
                 File.Move(oldfile, copyfile);
             }
 
