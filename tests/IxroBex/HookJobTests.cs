@@ -163,6 +163,26 @@ namespace Tests
         }
 
         [Fact]
+        public void ASecondTieCommandTakesOnlyTheLinesDrawnAfterIt()
+        {
+            Start(Beam());
+            Draw(Outline);
+            // The second command fills the first job (its lines take the tie line style) and keeps the section.
+            using (var form = Answer<HookRebarForm>(f => f.Find<TextBox>("textBoxDirection").Text = "0"))
+            {
+                Assert.True(Run(FunctionType.enum_Hook_Rebar));
+                form.Check();
+            }
+            Draw(-60, 100, 60, 100, 60, 500, -60, 500, -60, 100);
+            Assert.True(Run(FunctionType.enum_Execute));
+
+            // The first job as in the default run; the second, level ties in y -60..60, z 100..500: from the
+            // top 500 - 5 = 495, the next 400 lower is out.
+            IEnumerable<int> xs = Enumerable.Range(0, 15).Select(i => 5970 - 400 * i);
+            Assert.Equal(xs.Select(x => Tie(x, -105, 560, -105, 40)).Concat(xs.Select(x => Tie(x, 60, 495, -60, 495))), Ties());
+        }
+
+        [Fact]
         public void AnOpenOutlineIsClosedOnlyWhenTheUserSaysSo()
         {
             // The left side is missing. The user first answers 是 (he will mend the lines himself): nothing is made.
@@ -171,6 +191,10 @@ namespace Tests
             Assert.False(Run(FunctionType.enum_Execute));
             Assert.Empty(Bars());
             Assert.Single(Pending);
+            // cancelCmd then drops the job and the lines on the section.
+            Assert.True(Run(FunctionType.enum_Cancel));
+            Assert.Empty(Pending);
+            Assert.Equal(0, new FilteredElementCollector(Doc).OfClass(typeof(ModelCurve)).GetElementCount());
 
             // Answered 否，自动闭合模型线, a closing line is drawn and the ties are those of the closed outline.
             Start(Beam());
