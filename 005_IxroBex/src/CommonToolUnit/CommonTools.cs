@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Windows.Forms;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.DB.Structure;
@@ -747,14 +748,18 @@ namespace CommonToolUnit
 
         #region 面的计算
         /// <summary>
-        /// 构件的变换：族实例取其变换，其他构件为单位变换
+        /// 构件几何(及其参照取得的面、边)到模型坐标的变换：族实例取其变换；被剪切后几何已是自身的(模型坐标)，与其他构件一样为单位变换
         /// </summary>
         public static Transform GetElementTransform(Element element)
         {
             FamilyInstance familyInstance = element as FamilyInstance;
             if (null != familyInstance)
             {
-                return familyInstance.GetTransform();
+                GeometryElement geom = familyInstance.get_Geometry(new Options());
+                if (null == geom || geom.OfType<GeometryInstance>().Any())
+                {
+                    return familyInstance.GetTransform();
+                }
             }
             return Transform.Identity;
         }

@@ -54,7 +54,9 @@ namespace Autodesk.Revit.DB
         internal virtual void MoveBy(XYZ v) { }
         public virtual GeometryElement get_Geometry(Options options) => m_geom.Count == 0 ? null : new GeometryElement(m_geom);
         public GeometryObject GetGeometryObjectFromReference(Reference reference) =>
-            reference != null && reference.ElementId == m_id && reference.m_index >= 0 && reference.m_index < m_refObjs.Count ? m_refObjs[reference.m_index] : null;
+            reference != null && reference.ElementId == m_id && reference.m_index >= 0 && reference.m_index < m_refObjs.Count ? RefObjects()[reference.m_index] : null;
+        /// <summary>What the references resolve to: the geometry, then its solids' faces and edges.</summary>
+        internal virtual IList<GeometryObject> RefObjects() => m_refObjs;
         public void Dispose() { }
 
         internal Parameter Param(string name, BuiltInParameter bip, StorageType type, object value, bool readOnly = false)
@@ -77,7 +79,7 @@ namespace Autodesk.Revit.DB
         /// <summary>A point on the referenced object, in model coordinates (where a pick lands).</summary>
         internal XYZ RefPoint(Reference r)
         {
-            GeometryObject g = GetGeometryObjectFromReference(r);
+            GeometryObject g = r.m_index >= 0 && r.m_index < m_refObjs.Count ? m_refObjs[r.m_index] : null;
             XYZ p = g is Edge e ? e.Evaluate(0.5) : g is Face f ? f.m_loops.SelectMany(l => f.LoopCurves(l)).Select(c => c.GetEndPoint(0)).Aggregate(XYZ.Zero, (a, b) => a + b) / Math.Max(1, f.m_loops.Sum(l => l.Count)) : null;
             if (g is Face face) { var q = face.Project(p); p = q?.XYZPoint ?? p; }
             return p == null ? null : Xform.OfPoint(p);

@@ -94,12 +94,25 @@ namespace Autodesk.Revit.DB
         public bool Mirrored { get; internal set; }
         public StructuralType StructuralType { get; internal set; }
         public StructuralMaterialType StructuralMaterialType { get; internal set; }
+        Transform m_cutFrom;
+        List<GeometryObject> m_cutRefObjs;
         /// <summary>As in Revit: an instance's geometry is a GeometryInstance of its family geometry, unless cuts made it its own.</summary>
         public override GeometryElement get_Geometry(Options options)
         {
             if (m_geom.Count == 0) return null;
-            var g = new GeometryElement(m_geom);
-            return m_cut ? g.GetTransformed(m_transform) : new GeometryElement(new[] { new GeometryInstance(g, m_transform) });
+            return m_cut ? new GeometryElement(RefObjects().Take(m_geom.Count)) : new GeometryElement(new[] { new GeometryInstance(new GeometryElement(m_geom), m_transform) });
+        }
+        /// <summary>Once cut, the instance's own geometry is in model coordinates, and so is what its references give.</summary>
+        internal override IList<GeometryObject> RefObjects()
+        {
+            if (!m_cut) return m_refObjs;
+            if (m_cutRefObjs == null || m_cutFrom != m_transform)
+            {
+                var geom = m_geom.Select(o => GeometryElement.Xf(o, m_transform)).ToList();
+                m_cutRefObjs = geom.Concat(geom.OfType<Solid>().SelectMany(s => s.m_faces.Cast<GeometryObject>().Concat(s.m_edges))).ToList();
+                m_cutFrom = m_transform;
+            }
+            return m_cutRefObjs;
         }
         public GeometryElement GetOriginalGeometry(Options options) => m_geom.Count == 0 ? null : new GeometryElement(m_geom).GetTransformed(Transform.Identity);
     }
