@@ -256,7 +256,9 @@ namespace Autodesk.Revit.DB
         public bool IsFamilyDocument => false;
         public Settings Settings { get; }
         public Creation.Document Create { get; }
-        public View ActiveView { get; internal set; }
+        View m_activeView;
+        readonly List<View> m_viewsShown = new List<View>();
+        public View ActiveView { get => m_activeView; internal set { m_activeView = value; m_viewsShown.Add(value); } }
         public Element GetElement(ElementId id) => id != null && m_elems.TryGetValue(id.IntegerValue, out Element e) ? e : null;
         public Element GetElement(Reference reference) => reference == null ? null : GetElement(reference.ElementId);
         public void Dispose() { }
@@ -272,6 +274,9 @@ namespace Autodesk.Revit.DB
         {
             for (int i = m_undo.Count - 1; i >= mark; i--) m_undo[i]();
             m_undo.RemoveRange(mark, m_undo.Count - mark);
+            // as Revit: a view whose creation is undone closes, and the last view shown before it is active again
+            if (m_activeView != null && GetElement(m_activeView.Id) != m_activeView)
+                m_activeView = m_viewsShown.LastOrDefault(v => GetElement(v.Id) == v) ?? m_activeView;
         }
         internal T Add<T>(T e, bool inTransaction = true) where T : Element
         {
