@@ -227,6 +227,9 @@ namespace Tests
                 mistake(beam);
                 Assert.Empty(Pending);
                 Assert.Equal(count, new FilteredElementCollector(Doc).GetElementCount());
+                // The user can start again: the 3D view is back, so the face is asked again.
+                Start(beam);
+                Assert.Single(Pending);
             }
 
             // A tie spacing under one bar diameter (5 < 10) lays nothing.
