@@ -58,11 +58,12 @@ namespace Tests
 
         internal static IList<Rebar> Rebars() => new FilteredElementCollector(Doc).OfClass(typeof(Rebar)).Cast<Rebar>().ToList();
 
-        /// <summary>Each bar as its polyline "x,y,z x,y,z ..." in mm (0.01), sorted.</summary>
-        internal static string[] Bars() => Rebars().Select(r =>
+        /// <summary>Each bar as its polyline "x,y,z x,y,z ..." in mm (0.01), sorted; its points taken by frame when given.</summary>
+        internal static string[] Bars(Transform frame = null) => Rebars().Select(r =>
         {
             IList<Curve> cs = r.GetCenterlineCurves(false, false, false);
-            return Poly(new[] { cs[0].GetEndPoint(0) }.Concat(cs.Select(c => c.GetEndPoint(1))).SelectMany(p => new[] { p.X, p.Y, p.Z }).Select(v => v * 304.8).ToArray());
+            return Poly(new[] { cs[0].GetEndPoint(0) }.Concat(cs.Select(c => c.GetEndPoint(1))).Select(p => (frame ?? Transform.Identity).OfPoint(p))
+                .SelectMany(p => new[] { p.X, p.Y, p.Z }).Select(v => v * 304.8).ToArray());
         }).OrderBy(s => s).ToArray();
 
         internal static string Poly(params double[] mm) =>
@@ -140,23 +141,27 @@ namespace Tests
         }
 
         [Fact]
-        public void ALineBoundToAParallelEdgeGivesBarsFollowingThatFace()
+        public void ALineBoundToAParallelEdgeGivesBarsFollowingThatFaceAlsoOnATurnedBeam()
         {
-            // a beam whose bottom rises from z -300 at x 3000 to -100 at x 0
+            // A beam turned half round (its own x runs from model x 0 to -3000) whose bottom rises from z -300 at its own
+            // x 3000 to -100 at 0; the user orbits the 3D view to face that end. Numbers below are in the beam's own frame.
+            Transform turn = Transform.CreateRotation(XYZ.BasisZ, Math.PI);
+            Func<double, double, double, XYZ> at = (u, v, w) => turn.OfPoint(P(u, v, w));
             Document doc = NewDocument();
-            XYZ a = P(0, -150, -100), b = P(0, -150, 300), c = P(3000, -150, 300), d = P(3000, -150, -300);
+            XYZ a = at(0, -150, -100), b = at(0, -150, 300), c = at(3000, -150, 300), d = at(3000, -150, -300);
             var loop = CurveLoop.Create(new List<Curve> { Line.CreateBound(a, b), Line.CreateBound(b, c), Line.CreateBound(c, d), Line.CreateBound(d, a) });
-            Solid solid = GeometryCreationUtilities.CreateExtrusionGeometry(new List<CurveLoop> { loop }, XYZ.BasisY, Mm(300));
-            FamilyInstance beam = doc.AddHost(BuiltInCategory.OST_StructuralFraming, solid, Line.CreateBound(XYZ.Zero, P(3000, 0, 0)));
+            Solid solid = GeometryCreationUtilities.CreateExtrusionGeometry(new List<CurveLoop> { loop }, turn.OfVector(XYZ.BasisY), Mm(300));
+            FamilyInstance beam = doc.AddHost(BuiltInCategory.OST_StructuralFraming, solid, Line.CreateBound(XYZ.Zero, at(3000, 0, 0)));
+            ((View3D)doc.ActiveView).SetOrientation(new ViewOrientation3D(at(9000, 0, 0), XYZ.BasisZ, turn.OfVector(-XYZ.BasisX)));
             StartProfile(beam);
-            IList<ModelCurve> lines = Draw(ELineStyle.EProfileLineStyle, P(3000, -100, 0), P(3000, -100, -250), P(3000, 100, -250));
+            IList<ModelCurve> lines = Draw(ELineStyle.EProfileLineStyle, at(3000, 100, 0), at(3000, -100, 0), at(3000, -100, -250), at(3000, 100, -250));
             var sel = UIApp.ActiveUIDocument.Selection;
-            sel.QueuePick(new Reference(lines[1]));
+            sel.QueuePick(new Reference(lines[2]));
             sel.QueuePick(EdgeAt(beam, P(3000, -150, 0)).Reference);   // not parallel: passed over
             Edge bottom = EdgeAt(beam, P(3000, 0, -300));
             sel.QueuePick(bottom.Reference);
             // the user clicks the middle one of the three markers shown on the edge
-            XYZ mid = bottom.Evaluate(0.5);
+            XYZ mid = turn.OfPoint(bottom.Evaluate(0.5));
             sel.QueuePick(() => new Reference(new FilteredElementCollector(Doc).OfClass(typeof(TextNote)).Cast<TextNote>()
                 .OrderBy(n => { BoundingBoxXYZ box = n.get_BoundingBox(Doc.ActiveView); return ((box.Min + box.Max) / 2).DistanceTo(mid); }).First()));
 
@@ -164,15 +169,17 @@ namespace Tests
             Assert.Empty(new FilteredElementCollector(Doc).OfClass(typeof(TextNote)));
             Assert.True(Run(FunctionType.enum_Execute));
 
+            // Spacings 0 and 4 x 200 cover 200 + 250 + 200 - 3d: top 6 (carry 12), wall 18, 218 (carry 174), bottom 180.
             // The bottom line keeps 50 above the bottom face: its bar is cut every 2d = 24 along the middle of that face,
             // 3000 to 0 over 3006.66, the last of 126 cuts at x = 3000 - 3000 * 3000 / 3006.66 = 6.64 (z -50.44). Its 150
-            // legs stand square to the sloped face, (200, 0, 3000) / 3006.66. The wall's bars (at 6 and 206; the bottom's at
-            // 168) stay copies of the axis.
+            // legs stand square to the sloped face, (200, 0, 3000) / 3006.66. The top and wall bars stay copies of the axis
+            // with their legs into the U.
             double l = Math.Sqrt(3000 * 3000 + 200 * 200), x = 3000 - 3000 * 125 * 24 / l, z = -100 - 200 * x / 3000 + 50;
             Assert.Equal(Sorted(
-                Poly(x + 150 * 200 / l, 68, z + 150 * 3000 / l, x, 68, z, 3000, 68, -250, 3000 + 150 * 200 / l, 68, -250 + 150 * 3000 / l),
-                Poly(0, 50, -6, 0, -100, -6, 3000, -100, -6, 3000, 50, -6),
-                Poly(0, 50, -206, 0, -100, -206, 3000, -100, -206, 3000, 50, -206)), Bars());
+                Poly(0, 94, -150, 0, 94, 0, 3000, 94, 0, 3000, 94, -150),
+                Poly(0, 50, -18, 0, -100, -18, 3000, -100, -18, 3000, 50, -18),
+                Poly(0, 50, -218, 0, -100, -218, 3000, -100, -218, 3000, 50, -218),
+                Poly(x + 150 * 200 / l, 80, z + 150 * 3000 / l, x, 80, z, 3000, 80, -250, 3000 + 150 * 200 / l, 80, -250 + 150 * 3000 / l)), Bars(turn.Inverse));
         }
 
         [Fact]
