@@ -50,6 +50,8 @@ namespace LBNetService
 
         public bool CheckSteelRevitCert(bool bAutoDown, bool bSyncModelPath, bool bModifyElemProp)
         {
+            // The refusal is all a user would be told; the stand-in says it on stderr.
+            System.Console.Error.WriteLine("LBNetService stand-in: the certificate check refuses");
             return false;
         }
     }
