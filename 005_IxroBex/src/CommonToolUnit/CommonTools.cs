@@ -20,10 +20,6 @@ namespace CommonToolUnit
     {
         #region 变量定义
         /// <summary>
-        /// 毫米到英尺的系数，与其他文件中的常量一致
-        /// </summary>
-        private const double m_dbMMToFeet = 0.0032808398950131;
-        /// <summary>
         /// 点、长度和角度的比较容差
         /// </summary>
         private const double m_dbTolerance = 1e-6;
@@ -162,7 +158,7 @@ namespace CommonToolUnit
             }
             if (bMM)
             {
-                dbLength /= m_dbMMToFeet;
+                dbLength /= CCommonFunc.sc_fMMToFeet;
             }
             return dbLength;
         }
@@ -644,9 +640,9 @@ namespace CommonToolUnit
             List<XYZ> listPts = new List<XYZ>();
             if (bMM)
             {
-                dbSpacing *= m_dbMMToFeet;
-                dbStartOffset *= m_dbMMToFeet;
-                dbEndOffset *= m_dbMMToFeet;
+                dbSpacing *= CCommonFunc.sc_fMMToFeet;
+                dbStartOffset *= CCommonFunc.sc_fMMToFeet;
+                dbEndOffset *= CCommonFunc.sc_fMMToFeet;
             }
             if (null == listCurves || listCurves.Count == 0 || dbSpacing < m_dbTolerance)
             {

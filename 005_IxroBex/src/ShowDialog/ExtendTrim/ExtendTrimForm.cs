@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Windows.Forms;
 using Autodesk.Revit.UI;
 using CommonToolUnit;
+using IxroBex.CommonClasses;
 using LBControls;
 
 namespace IxroBex.ShowDialog.ExtendTrim
@@ -29,7 +30,7 @@ namespace IxroBex.ShowDialog.ExtendTrim
         public ExtendTrimData GetExtendTrimData()
         {
             ExtendTrimData data = new ExtendTrimData();
-            data.dToFaceLength = Convert.ToDouble(textBoxToFaceLength.Text) * 0.0032808398950131;
+            data.dToFaceLength = Convert.ToDouble(textBoxToFaceLength.Text) * CCommonFunc.sc_fMMToFeet;
             data.EFaceType = (EReferenceFaceType)comboBoxFaceType.SelectedIndex;
             return data;
         }

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Windows.Forms;
 using Autodesk.Revit.UI;
 using CommonToolUnit;
+using IxroBex.CommonClasses;
 using LBControls;
 using RevitMgr;
 
@@ -13,11 +14,6 @@ namespace IxroBex.ShowDialog.PilePlatform
     /// </summary>
     public partial class PilePlatformForm : Form
     {
-        /// <summary>
-        /// 毫米换算为英尺（1/304.8）
-        /// </summary>
-        private const double c_dMillimetersToFoot = 0.0032808398950131;
-
         private Dictionary<string, string> m_mapXMLConfigUIParam;
         private List<ComboBox> m_listBarTypeComboBox;
         private List<ComboBox> m_allComboBox;
@@ -52,7 +48,7 @@ namespace IxroBex.ShowDialog.PilePlatform
             mainRebarData.LayoutValue = Convert.ToDouble(textBoxMainLayoutValue.Text);
             if ("按间距" == szLayout)
             {
-                mainRebarData.LayoutValue *= c_dMillimetersToFoot;
+                mainRebarData.LayoutValue *= CCommonFunc.sc_fMMToFeet;
             }
             mainRebarData.TopLength = ToFeet(textBoxTopLength);
             mainRebarData.TopLevelLength = ToFeet(textBoxTopLevelLength);
@@ -132,7 +128,7 @@ namespace IxroBex.ShowDialog.PilePlatform
 
         private double ToFeet(TextBox textBox)
         {
-            return Convert.ToDouble(textBox.Text) * c_dMillimetersToFoot;
+            return Convert.ToDouble(textBox.Text) * CCommonFunc.sc_fMMToFeet;
         }
 
         private SingleMainRebarInfo GetSingleMainRebarInfo(ComboBox barType, TextBox length, TextBox botLength, TextBox botLevelLength)
