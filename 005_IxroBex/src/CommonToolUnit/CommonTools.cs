@@ -27,10 +27,6 @@ namespace CommonToolUnit
         /// 拟合圆弧、直线时点的容差
         /// </summary>
         private const double m_dbFitTolerance = 1e-4;
-        /// <summary>
-        /// Revit 的短曲线容差，取不到应用程序时使用
-        /// </summary>
-        private const double m_dbShortCurve = 0.0025602645572916664;
         #endregion
 
         #region 曲线的基本计算
@@ -2034,8 +2030,7 @@ namespace CommonToolUnit
         /// </summary>
         private static double ShortCurveTolerance()
         {
-            Autodesk.Revit.ApplicationServices.Application app = CRevitMgr.GetInstance.GetRvtApp();
-            return null == app ? m_dbShortCurve : app.ShortCurveTolerance;
+            return CRevitMgr.GetInstance.GetRvtApp().ShortCurveTolerance;
         }
         #endregion
     }
