@@ -20,14 +20,12 @@ namespace Autodesk.Windows
     public class RibbonTab
     {
         public string Id { get; set; }
-        public string Title { get; set; }
         public RibbonPanelCollection Panels { get; } = new RibbonPanelCollection();
     }
 
     public class RibbonPanelSource
     {
         public string Name { get; set; }
-        public string Title { get; set; }
         public RibbonItemCollection Items { get; } = new RibbonItemCollection();
     }
 
@@ -55,7 +53,7 @@ namespace Autodesk.Windows
 
     public class RibbonListButton : RibbonButton
     {
-        public enum RibbonListButtonSynchronizeOption { Automatic = 0, SynchronizeText = 1, SynchronizeImage = 2 }
+        public enum RibbonListButtonSynchronizeOption { Automatic = 0 }
         public bool IsSynchronizedWithCurrentItem { get; set; } = true;
         public RibbonListButtonSynchronizeOption SynchronizeOption { get; set; }
         public RibbonItemCollection Items { get; } = new RibbonItemCollection();

@@ -123,10 +123,7 @@ namespace Autodesk.Revit.DB
         public Element Element => m_elem;
         public StorageType StorageType { get; }
         public bool IsReadOnly => m_readOnly;
-        public bool HasValue => m_value != null;
         public double AsDouble() => m_value is double d ? d : 0;
-        public int AsInteger() => m_value is int i ? i : 0;
-        public string AsString() => m_value as string;
         public ElementId AsElementId() => m_value as ElementId ?? ElementId.InvalidElementId;
         bool Put(StorageType type, object v)
         {
@@ -165,13 +162,10 @@ namespace Autodesk.Revit.DB
 
     public class Color : APIObject
     {
-        public Color(byte red, byte green, byte blue) { Red = red; Green = green; Blue = blue; }
-        public byte Red { get; }
-        public byte Green { get; }
-        public byte Blue { get; }
+        public Color(byte red, byte green, byte blue) { }
     }
 
-    public enum GraphicsStyleType { Projection = 0, Cut = 1 }
+    public enum GraphicsStyleType { Projection = 0 }
 
     public class GraphicsStyle : Element
     {
@@ -193,10 +187,9 @@ namespace Autodesk.Revit.DB
         readonly Document m_doc;
         readonly Dictionary<GraphicsStyleType, GraphicsStyle> m_styles = new Dictionary<GraphicsStyleType, GraphicsStyle>();
         readonly Dictionary<GraphicsStyleType, int?> m_weights = new Dictionary<GraphicsStyleType, int?>();
-        internal Category(Document doc, ElementId id, string name, Category parent) { m_doc = doc; Id = id; Name = name; Parent = parent; }
+        internal Category(Document doc, ElementId id, string name) { m_doc = doc; Id = id; Name = name; }
         public ElementId Id { get; }
         public string Name { get; }
-        public Category Parent { get; }
         public CategoryNameMap SubCategories { get; } = new CategoryNameMap();
         public Color LineColor { get; set; } = new Color(0, 0, 0);
         public int? GetLineWeight(GraphicsStyleType graphicsStyleType) => m_weights.TryGetValue(graphicsStyleType, out int? w) ? w : 1;
@@ -222,14 +215,14 @@ namespace Autodesk.Revit.DB
         public Category get_Item(BuiltInCategory categoryId)
         {
             Category c = m_items.FirstOrDefault(x => x.Id.IntegerValue == (int)categoryId);
-            if (c == null) m_items.Add(c = new Category(m_doc, new ElementId(categoryId), categoryId.ToString().Substring(4), null));
+            if (c == null) m_items.Add(c = new Category(m_doc, new ElementId(categoryId), categoryId.ToString().Substring(4)));
             return c;
         }
         public Category NewSubcategory(Category parentCategory, string name)
         {
             m_doc.Modify();
             if (parentCategory.SubCategories.Contains(name)) throw new Exceptions.ArgumentException("The name is already in use.");
-            var c = new Category(m_doc, new ElementId(m_doc.m_nextId++), name, parentCategory);
+            var c = new Category(m_doc, new ElementId(m_doc.m_nextId++), name);
             parentCategory.SubCategories.m_items.Add(c);
             m_doc.Journal(() => parentCategory.SubCategories.m_items.Remove(c));
             return c;
@@ -439,7 +432,6 @@ namespace Autodesk.Revit.DB
         public IList<Element> ToElements() => this.ToList();
         public ICollection<ElementId> ToElementIds() => this.Select(e => e.Id).ToList();
         public Element FirstElement() => this.FirstOrDefault();
-        public ElementId FirstElementId() => FirstElement()?.Id ?? ElementId.InvalidElementId;
         public int GetElementCount() => this.Count();
         public FilteredElementIterator GetElementIterator() => new FilteredElementIterator(this.ToList());
         public void Dispose() { }

@@ -182,9 +182,9 @@ namespace Autodesk.Revit.DB
         }
     }
 
-    public enum ViewType { Undefined = 0, FloorPlan = 1, CeilingPlan = 2, Elevation = 3, ThreeD = 4, Schedule = 5, DraftingView = 10, Section = 117, Detail = 118 }
-    public enum ViewFamily { Invalid = 0, ThreeDimensional, Walkthrough, Schedule, Sheet, Legend, FloorPlan, CeilingPlan, StructuralPlan, Section, Elevation, Drafting, Detail }
-    public enum DisplayStyle { Undefined = -1, Wireframe = 1, HLR = 2, Shading = 3, ShadingWithEdges = 4, Rendering = 5, Realistic = 6 }
+    public enum ViewType { Undefined = 0, ThreeD = 4, Section = 117 }
+    public enum ViewFamily { Invalid = 0, ThreeDimensional, Section }
+    public enum DisplayStyle { Undefined = -1, Wireframe = 1, ShadingWithEdges = 4 }
 
     public class ViewFamilyType : ElementType
     {
@@ -230,7 +230,6 @@ namespace Autodesk.Revit.DB
 
     public class View3D : View
     {
-        ViewOrientation3D m_orient;
         internal static View3D Make(Document doc, ViewFamilyType type, string name)
         {
             var v = new View3D { Name = name, ViewType = ViewType.ThreeD, m_typeId = type.Id, Category = doc.Settings.Categories[BuiltInCategory.OST_Views], DisplayStyle = DisplayStyle.ShadingWithEdges };
@@ -243,10 +242,8 @@ namespace Autodesk.Revit.DB
                 throw new Exceptions.ArgumentException("viewFamilyTypeId is not a 3D view family type.");
             return document.Add(Make(document, t, "3D View " + document.m_nextId));
         }
-        public ViewOrientation3D GetOrientation() => m_orient;
         public void SetOrientation(ViewOrientation3D newViewOrientation3D)
         {
-            m_orient = newViewOrientation3D;
             ViewDirection = -newViewOrientation3D.ForwardDirection.Normalize();
             UpDirection = newViewOrientation3D.UpDirection.Normalize();
             RightDirection = UpDirection.CrossProduct(ViewDirection);
@@ -306,10 +303,8 @@ namespace Autodesk.Revit.DB
 
     public class DirectShape : Element
     {
-        public string ApplicationId { get; private set; }
-        public string ApplicationDataId { get; private set; }
         public static DirectShape CreateElement(Document document, ElementId categoryId, string appId, string appDataId) =>
-            document.Add(new DirectShape { Category = document.Settings.Categories[(BuiltInCategory)categoryId.IntegerValue], ApplicationId = appId, ApplicationDataId = appDataId });
+            document.Add(new DirectShape { Category = document.Settings.Categories[(BuiltInCategory)categoryId.IntegerValue] });
         public void SetShape(IList<GeometryObject> shape) { m_doc.Modify(); SetGeometry(shape); }
         public void SetName(string name) => Name = name;
     }
@@ -446,13 +441,12 @@ namespace Autodesk.Revit.Exceptions
 
 namespace Autodesk.Revit.Attributes
 {
-    public enum TransactionMode { Automatic = 0, Manual = 1, ReadOnly = 2 }
+    public enum TransactionMode { Manual = 1 }
 
     [AttributeUsage(AttributeTargets.Class)]
     public class TransactionAttribute : Attribute
     {
-        public TransactionAttribute(TransactionMode mode) { Mode = mode; }
-        public TransactionMode Mode { get; }
+        public TransactionAttribute(TransactionMode mode) { }
     }
 }
 

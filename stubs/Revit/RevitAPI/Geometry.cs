@@ -70,7 +70,6 @@ namespace Autodesk.Revit.DB
         public XYZ BasisZ { get => m_b[2]; set => m_b[2] = value; }
         public XYZ get_Basis(int dimension) => m_b[dimension];
         public void set_Basis(int dimension, XYZ basis) => m_b[dimension] = basis;
-        public bool IsIdentity => Origin.IsAlmostEqualTo(XYZ.Zero) && BasisX.IsAlmostEqualTo(XYZ.BasisX) && BasisY.IsAlmostEqualTo(XYZ.BasisY) && BasisZ.IsAlmostEqualTo(XYZ.BasisZ);
         public XYZ OfVector(XYZ v) => m_b[0] * v.X + m_b[1] * v.Y + m_b[2] * v.Z;
         public XYZ OfPoint(XYZ p) => Origin + OfVector(p);
         public Transform Multiply(Transform right) =>
@@ -127,7 +126,6 @@ namespace Autodesk.Revit.DB
         public XYZ XVec { get; }
         public XYZ YVec { get; }
         internal double Dist(XYZ p) => (p - Origin).DotProduct(Normal);
-        internal XYZ ProjectPoint(XYZ p) => p - Normal * Dist(p);
     }
 
     public class BoundingBoxXYZ : APIObject
@@ -384,7 +382,6 @@ namespace Autodesk.Revit.DB
             m_t0 = 0; m_t1 = m_par[n - 1];
         }
         public static HermiteSpline Create(IList<XYZ> controlPoints, bool periodic) => new HermiteSpline(controlPoints, null, periodic);
-        public IList<XYZ> ControlPoints => m_pts;
         int Seg(double t) { int i = 0; while (i < m_par.Count - 2 && t > m_par[i + 1]) i++; return i; }
         XYZ H(double t, int k)
         {
@@ -422,7 +419,6 @@ namespace Autodesk.Revit.DB
         public CurveLoop() { }
         public static CurveLoop Create(IList<Curve> curves) { var l = new CurveLoop(); foreach (Curve c in curves) l.Append(c); return l; }
         public void Append(Curve curve) => m_curves.Add(curve.Copy());
-        public int NumberOfCurves() => m_curves.Count;
         public bool IsOpen() => m_curves.Count == 0 || !m_curves[m_curves.Count - 1].GetEndPoint(1).IsAlmostEqualTo(m_curves[0].GetEndPoint(0), 1e-6);
         internal IList<XYZ> Points() => m_curves.SelectMany(c => c.Polyline(8).Take(c.Polyline(8).Count - 1)).ToList();
         /// <summary>Newell normal of the loop's points (zero when the loop bounds no area).</summary>

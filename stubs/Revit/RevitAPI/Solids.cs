@@ -14,7 +14,7 @@ namespace Autodesk.Revit.DB
         public ElementId ElementId { get; }
     }
 
-    public enum ViewDetailLevel { Undefined = 0, Coarse = 1, Medium = 2, Fine = 3 }
+    public enum ViewDetailLevel { Medium = 2, Fine = 3 }
 
     public class Options : APIObject
     {
@@ -66,7 +66,6 @@ namespace Autodesk.Revit.DB
         public Curve AsCurveFollowingFace(Face faceForDir) => faceForDir == m_faces[1] && faceForDir != m_faces[0] ? m_curve.CreateReversed() : m_curve.Copy();
         public XYZ Evaluate(double param) => m_curve.Evaluate(param, true);
         public Face GetFace(int index) => m_faces[index];
-        public double ApproximateLength => m_curve.Length;
     }
 
     /// <summary>A bounded face: a surface given by Eval(u,v), with edge loops running counter-clockwise about the outward normal.</summary>
@@ -85,7 +84,6 @@ namespace Autodesk.Revit.DB
         public abstract double Area { get; }
         public XYZ Evaluate(UV @params) => Eval(@params.U, @params.V);
         public XYZ ComputeNormal(UV point) => Normal(point.U, point.V);
-        public bool IsInside(UV point) => Inside(point);
         public IntersectionResult Project(XYZ point)
         {
             UV uv = Inv(point);
@@ -192,15 +190,13 @@ namespace Autodesk.Revit.DB
         });
     }
 
-    /// <summary>Part of a cylinder about Axis through Origin: u is the angle from the X direction, v the height along the axis.</summary>
+    /// <summary>Part of a cylinder about its axis: u is the angle from the X direction, v the height along the axis.</summary>
     public class CylindricalFace : Face
     {
         internal XYZ m_c, m_x, m_y, m_a;
         internal double m_r, m_u0, m_u1, m_h, m_sign;
         internal CylindricalFace(XYZ c, XYZ x, XYZ y, XYZ axis, double r, double u0, double u1, double h, double sign)
         { m_c = c; m_x = x; m_y = y; m_a = axis; m_r = r; m_u0 = Math.Min(u0, u1); m_u1 = Math.Max(u0, u1); m_h = h; m_sign = sign; }
-        public XYZ Axis => m_a;
-        public XYZ Origin => m_c;
         internal override XYZ Eval(double u, double v) => m_c + (m_x * Math.Cos(u) + m_y * Math.Sin(u)) * m_r + m_a * v;
         internal override XYZ Normal(double u, double v) => (m_x * Math.Cos(u) + m_y * Math.Sin(u)) * m_sign;
         double Dist(XYZ p) { XYZ w = p - m_c; return (w - m_a * w.DotProduct(m_a)).GetLength(); }
@@ -238,7 +234,6 @@ namespace Autodesk.Revit.DB
         internal List<Edge> m_edges = new List<Edge>();
         public FaceArray Faces => new FaceArray(m_faces);
         public EdgeArray Edges => new EdgeArray(m_edges);
-        public double SurfaceArea => m_faces.Sum(f => f.Area);
 
         /// <summary>Builds a solid from faces whose loops are curves running counter-clockwise about the outward normal;
         /// an edge is shared by the two faces that run along the same curve in opposite directions.</summary>
@@ -356,8 +351,8 @@ namespace Autodesk.Revit.DB
         public void Dispose() { }
     }
 
-    public enum TessellatedShapeBuilderTarget { AnyGeometry = 0, Solid = 1, Mesh = 2 }
-    public enum TessellatedShapeBuilderFallback { Abort = 0, Mesh = 1, Salvage = 2 }
+    public enum TessellatedShapeBuilderTarget { Solid = 1 }
+    public enum TessellatedShapeBuilderFallback { Abort = 0 }
 
     public class TessellatedShapeBuilderResult : IDisposable
     {
@@ -380,9 +375,9 @@ namespace Autodesk.Revit.DB
             // each face is a planar polygon; its normal follows the vertex order
             var objs = m_sets.Select(set => (GeometryObject)Solid.Build(set.Select(f =>
             {
-                XYZ n = CurveLoop.Create(Enumerable.Range(0, f.m_pts.Count).Select(i => (Curve)Line.CreateBound(f.m_pts[i], f.m_pts[(i + 1) % f.m_pts.Count])).ToList()).Newell().Normalize();
-                var pl = new Plane(n, f.m_pts[0]);
                 var loop = Enumerable.Range(0, f.m_pts.Count).Select(i => (Curve)Line.CreateBound(f.m_pts[i], f.m_pts[(i + 1) % f.m_pts.Count])).ToList();
+                XYZ n = CurveLoop.Create(loop).Newell().Normalize();
+                var pl = new Plane(n, f.m_pts[0]);
                 return new KeyValuePair<Face, List<List<Curve>>>(new PlanarFace(f.m_pts[0], pl.XVec, pl.YVec, n), new List<List<Curve>> { loop });
             }))).ToList();
             return new TessellatedShapeBuilderResult(objs);

@@ -5,11 +5,11 @@ using System.Linq;
 
 namespace Autodesk.Revit.DB.Structure
 {
-    public enum RebarStyle { Standard = 0, StirrupTie = 1 }
+    public enum RebarStyle { Standard = 0 }
     public enum RebarHookOrientation { Right = -1, Left = 1 }
-    public enum RebarConstraintType { FixedDistanceToHostFace = 0, ToCover = 1, ToOtherRebar = 2 }
-    public enum StructuralType { NonStructural = 0, Beam = 1, Brace = 2, Column = 3, Footing = 4, UnknownFraming = 5 }
-    public enum StructuralMaterialType { Undefined = 0, Steel = 1, Concrete = 2, PrecastConcrete = 3, Wood = 4, Other = 5, Aluminum = 6 }
+    public enum RebarConstraintType { ToCover = 1 }
+    public enum StructuralType { NonStructural = 0, Beam = 1 }
+    public enum StructuralMaterialType { Undefined = 0, Concrete = 2, Other = 5 }
 
     public class StructuralMaterialTypeFilter : ElementQuickFilter
     {
@@ -53,7 +53,7 @@ namespace Autodesk.Revit.DB.Structure
     public class RebarHostData
     {
         readonly Element m_host;
-        RebarCoverType m_common;
+        readonly RebarCoverType m_common;
         readonly Dictionary<int, RebarCoverType> m_faces = new Dictionary<int, RebarCoverType>();
         // a new host starts with the project's first cover type, as hosts start with the template's default cover
         RebarHostData(Element host) { m_host = host; m_common = host.Document?.m_elems.Values.OfType<RebarCoverType>().FirstOrDefault(); }
@@ -62,7 +62,6 @@ namespace Autodesk.Revit.DB.Structure
             host.m_geom.OfType<Solid>().Any() ? host.m_hostData ?? (host.m_hostData = new RebarHostData(host)) : null;
         public bool IsValidHost() => m_host.IsValidObject;
         public RebarCoverType GetCommonCoverType() => m_faces.Values.Any(c => c != m_common) ? null : m_common;
-        public void SetCommonCoverType(RebarCoverType coverType) { m_common = coverType; m_faces.Clear(); }
         public RebarCoverType GetCoverType(Reference face) => face != null && m_faces.TryGetValue(face.m_index, out RebarCoverType c) ? c : m_common;
         public void SetCoverType(Reference face, RebarCoverType coverType) => m_faces[face.m_index] = coverType;
     }
@@ -70,7 +69,6 @@ namespace Autodesk.Revit.DB.Structure
     /// <summary>A bar set: the curves (or shape box) it was made from, laid out along Normal by SetLayoutAsNumberWithSpacing.</summary>
     public class Rebar : Element
     {
-        RebarBarType m_bar;
         Element m_host;
         List<Curve> m_curves;
         XYZ m_normal;
@@ -80,13 +78,13 @@ namespace Autodesk.Revit.DB.Structure
         XYZ m_o, m_x, m_y;
         int m_n = 1;
         double m_spacing;
-        bool m_normalSide = true, m_first = true, m_last = true;
+        bool m_normalSide = true;
         readonly HashSet<int> m_unobscured = new HashSet<int>(), m_solid = new HashSet<int>();
 
         static Rebar Make(Document doc, RebarBarType barType, Element host)
         {
             if (barType == null || host == null) throw new System.ArgumentNullException(barType == null ? "barType" : "host");
-            var r = new Rebar { m_bar = barType, m_host = host, m_typeId = barType.Id, Category = doc.Settings.Categories[BuiltInCategory.OST_Rebar] };
+            var r = new Rebar { m_host = host, m_typeId = barType.Id, Category = doc.Settings.Categories[BuiltInCategory.OST_Rebar] };
             r.m_dependsOn.Add(host.Id);
             return r;
         }
@@ -147,12 +145,10 @@ namespace Autodesk.Revit.DB.Structure
         }
         public void SetLayoutAsNumberWithSpacing(int numberOfBarPositions, double spacing, bool barsOnNormalSide, bool includeFirstBar, bool includeLastBar)
         {
-            var old = new object[] { m_n, m_spacing, m_normalSide, m_first, m_last };
-            Change(() => { m_n = (int)old[0]; m_spacing = (double)old[1]; m_normalSide = (bool)old[2]; m_first = (bool)old[3]; m_last = (bool)old[4]; });
-            m_n = numberOfBarPositions; m_spacing = spacing; m_normalSide = barsOnNormalSide; m_first = includeFirstBar; m_last = includeLastBar;
+            var old = new object[] { m_n, m_spacing, m_normalSide };
+            Change(() => { m_n = (int)old[0]; m_spacing = (double)old[1]; m_normalSide = (bool)old[2]; });
+            m_n = numberOfBarPositions; m_spacing = spacing; m_normalSide = barsOnNormalSide;
         }
-        public bool DoesIncludeFirstBar() => m_first;
-        public bool DoesIncludeLastBar() => m_last;
         /// <summary>Where bar i lies relative to the first one: i spacings along (or against) Normal.</summary>
         public Transform GetBarPositionTransform(int barPositionIndex) =>
             Transform.CreateTranslation(m_normal * ((m_normalSide ? 1 : -1) * m_spacing * barPositionIndex));

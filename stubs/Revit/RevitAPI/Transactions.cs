@@ -5,8 +5,8 @@ using System.Linq;
 
 namespace Autodesk.Revit.DB
 {
-    public enum TransactionStatus { Uninitialized = 0, Started = 1, RolledBack = 2, Committed = 3, Pending = 4, Error = 5, Proceed = 6 }
-    public enum FailureProcessingResult { Continue = 0, ProceedWithRollBack = 1, ProceedWithCommit = 2, WaitForUserInput = 3 }
+    public enum TransactionStatus { Uninitialized = 0, Started = 1, RolledBack = 2, Committed = 3 }
+    public enum FailureProcessingResult { Continue = 0, ProceedWithRollBack = 1, ProceedWithCommit = 2 }
 
     public class GuidEnum
     {
@@ -22,10 +22,8 @@ namespace Autodesk.Revit.DB
     public class FailureMessageAccessor : IDisposable
     {
         readonly FailureDefinitionId m_id;
-        internal FailureMessageAccessor(FailureDefinitionId id, string text) { m_id = id; Description = text; }
-        internal string Description { get; }
+        internal FailureMessageAccessor(FailureDefinitionId id) { m_id = id; }
         public FailureDefinitionId GetFailureDefinitionId() => m_id;
-        public string GetDescriptionText() => Description;
         public void Dispose() { }
     }
 
@@ -34,7 +32,6 @@ namespace Autodesk.Revit.DB
         readonly Document m_doc;
         readonly string m_name;
         internal FailuresAccessor(Document doc, string name) { m_doc = doc; m_name = name; }
-        public Document GetDocument() => m_doc;
         public string GetTransactionName() => m_name;
         public IList<FailureMessageAccessor> GetFailureMessages() => m_doc.m_failures.ToList();
         public void DeleteWarning(FailureMessageAccessor failure) => m_doc.m_failures.Remove(failure);
@@ -57,7 +54,6 @@ namespace Autodesk.Revit.DB
     {
         internal IFailuresPreprocessor m_pre;
         public FailureHandlingOptions SetFailuresPreprocessor(IFailuresPreprocessor preprocessor) { m_pre = preprocessor; return this; }
-        public IFailuresPreprocessor GetFailuresPreprocessor() => m_pre;
         public void Dispose() { }
     }
 
@@ -73,8 +69,6 @@ namespace Autodesk.Revit.DB
         public Transaction(Document document) : this(document, "") { }
         public string GetName() => m_name;
         public TransactionStatus GetStatus() => m_status;
-        public bool HasStarted() => m_status != TransactionStatus.Uninitialized;
-        public bool HasEnded() => m_status == TransactionStatus.Committed || m_status == TransactionStatus.RolledBack;
         public FailureHandlingOptions GetFailureHandlingOptions() => m_options;
         public void SetFailureHandlingOptions(FailureHandlingOptions options) => m_options = options;
         public TransactionStatus Start()
@@ -134,7 +128,6 @@ namespace Autodesk.Revit.DB
             return m_status = keep ? TransactionStatus.Committed : TransactionStatus.RolledBack;
         }
         public TransactionStatus Commit() => End(true);
-        public TransactionStatus Assimilate() => End(true);
         public TransactionStatus RollBack() => End(false);
         public void Dispose()
         {

@@ -7,7 +7,7 @@ using Autodesk.Revit.UI.Selection;
 
 namespace Autodesk.Revit.UI
 {
-    public enum Result { Failed = -1, Succeeded = 0, Cancelled = 1 }
+    public enum Result { Failed = -1, Succeeded = 0 }
 
     public interface IExternalCommand
     {
@@ -62,8 +62,8 @@ namespace Autodesk.Revit.UI
         public void RefreshActiveView() { }
     }
 
-    public enum TaskDialogResult { None = 0, Ok = 1, Cancel = 2, Retry = 4, Yes = 6, No = 7, Close = 8, CommandLink1 = 1001, CommandLink2 = 1002, CommandLink3 = 1003, CommandLink4 = 1004 }
-    public enum TaskDialogCommandLinkId { CommandLink1 = 1001, CommandLink2 = 1002, CommandLink3 = 1003, CommandLink4 = 1004 }
+    public enum TaskDialogResult { Close = 8, CommandLink1 = 1001, CommandLink2 = 1002 }
+    public enum TaskDialogCommandLinkId { CommandLink1 = 1001, CommandLink2 = 1002 }
 
     /// <summary>Writes the dialog to the console and answers as a user pressing the default button (the first
     /// command link, else Close), unless an answer was queued.</summary>
@@ -109,9 +109,7 @@ namespace Autodesk.Revit.UI
 
     public class PushButtonData : ButtonData
     {
-        public PushButtonData(string name, string text, string assemblyName, string className) : base(name, text) { AssemblyName = assemblyName; ClassName = className; }
-        public string AssemblyName { get; set; }
-        public string ClassName { get; set; }
+        public PushButtonData(string name, string text, string assemblyName, string className) : base(name, text) { }
     }
 
     public class SplitButtonData : RibbonItemData
@@ -124,7 +122,6 @@ namespace Autodesk.Revit.UI
         readonly Autodesk.Windows.RibbonItem m_item;
         internal RibbonItem(Autodesk.Windows.RibbonItem item, RibbonItemData data) { m_item = item; Name = data.Name; item.Id = data.Name; item.Text = data.Text; ToolTip = data.ToolTip; }
         public string Name { get; }
-        public string ItemText { get => m_item.Text; set => m_item.Text = value; }
         public string ToolTip { get; set; }
         public bool Visible { get => m_item.IsVisible; set => m_item.IsVisible = value; }
         public bool Enabled { get => m_item.IsEnabled; set => m_item.IsEnabled = value; }
@@ -139,10 +136,7 @@ namespace Autodesk.Revit.UI
 
     public class PushButton : RibbonButton
     {
-        internal PushButton(Autodesk.Windows.RibbonItem item, PushButtonData data) : base(item, data) { AssemblyName = data?.AssemblyName; ClassName = data?.ClassName; }
-        internal PushButton(Autodesk.Windows.RibbonItem item, SplitButtonData data) : base(item, data) { }
-        public string AssemblyName { get; }
-        public string ClassName { get; }
+        internal PushButton(Autodesk.Windows.RibbonItem item, RibbonItemData data) : base(item, data) { }
     }
 
     public class SplitButton : PushButton
@@ -187,13 +181,13 @@ namespace Autodesk.Revit.UI
         public void CreateRibbonTab(string tabName)
         {
             if (Tab(tabName) != null) throw new Exceptions.ArgumentException("Tab " + tabName + " already exists.");
-            Autodesk.Windows.ComponentManager.Ribbon.Tabs.Add(new Autodesk.Windows.RibbonTab { Id = tabName, Title = tabName });
+            Autodesk.Windows.ComponentManager.Ribbon.Tabs.Add(new Autodesk.Windows.RibbonTab { Id = tabName });
         }
         public RibbonPanel CreateRibbonPanel(string tabName, string panelName)
         {
             var tab = Tab(tabName) ?? throw new Exceptions.ArgumentException("Tab " + tabName + " does not exist.");
             if (tab.Panels.Any(p => p.Source.Name == panelName)) throw new Exceptions.ArgumentException("Panel " + panelName + " already exists.");
-            var panel = new Autodesk.Windows.RibbonPanel { Source = new Autodesk.Windows.RibbonPanelSource { Name = panelName, Title = panelName } };
+            var panel = new Autodesk.Windows.RibbonPanel { Source = new Autodesk.Windows.RibbonPanelSource { Name = panelName } };
             tab.Panels.Add(panel);
             return new RibbonPanel(panel);
         }
@@ -208,7 +202,7 @@ namespace Autodesk.Revit.UI.Events
 
 namespace Autodesk.Revit.UI.Selection
 {
-    public enum ObjectType { Nothing = 0, Element = 1, PointOnElement = 2, Edge = 3, Face = 4, LinkedElement = 5, Subelement = 6 }
+    public enum ObjectType { Element = 1, Edge = 3, Face = 4 }
 
     public interface ISelectionFilter
     {
