@@ -11,7 +11,5 @@ void Logout(void) { }
 void CheckUpdate4App(int bCheckByManual) { }
 int ShowChangeAccountDlg(void) { return 0; }
 int OpenHyperLink(int nLinkType) { return 0; }
-void SetLubanNetProcessMainWnd(void *hWnd) { }
 void MP_SetLubanNetProcessMainWnd(void *hWnd) { }
 int OnAccBarCustomMsg(void *wparam, void *lparam) { return 0; }
-void *CreateHideWndForRevit(void *hWnd) { return 0; }
