@@ -17,8 +17,6 @@ namespace Tests
         readonly FamilyInstance m_slab;
         readonly Rebar m_short, m_long, m_arcIn, m_arcOut, m_hoop;
 
-        static XYZ P(double x, double y, double z) => new XYZ(Mm(x), Mm(y), Mm(z));
-
         /// <summary>
         /// A slab x, y in [0, 6000], z in [0, 200] placed at (3000, 3000, 0), and bars in it (mm):
         /// a set of 3 straight 12 mm bars 500 -> 5000 at y = 1000 (spacing 200 along +Y, start hook 90°),

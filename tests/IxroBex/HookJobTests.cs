@@ -32,8 +32,6 @@ namespace Tests
             return doc.AddHost(BuiltInCategory.OST_StructuralFraming, solid, Line.CreateBound(P(0, 0, 300), P(X, 0, 300)));
         }
 
-        static XYZ P(double x, double y, double z) => new XYZ(Mm(x), Mm(y), Mm(z));
-
         static IEnumerable<GeometryObject> Symbol(Element host) =>
             host.get_Geometry(new Options { ComputeReferences = true }).OfType<GeometryInstance>().Single().GetSymbolGeometry();
 

@@ -80,6 +80,9 @@ namespace Tests
         /// <summary>Millimetres in feet, Revit's internal length unit.</summary>
         public static double Mm(double mm) => mm / 304.8;
 
+        /// <summary>A point in millimetres.</summary>
+        public static XYZ P(double x, double y, double z) => new XYZ(Mm(x), Mm(y), Mm(z));
+
         /// <summary>
         /// One command of the ribbon as CRebarExecute.Run does it after its licence check: the same steps
         /// in the same order, on CRebarExecute.GetInstance and its private methods.

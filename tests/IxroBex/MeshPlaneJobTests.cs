@@ -65,8 +65,6 @@ namespace Tests
             return Shape(new[] { curves[0].GetEndPoint(0) }.Concat(curves.Select(c => c.GetEndPoint(1))));
         }
 
-        static XYZ P(double x, double y, double z) => new XYZ(Mm(x), Mm(y), Mm(z));
-
         void AssertBars(string barType, IEnumerable<IEnumerable<XYZ>> expected, IEnumerable<Rebar> bars)
         {
             Assert.All(bars, b => Assert.Equal(barType, Doc.GetElement(b.GetTypeId()).Name));

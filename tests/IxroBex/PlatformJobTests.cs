@@ -30,8 +30,6 @@ namespace Tests
         static FamilyInstance Cap(double x0, double y0, double z0) =>
             Prism(BuiltInCategory.OST_StructuralFoundation, z0, x0, y0, x0 + 2000, y0, x0 + 2000, y0 + 1500, x0, y0 + 1500);
 
-        static XYZ P(double x, double y, double z) => new XYZ(Mm(x), Mm(y), Mm(z));
-
         /// <summary>The bottom edge of the host that runs along dir (the bottom face's loop runs clockwise seen from above).</summary>
         static Reference BottomEdge(FamilyInstance host, XYZ dir) => host.get_Geometry(new Options()).OfType<GeometryInstance>().Single()
             .GetSymbolGeometry().OfType<Solid>().Single().Edges.Cast<Edge>().First(e =>

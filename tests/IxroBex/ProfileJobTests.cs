@@ -16,9 +16,6 @@ namespace Tests
     /// <summary>剖面布筋: bars along a host, one on each point laid out on the profile lines drawn on a section of it.</summary>
     public class ProfileJobTests
     {
-        /// <summary>A point in millimetres.</summary>
-        internal static XYZ P(double x, double y, double z) => new XYZ(Mm(x), Mm(y), Mm(z));
-
         /// <summary>A new project with a box x 0..3000, y -half..half, z -300..300: a beam along its axis (0,0,0)-(3000,0,0),
         /// or a foundation placed at the origin (no location curve).</summary>
         internal static FamilyInstance Box(double half, bool beam)
