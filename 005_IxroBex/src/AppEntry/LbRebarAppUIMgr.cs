@@ -45,11 +45,6 @@ namespace IxroBex.AppEntry
 
         public void SetRibbonItemStateByFunctionType(FunctionType eFunc)
         {
-            // 没有Revit界面时不处理
-            if (null == Autodesk.Windows.ComponentManager.Ribbon)
-            {
-                return;
-            }
             IList<string> listEnabled = GetEnabledPanels(eFunc);
             foreach (string strPanel in s_arrRebarPanels)
             {
