@@ -144,8 +144,6 @@ namespace Autodesk.Revit.DB
     {
         readonly List<Parameter> m_items;
         internal ParameterSet(IEnumerable<Parameter> items) { m_items = items.ToList(); }
-        public int Size => m_items.Count;
-        public bool IsEmpty => m_items.Count == 0;
         public ParameterSetIterator ForwardIterator() => new ParameterSetIterator(m_items);
         public IEnumerator GetEnumerator() => m_items.GetEnumerator();
     }
@@ -176,8 +174,6 @@ namespace Autodesk.Revit.DB
     public class CategoryNameMap : APIObject, IEnumerable
     {
         internal readonly List<Category> m_items = new List<Category>();
-        public int Size => m_items.Count;
-        public bool IsEmpty => m_items.Count == 0;
         public bool Contains(string key) => m_items.Any(c => c.Name == key);
         public IEnumerator GetEnumerator() => m_items.ToList().GetEnumerator();
     }

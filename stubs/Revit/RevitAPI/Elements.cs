@@ -36,15 +36,7 @@ namespace Autodesk.Revit.DB
         VIEWER_VOLUME_OF_INTEREST_CROP = -1005165, Z_JUSTIFICATION = -1001220,
     }
 
-    public class ElementSet : APIObject, IEnumerable
-    {
-        readonly List<Element> m_items = new List<Element>();
-        public ElementSet() { }
-        public bool Insert(Element element) { if (m_items.Contains(element)) return false; m_items.Add(element); return true; }
-        public int Size => m_items.Count;
-        public bool IsEmpty => m_items.Count == 0;
-        public IEnumerator GetEnumerator() => m_items.GetEnumerator();
-    }
+    public class ElementSet : APIObject { }
 
     public class Location : APIObject { }
     public class LocationPoint : Location { public XYZ Point { get; internal set; } }
@@ -134,8 +126,6 @@ namespace Autodesk.Revit.DB
         readonly List<ModelCurve> m_items = new List<ModelCurve>();
         public ModelCurveArray() { }
         public void Append(ModelCurve item) => m_items.Add(item);
-        public int Size => m_items.Count;
-        public bool IsEmpty => m_items.Count == 0;
         [System.Runtime.CompilerServices.IndexerName("Item")]
         public ModelCurve this[int index] => m_items[index];
         public IEnumerator GetEnumerator() => m_items.GetEnumerator();

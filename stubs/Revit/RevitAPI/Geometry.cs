@@ -158,9 +158,8 @@ namespace Autodesk.Revit.DB
         internal readonly List<IntersectionResult> m_items = new List<IntersectionResult>();
         public IntersectionResultArray() { }
         public int Size => m_items.Count;
-        public bool IsEmpty => m_items.Count == 0;
         [System.Runtime.CompilerServices.IndexerName("Item")]
-        public IntersectionResult this[int index] { get => m_items[index]; set => m_items[index] = value; }
+        public IntersectionResult this[int index] => m_items[index];
         public void Append(IntersectionResult item) => m_items.Add(item);
         public IEnumerator GetEnumerator() => m_items.GetEnumerator();
     }

@@ -26,8 +26,6 @@ namespace Autodesk.Revit.DB
     {
         internal readonly List<Edge> m_items;
         internal EdgeArray(IEnumerable<Edge> items) { m_items = items.ToList(); }
-        public int Size => m_items.Count;
-        public bool IsEmpty => m_items.Count == 0;
         [System.Runtime.CompilerServices.IndexerName("Item")]
         public Edge this[int index] => m_items[index];
         public IEnumerator GetEnumerator() => m_items.GetEnumerator();
@@ -50,7 +48,6 @@ namespace Autodesk.Revit.DB
         internal readonly List<Face> m_items;
         internal FaceArray(IEnumerable<Face> items) { m_items = items.ToList(); }
         public int Size => m_items.Count;
-        public bool IsEmpty => m_items.Count == 0;
         [System.Runtime.CompilerServices.IndexerName("Item")]
         public Face this[int index] => m_items[index];
         public IEnumerator GetEnumerator() => m_items.GetEnumerator();
