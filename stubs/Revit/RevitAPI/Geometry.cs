@@ -311,8 +311,6 @@ namespace Autodesk.Revit.DB
         public XYZ Center => m_c;
         public double Radius => m_r;
         public XYZ Normal => m_x.CrossProduct(m_y);
-        public XYZ XDirection => m_x;
-        public XYZ YDirection => m_y;
         public override double Length => m_r * (m_bound ? Math.Abs(m_t1 - m_t0) : 2 * Math.PI);
         public override void MakeUnbound() { m_bound = false; m_t0 = 0; m_t1 = 2 * Math.PI; }
         internal override XYZ P(double t) => m_c + (m_x * Math.Cos(t) + m_y * Math.Sin(t)) * m_r;

@@ -67,7 +67,6 @@ namespace Autodesk.Revit.DB
         FailureHandlingOptions m_options = new FailureHandlingOptions();
         public Transaction(Document document, string name) { m_doc = document; m_name = name; }
         public Transaction(Document document) : this(document, "") { }
-        public string GetName() => m_name;
         public TransactionStatus GetStatus() => m_status;
         public FailureHandlingOptions GetFailureHandlingOptions() => m_options;
         public void SetFailureHandlingOptions(FailureHandlingOptions options) => m_options = options;

@@ -101,10 +101,9 @@ namespace Autodesk.Revit.UI
     public abstract class ButtonData : RibbonItemData
     {
         protected ButtonData(string name, string text) : base(name, text) { }
-        // object fields: the class must load where WPF (PresentationCore) is absent, as under Mono
-        object m_large, m_image;
+        // an object field: the class must load where WPF (PresentationCore) is absent, as under Mono
+        object m_large;
         public System.Windows.Media.ImageSource LargeImage { get => (System.Windows.Media.ImageSource)m_large; set => m_large = value; }
-        public System.Windows.Media.ImageSource Image { get => (System.Windows.Media.ImageSource)m_image; set => m_image = value; }
     }
 
     public class PushButtonData : ButtonData
