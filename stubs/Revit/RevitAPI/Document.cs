@@ -136,8 +136,6 @@ namespace Autodesk.Revit.DB
         }
         public bool Set(double value) => Put(StorageType.Double, value);
         public bool Set(int value) => Put(StorageType.Integer, value);
-        public bool Set(string value) => Put(StorageType.String, value);
-        public bool Set(ElementId value) => Put(StorageType.ElementId, value);
     }
 
     public class ParameterSet : APIObject, IEnumerable
@@ -382,7 +380,6 @@ namespace Autodesk.Revit.DB
     {
         readonly int m_cat;
         public ElementCategoryFilter(BuiltInCategory category) { m_cat = (int)category; }
-        public ElementCategoryFilter(ElementId categoryId) { m_cat = categoryId.IntegerValue; }
         internal override bool Pass(Element e) => e.Category != null && e.Category.Id.IntegerValue == m_cat;
     }
 
@@ -396,13 +393,11 @@ namespace Autodesk.Revit.DB
     public class LogicalAndFilter : ElementLogicalFilter
     {
         public LogicalAndFilter(ElementFilter filter1, ElementFilter filter2) : base(new[] { filter1, filter2 }) { }
-        public LogicalAndFilter(IList<ElementFilter> filters) : base(filters) { }
         internal override bool Pass(Element e) => m_filters.All(f => f.Pass(e));
     }
 
     public class LogicalOrFilter : ElementLogicalFilter
     {
-        public LogicalOrFilter(ElementFilter filter1, ElementFilter filter2) : base(new[] { filter1, filter2 }) { }
         public LogicalOrFilter(IList<ElementFilter> filters) : base(filters) { }
         internal override bool Pass(Element e) => m_filters.Any(f => f.Pass(e));
     }

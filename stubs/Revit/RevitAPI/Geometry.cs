@@ -51,7 +51,6 @@ namespace Autodesk.Revit.DB
 
     public class UV
     {
-        public UV() { }
         public UV(double u, double v) { U = u; V = v; }
         public double U { get; }
         public double V { get; }

@@ -66,7 +66,6 @@ namespace Autodesk.Revit.DB
         int m_mark;
         FailureHandlingOptions m_options = new FailureHandlingOptions();
         public Transaction(Document document, string name) { m_doc = document; m_name = name; }
-        public Transaction(Document document) : this(document, "") { }
         public TransactionStatus GetStatus() => m_status;
         public FailureHandlingOptions GetFailureHandlingOptions() => m_options;
         public void SetFailureHandlingOptions(FailureHandlingOptions options) => m_options = options;
@@ -108,7 +107,6 @@ namespace Autodesk.Revit.DB
         TransactionStatus m_status = TransactionStatus.Uninitialized;
         int m_mark;
         public TransactionGroup(Document document, string name) { m_doc = document; }
-        public TransactionGroup(Document document) : this(document, "") { }
         public TransactionStatus GetStatus() => m_status;
         public TransactionStatus Start()
         {
