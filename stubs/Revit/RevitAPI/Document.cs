@@ -120,7 +120,6 @@ namespace Autodesk.Revit.DB
         internal Parameter(Element e, InternalDefinition def, StorageType type, object value) { m_elem = e; m_def = def; StorageType = type; m_value = value; }
         internal static StorageType TypeOf(object v) => v is double ? StorageType.Double : v is int ? StorageType.Integer : v is string ? StorageType.String : v is ElementId ? StorageType.ElementId : StorageType.None;
         public Definition Definition => m_def;
-        public Element Element => m_elem;
         public StorageType StorageType { get; }
         public bool IsReadOnly => m_readOnly;
         public double AsDouble() => m_value is double d ? d : 0;
