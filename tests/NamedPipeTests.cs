@@ -61,5 +61,31 @@ namespace Tests
             }
             Directory.Delete(folder, true);
         }
+
+        [Fact]
+        public void AClientThatClosesItsEndWithoutAReplyGivesTheFailureValue()
+        {
+            // A copy of ObraRen.dll whose "client" only hands on the pipe name; this test then connects
+            // to the pipe itself, reads each request and closes its end without replying.
+            string folder = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString());
+            Directory.CreateDirectory(folder);
+            File.Copy(typeof(LubanNetNamedPileServer).Assembly.Location, Path.Combine(folder, "ObraRen.dll"));
+            string client = Path.Combine(folder, "SyraVioClientForSteel.exe");
+            File.WriteAllText(client, "#!/bin/sh\necho \"$1\" > \"$0.pipe\"\n");
+            Process.Start("chmod", "+x \"" + client + "\"").WaitForExit();
+            Type type = Assembly.LoadFile(Path.Combine(folder, "ObraRen.dll")).GetType(typeof(LubanNetNamedPileServer).FullName);
+            var started = System.Threading.Tasks.Task.Run(() => type.GetMethod("GetInstance").Invoke(null, null));
+            while (!File.Exists(client + ".pipe") || File.ReadAllText(client + ".pipe").Trim() == "") System.Threading.Thread.Sleep(50);
+            var pipe = new System.IO.Pipes.NamedPipeClientStream(".", File.ReadAllText(client + ".pipe").Trim());
+            pipe.Connect(10000);
+            object server = started.Result;
+
+            var reader = System.Threading.Tasks.Task.Run(() => { new StreamReader(pipe).ReadLine(); pipe.Dispose(); });
+            object[] args = { "a.rvt" };
+            Assert.False((bool)type.GetMethod("GetLbimFile").Invoke(server, args));
+            Assert.Equal("a.rvt", args[0]);
+            reader.Wait();
+            Directory.Delete(folder, true);
+        }
     }
 }

@@ -63,6 +63,13 @@ namespace SyraVioClient
         [DllImport("user32.dll", CharSet =CharSet.Auto)]
         static extern IntPtr GetWindowLong( IntPtr hWnd, int nIndex); 
 
+        // 64位进程中窗口过程是64位指针, 须用 GetWindowLongPtr/SetWindowLongPtr
+        [DllImport("user32.dll", EntryPoint = "SetWindowLongPtr", CharSet = CharSet.Auto)]
+        static extern IntPtr ChangeWindowdProcPtr(IntPtr hWnd, int nIndex, WNDPROC dwNewLong);
+
+        [DllImport("user32.dll", CharSet = CharSet.Auto)]
+        static extern IntPtr GetWindowLongPtr(IntPtr hWnd, int nIndex);
+
         [DllImport("user32.dll")]
         private static extern int SetWindowLong(IntPtr hWnd, int nIndex, int dwNewLong);
 
@@ -142,8 +149,8 @@ namespace SyraVioClient
 
             //安装窗口处理函数
             m_pNewProc = new WNDPROC(HideWndProc);
-           m_funOldProc = GetWindowLong(m_handleHideWnd, GWL_WNDPROC);
-           ChangeWindowdProc(m_handleHideWnd, GWL_WNDPROC, m_pNewProc);
+           m_funOldProc = IntPtr.Size == 8 ? GetWindowLongPtr(m_handleHideWnd, GWL_WNDPROC) : GetWindowLong(m_handleHideWnd, GWL_WNDPROC);
+           if (IntPtr.Size == 8) ChangeWindowdProcPtr(m_handleHideWnd, GWL_WNDPROC, m_pNewProc); else ChangeWindowdProc(m_handleHideWnd, GWL_WNDPROC, m_pNewProc);
 
             //初始化用户账号信息
             m_UserInfo = new Lb_UserInfo();
@@ -239,8 +246,8 @@ namespace SyraVioClient
             m_UserInfo.strVipServiceDetail = "";
             m_UserInfo.strCorpServiceDetail = "";
 
-            char[] szInput = new char[nCount];
-            Marshal.Copy( wparam, szInput, 0, nCount);
+            char[] szInput = new char[nCount / sizeof(char)]; // lparam 是字节数, 每个字符两字节
+            Marshal.Copy( wparam, szInput, 0, szInput.Length);
             string strMsg = new string(szInput);
             StrToLbUserInfo(strMsg);
         }

@@ -501,12 +501,12 @@ namespace ObraRen
             try
             {
                 NamedPipeWriteInServer(strOutput);
-                return NamedPipeReadInServer();
+                return NamedPipeReadInServer() ?? "null";
             }
             catch (Exception)
             {
-                // Any write or read failure becomes the text "null", which every "1" check treats
-                // as failure; GetLBUserInfo then deserializes it to a null object.
+                // A closed pipe (no reply line) and any write or read failure become the text "null",
+                // which every "1" check treats as failure; GetLBUserInfo then deserializes it to a null object.
                 return "null";
             }
         }

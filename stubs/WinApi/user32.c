@@ -12,6 +12,8 @@ int IsWindow(HWND hWnd) { return 0; }
 HWND SetParent(HWND child, HWND parent) { return 0; }
 intptr_t GetWindowLong(HWND hWnd, int index) { return 0; }
 intptr_t SetWindowLong(HWND hWnd, int index, intptr_t value) { return 0; }
+intptr_t GetWindowLongPtr(HWND hWnd, int index) { return 0; }
+intptr_t SetWindowLongPtr(HWND hWnd, int index, intptr_t value) { return 0; }
 intptr_t CallWindowProc(void *proc, HWND hWnd, int msg, intptr_t wparam, intptr_t lparam) { return 0; }
 int ShowWindow(HWND hWnd, unsigned int cmd) { return 0; }
 void SwitchToThisWindow(HWND hWnd, int altTab) { }
