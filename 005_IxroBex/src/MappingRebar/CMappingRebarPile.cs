@@ -908,7 +908,7 @@ namespace IxroBex.MappingRebar
      
                 // 计算间距分布数量
                 int iLayout = (int)(dDistance / m_BracedRebarData.DistriuteSpacing + 1e-9);
-                if (iLayout > 0)
+                if (null != rebar && iLayout > 0)
                 {
                     // The count is iLayout + 1 so that both end positions are included. The arrays
                     // are set with the vertical plane of each bar.
@@ -1328,8 +1328,9 @@ namespace IxroBex.MappingRebar
             // 综合条件  类型 与结构
             LogicalAndFilter filter = new LogicalAndFilter(filterCategory, filterStrcFilter);
 
-            // Picking runs inside a transaction that is always committed. Cancelling the pick
-            // leaves the host null, and this method then returns false.
+            // Picking runs inside a transaction that is always committed. The last run's host is
+            // dropped first, so a cancelled or failed pick leaves it null and this method returns false.
+            m_hostObject = null;
             CRevitMgr.GetInstance.StartTransaction();
             try
             {
