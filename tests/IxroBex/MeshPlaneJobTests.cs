@@ -145,10 +145,12 @@ namespace Tests
         public void AHarmlessMistakeEndsTheCommandWithNothingCreated()
         {
             Reference top = Top.Reference, edge = TopEdge(0, 0, 3000, 0).Reference;
-            // the dialog: an empty value and a spacing under one bar diameter are refused and it stays open; then cancelled
+            // the dialog: an empty value, a spacing under one bar diameter and a spacing list with an empty entry (a trailing
+            // comma, a count with no spacing) are refused and it stays open; then cancelled
             Action<RebarMeshPlaneForm> refused = f =>
             {
-                foreach (var value in new[] { new[] { "textBox_VStartFrom", "", "50" }, new[] { "textBox_HLayValue", "10", "200" } })
+                foreach (var value in new[] { new[] { "textBox_VStartFrom", "", "50" }, new[] { "textBox_HLayValue", "10", "200" },
+                    new[] { "textBox_HLayValue", "200,", "200" }, new[] { "textBox_VLayValue", "3*", "200" } })
                 {
                     f.Find<LBTextBox>(value[0]).Text = value[1];
                     f.Find<Button>("Ok_button").PerformClick();
@@ -170,6 +172,30 @@ namespace Tests
             mistake(Answer<RebarMeshPlaneForm>(), new[] { edge });          // an edge for the face, then Esc
             mistake(Answer<RebarMeshPlaneForm>(), new[] { top });           // Esc at the horizontal edge
             mistake(Answer<RebarMeshPlaneForm>(), new[] { top, top });      // a face for the edge, then Esc
+        }
+
+        [Fact]
+        public void WithNoBarTypeInTheModelOkIsRefusedByCountAndBySpacing()
+        {
+            using (Transaction t = new Transaction(Doc, "no bar types"))
+            {
+                t.Start();
+                foreach (ElementId id in new FilteredElementCollector(Doc).OfClass(typeof(RebarBarType)).ToElementIds()) Doc.Delete(id);
+                t.Commit();
+            }
+            DialogAnswer<RebarMeshPlaneForm> dialog = Answer<RebarMeshPlaneForm>(f =>
+            {
+                foreach (string layType in new[] { "按间距", "按数量" })
+                {
+                    f.Find<ComboBox>("comboBox_HLayType").Text = f.Find<ComboBox>("comboBox_VLayType").Text = layType;
+                    f.Find<LBTextBox>("textBox_HLayValue").Text = f.Find<LBTextBox>("textBox_VLayValue").Text = "5";
+                    f.Find<Button>("Ok_button").PerformClick();
+                    Assert.True(f.Visible && f.DialogResult != DialogResult.OK, layType + " was taken with no bar type");
+                }
+            }, false);
+            Assert.True(Run(FunctionType.enum_Mesh_Rebar));
+            dialog.Check();
+            Assert.Empty(Pending);
         }
 
         [Fact]

@@ -373,12 +373,13 @@ namespace IxroBex.MappingRebar
             {
                 RevitLog.CRevitLog.getInstance.WriteLogFile(ex.Message);
                 RevitMgr.CRevitMgr.GetInstance.RollBackTransaction();
+                return false;
             }
             finally
             {
                 // The transaction group is always rolled back, so the markers never stay in the
-                // model. A failed pick inside the try still returns false before this runs. An
-                // exception returns true with the through-point unchanged.
+                // model. A failed pick or an exception inside the try returns false before this
+                // runs.
                 RevitMgr.CRevitMgr.GetInstance.RollBackTransactionGroup();
 
             }
@@ -654,10 +655,11 @@ namespace IxroBex.MappingRebar
 
 
                 }
-                // A single spacing repeats until dbEnd is reached, using the same half-diameter
-                // tolerance. Several spacings are yielded once each, with no check against dbEnd.
-                // The callers then clip positions against the curve length themselves.
-                if (listSpaces.Count == 1)
+                // A single spacing above zero repeats until dbEnd is reached, using the same
+                // half-diameter tolerance; a single zero spacing gives only the first bar. Several
+                // spacings are yielded once each, with no check against dbEnd. The callers then
+                // clip positions against the curve length themselves.
+                if (listSpaces.Count == 1 && listSpaces[0] > 0)
                 {
                     dbStart = dbStart + listSpaces[0];
                     while (dbStart < dbEnd + rebarParam.m_rebarBartype.BarDiameter / 2)
@@ -1790,13 +1792,14 @@ namespace IxroBex.MappingRebar
 
 
                     listCreateXYZ.Add(xyz);
-                    if (listdbSpaces.Count == 0)
+                    if (listdbSpaces.Count <= 1)
                     {
                         break;
                     }
                     // Index nIndex+1 is used because entry 0 of the spacing list is the leading
                     // zero increment from GetSpaceEnumerable. After the list runs out, its last
-                    // spacing repeats. An empty list yields one point per row.
+                    // spacing repeats. An empty list, or one holding only the leading zero, yields
+                    // one point per row.
                     if (nIndex < listdbSpaces.Count - 1)
                     {
                         dbStart = dbStart + Math.Abs(listdbSpaces[nIndex + 1]);

@@ -183,6 +183,11 @@ namespace IxroBex.ShowDialog
                     return false;
                 }
             }
+            if (!m_mapRebarBarTypeToName.ContainsKey(comboBox_HRebarType.Text))
+            {
+                TaskDialog.Show("提示", "横筋钢筋类型不能为空");
+                return false;
+            }
             if ("按间距" == comboBox_HLayType.Text)
             {
                 IList<double> dis = new List<double>();
@@ -190,6 +195,12 @@ namespace IxroBex.ShowDialog
                 foreach (var str in disgroups)
                 {
                     string[] subgroup = str.Split('*');
+                    // An empty group ("200,") or a count with no spacing ("3*") is an empty value.
+                    if (string.Equals(string.Empty, subgroup[subgroup.Count() - 1]))
+                    {
+                        TaskDialog.Show("提示", textBox_HLayValue.LBName + "不能为空");
+                        return false;
+                    }
                     if (subgroup.Count() == 1)
                     {
                         // A plain group is taken as a single spacing.
@@ -232,6 +243,11 @@ namespace IxroBex.ShowDialog
 
             }
 
+            if (!m_mapRebarBarTypeToName.ContainsKey(comboBox_VRebarType.Text))
+            {
+                TaskDialog.Show("提示", "纵筋钢筋类型不能为空");
+                return false;
+            }
             if ("按间距" == comboBox_VLayType.Text)
             {
                 IList<double> dis = new List<double>();
@@ -239,6 +255,11 @@ namespace IxroBex.ShowDialog
                 foreach (var str in disgroups)
                 {
                     string[] subgroup = str.Split('*');
+                    if (string.Equals(string.Empty, subgroup[subgroup.Count() - 1]))
+                    {
+                        TaskDialog.Show("提示", textBox_VLayValue.LBName + "不能为空");
+                        return false;
+                    }
                     if (subgroup.Count() == 1)
                     {
                         dis.Add(Convert.ToDouble(subgroup[0]) * c_dMillimetersToFoot);
