@@ -141,7 +141,7 @@ namespace Tests
             AssertLayer(bars, 4000, 4942, 4942, -Math.PI / 2 - s_half, inv);
             AssertLayer(bars, 4000, 4658, 4942, -Math.PI / 2 - s_half, inv);
 
-            // Ties: per ring one per bar pair (46 + 31), 180° hooks, x 37.5 + 10 (a tie diameter); ends on the
+            // Ties: per ring one per bar pair (46 + 31), 180° hooks, x 37.5 + (25 + 10) / 2 = 55 beside the ring; ends on the
             // rings pushed out by 12.5 + 10 (lining 2985 / 2615, invert 4985 / 4615), parallel to the bars'
             // radius 16 (the larger bar) beside it.
             List<Rebar> ties = Bars("10 HPB300");
@@ -149,7 +149,7 @@ namespace Tests
             RebarHookType hook = (RebarHookType)m_doc.GetElement(ties[0].GetHookTypeId(0));
             Assert.Equal(Math.PI, hook.HookAngle, 6);
             Assert.All(ties, t => Assert.Equal(new[] { hook.Id, hook.Id }, new[] { t.GetHookTypeId(0), t.GetHookTypeId(1) }));
-            Assert.Equal(new[] { 47.5, 247.5, 447.5, 647.5, 847.5 }, ties.Select(t => X(Curves(t)[0].GetEndPoint(0))).Distinct().OrderBy(x => x));
+            Assert.Equal(new[] { 55.0, 255.0, 455.0, 655.0, 855.0 }, ties.Select(t => X(Curves(t)[0].GetEndPoint(0))).Distinct().OrderBy(x => x));
             foreach (double zc in new[] { 0.0, 4000.0 })
             {
                 double[] ends = zc == 0 ? new[] { 2615.0, 2985.0 } : new[] { 4615.0, 4985.0 };
@@ -212,6 +212,31 @@ namespace Tests
             List<Rebar> ties = Bars("10 HPB300");
             Assert.Equal(4 * 52, ties.Count);
             Assert.Equal(4 * 29, ties.Count(t => R(Curves(t)[0].GetEndPoint(0), 0) == 2985 || R(Curves(t)[0].GetEndPoint(0), 0) == 2615));
+        }
+
+        [Fact]
+        public void AZeroCountOrSpacingLaysNoBarsOfItsKind()
+        {
+            // lining edges only, each run from a new dialog: 5 ring positions as in the defaults
+            void Run(Action<TunnelReinforcementForm> fill)
+            {
+                Assert.True(Start(fill));
+                Pick(ArcEdges(m_lining));
+                Assert.True(JobHarness.Run(FunctionType.enum_Tunnel_Up_Edge));
+                Assert.True(JobHarness.Run(FunctionType.enum_Execute));
+                Assert.Null(JobHarness.LastError);
+                Assert.Empty(JobHarness.Pending);
+            }
+
+            // no outer lining bars by count or by spacing, so none inside them and no ties: the rings alone
+            Run(f => { f.Find<ComboBox>("comboBoxWCECZXLX").SelectedItem = "按数量"; f.Find<TextBox>("textBoxWCECZX").Text = "0"; });
+            Assert.Equal(new[] { 10, 10 }, new[] { Bars("25 HRB335").Count, Bars().Count });
+            Run(f => { f.Find<ComboBox>("comboBoxWCECZXLX").SelectedItem = "按间距"; f.Find<TextBox>("textBoxWCECZX").Text = "0"; });
+            Assert.Equal(new[] { 20, 20 }, new[] { Bars("25 HRB335").Count, Bars().Count });
+
+            // no rings, so no ties either: the longitudinal bars alone (2 x 46)
+            Run(f => { f.Find<TextBox>("textBoxWCECZX").Text = "200"; f.Find<TextBox>("textBoxHX").Text = "0"; });
+            Assert.Equal(new[] { 20, 92, 0 }, new[] { Bars("25 HRB335").Count, Bars("16 HRB335").Count, Bars("10 HPB300").Count });
         }
 
         [Fact]

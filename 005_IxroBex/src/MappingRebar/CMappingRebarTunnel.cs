@@ -757,7 +757,7 @@ namespace IxroBex.MappingRebar
             stRebarPtyParam stHookPara = m_FormTunnel.GetRebarUIParaByCategory(ERebarCategory.eCategory_HXZJ);
             stRebarPtyParam stLogitudinalPara = m_FormTunnel.GetRebarUIParaByCategory(ERebarCategory.eCategory_LGJ);
 
-            Parameter pPara = stLogitudinalPara.m_rebarBartype.get_Parameter(BuiltInParameter.REBAR_BAR_DIAMETER);
+            Parameter pPara = stHookPara.m_rebarBartype.get_Parameter(BuiltInParameter.REBAR_BAR_DIAMETER);
             Transform trans = Transform.CreateTranslation(new XYZ((pPara.AsDouble() + stLogitudinalPara.m_rebarBartype.BarDiameter) / 2, 0, 0));
 
             foreach (KeyValuePair<ERebarCategory, CCurveInfo> pair in m_TunnelData.m_dicCyclicData)
@@ -782,8 +782,8 @@ namespace IxroBex.MappingRebar
             // 将箍筋沿着X轴方向上平移一个钢筋半径
             foreach (Curve curve in listCurves)
             {
-                // Tie lines are shifted along local X by half the sum of the two diameter
-                // readings, moving them off the ring bars' plane.
+                // Tie lines are shifted along local X by half the sum of the ring and tie bar
+                // diameters, so they sit beside the ring bars.
                 m_TunnelData.m_listHookCurves.Add(curve.CreateTransformed(trans));
             }
             return true;
@@ -816,8 +816,8 @@ namespace IxroBex.MappingRebar
             double dbEndLength = dbOffset / 0.0032808398950131;
             double dbParameter = dbEndLength;
             // Rings are placed from dbEndLength up to, but excluding, the total length minus
-            // dbEndLength. A zero step would never advance this loop.
-            while(dbParameter < dbTotalLength - dbEndLength)
+            // dbEndLength. A zero step would never advance this loop, so it lays no ring.
+            while(0 < dVectionDistance && dbParameter < dbTotalLength - dbEndLength)
             {
                 Transform tran = GetTransform(m_TunnelData.m_listRefBaseCurves, dbParameter, false, dbEndLength);
                 // GetTransform returns null when the cover does not fit on the curve or no curve
@@ -1224,7 +1224,7 @@ namespace IxroBex.MappingRebar
                         xyzPt = listPts[i];
                     }
                 }
-                retlist.Add(Line.CreateBound(xyzPt, new XYZ(0, listPts[listPts.Count - 1].Y, listPts[listPts.Count - 1].Z)));
+                retlist.Add(Line.CreateBound(new XYZ(0, xyzPt.Y, xyzPt.Z), new XYZ(0, listPts[listPts.Count - 1].Y, listPts[listPts.Count - 1].Z)));
             }
             return retlist;
         }
@@ -1962,11 +1962,11 @@ namespace IxroBex.MappingRebar
             double dbLength = CommonTools.GetLength(listcurves, false);
             if (ERebarLayoutType.eLayout_TopNumSpace == eType)
             {
-                // A count of zero would divide by zero below, so null is returned. Callers store
-                // that null as the point list.
+                // A count of zero would divide by zero below, so no points are laid: the empty
+                // list is stored as the point list.
                 if (Math.Abs(dLayoutValue) < 10 * double.Epsilon)
                 {
-                    return null;
+                    return listPts;
                 }
                 // With the second node type, bars sit at both edges, so n bars need only n - 1
                 // gaps.
@@ -1998,8 +1998,9 @@ namespace IxroBex.MappingRebar
                 double dbCurveLength = curve.Length;
                 // dbTemp1 is the distance along the current curve and dbTemp2 the distance along
                 // the whole chain. After each curve, dbTemp1 drops by that curve's length so the
-                // spacing carries across curve joints.
-                while (dbCurveLength > dbTemp1)
+                // spacing carries across curve joints. A spacing that is not positive would never
+                // end this loop, so it lays no point.
+                while (0 < dbSpace && dbCurveLength > dbTemp1)
                 {
                     // Points beyond the chain length minus the end extension are dropped. The
                     // extra 0.0032808398950131 of slack keeps a last bar that lands exactly on the

@@ -297,17 +297,27 @@ namespace IxroBex.ShowDialog.Tunnel
                 strstylePath = System.IO.Path.Combine(CommonTools.GetFolderPath(), "..", "res", "TStyleTwo.png");
                 SetSecondTypeNodeState(true);
             }
+            // A cleared selection names no picture, so the shown ones stay.
+            if (null == strPath)
+            {
+                return;
+            }
 
             Image img = Image.FromFile(strPath);
             Image styleImg = Image.FromFile(strstylePath);
 
+            // The pictures replaced are disposed, which frees their files.
             if (img != null)
             {
+                Image oldImg = pictureBoxHXZJJD.Image;
                 pictureBoxHXZJJD.Image = img;
+                oldImg?.Dispose();
             }
             if (styleImg != null)
             {
+                Image oldStyleImg = pictureBoxStyle.Image;
                 pictureBoxStyle.Image = styleImg;
+                oldStyleImg?.Dispose();
             }
 
         }
