@@ -180,6 +180,58 @@ namespace Tests
         }
 
         [Fact]
+        public void ALineDrawnAgainstTheChainGetsTheBarsOfOneDrawnWithIt()
+        {
+            // The wall and the bottom of the U in test one, the bottom drawn from its far end; then the same bound to the
+            // bottom edge (the middle marker). Its bar stays 168 along the chain from the wall, with its legs into the U.
+            foreach (bool bound in new[] { false, true })
+            {
+                FamilyInstance beam = Box(150, true);
+                StartProfile(beam);
+                Draw(ELineStyle.EProfileLineStyle, P(3000, -100, 0), P(3000, -100, -250));
+                IList<ModelCurve> bottom = Draw(ELineStyle.EProfileLineStyle, P(3000, 100, -250), P(3000, -100, -250));
+                if (bound)
+                {
+                    var sel = UIApp.ActiveUIDocument.Selection;
+                    sel.QueuePick(new Reference(bottom[0]));
+                    Edge edge = EdgeAt(beam, P(3000, 0, -300));
+                    sel.QueuePick(edge.Reference);
+                    sel.QueuePick(() => new Reference(new FilteredElementCollector(Doc).OfClass(typeof(TextNote)).Cast<TextNote>()
+                        .OrderBy(n => { BoundingBoxXYZ box = n.get_BoundingBox(Doc.ActiveView); return ((box.Min + box.Max) / 2).DistanceTo(edge.Evaluate(0.5)); }).First()));
+                    Assert.True(Run(FunctionType.enum_Profile_ParallelEdge));
+                }
+
+                Assert.True(Run(FunctionType.enum_Execute));
+
+                Assert.Equal(Sorted(
+                    Poly(0, 50, -6, 0, -100, -6, 3000, -100, -6, 3000, 50, -6),
+                    Poly(0, 50, -206, 0, -100, -206, 3000, -100, -206, 3000, 50, -206),
+                    Poly(0, 68, -100, 0, 68, -250, 3000, 68, -250, 3000, 68, -100)), Bars());
+            }
+        }
+
+        [Fact]
+        public void ACountOrASpacingOfZeroEndsTheCommand()
+        {
+            // a count of 0 lays no bars; a spacing of 0 is not repeated, so only the first bar is laid
+            foreach (string type in new[] { "按数量", "按间距" })
+            {
+                FamilyInstance beam = Box(150, true);
+                StartProfile(beam, f =>
+                {
+                    f.Find<ComboBox>("comboBoxLayType").SelectedItem = type;
+                    f.Find<TextBox>("textBoxLayValue").Text = "0";
+                });
+                Draw(ELineStyle.EProfileLineStyle, P(3000, -100, 0), P(3000, -100, -250));
+
+                Assert.True(Run(FunctionType.enum_Execute));
+
+                Assert.Null(LastError);
+                Assert.Equal("按数量" == type ? new string[0] : new[] { Poly(0, 50, -6, 0, -100, -6, 3000, -100, -6, 3000, 50, -6) }, Bars());
+            }
+        }
+
+        [Fact]
         public void MistakesCreateNothingAndCancelRemovesTheDrawnLines()
         {
             FamilyInstance beam = Box(150, true);

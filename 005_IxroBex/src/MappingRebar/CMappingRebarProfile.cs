@@ -438,10 +438,11 @@ namespace IxroBex.MappingRebar
                     XYZ ptstart = binding.m_RebarPath.GetEndPoint(0);
                     XYZ ptEnd = binding.m_RebarPath.GetEndPoint(1);
 
-                    IntersectionResult result2 = curveBinding.Project(ptstart);
-                    IntersectionResult result3 = curveBinding.Project(ptEnd);
+                    IntersectionResult result2 = edgeBinding.AsCurve().Project(ptstart);
+                    IntersectionResult result3 = edgeBinding.AsCurve().Project(ptEnd);
 
-                    // The path is reversed so it starts at the end nearer the bound edge.
+                    // The path is reversed so it starts at the end nearer the bound edge; both are
+                    // in the host's own coordinates.
                     if (result2.Distance > result3.Distance)
                     {
                         binding.m_RebarPath = binding.m_RebarPath.CreateReversed();
@@ -646,7 +647,12 @@ namespace IxroBex.MappingRebar
             // matching the half diameter added at the start and at the end of every segment below.
             IList<double> listSpaces = GetSpaceList(dbLength, profile, profile.m_rebarBartype.BarDiameter*curveslist.Count);
             // listSpaces[0] is always 0 when the list is non-empty, so the first bar lands at the
-            // start offset. Index 1 is the next increment to consume.
+            // start offset. Index 1 is the next increment to consume. An empty list (a count below
+            // 1) places no bars.
+            if (0 == listSpaces.Count)
+            {
+                return;
+            }
             int index = 1;
             double dbSpace = listSpaces[0];
             bool bCompleted = false;
@@ -789,6 +795,13 @@ namespace IxroBex.MappingRebar
                     if (null != curve)
                     {
                         Curve curveMain = curve.GeometryCurve;
+                        // A model curve drawn against the chain is turned to run with it, so the
+                        // legs of its bars bend to the same side as those of the other curves.
+                        CSpaceData data = null;
+                        if (m_dicSpaces.TryGetValue(index, out data) && CommonToolUnit.CommonTools.GetDirection(curveMain, 0.0).AngleTo(data.m_xyzNormal) > System.Math.PI / 2)
+                        {
+                            curveMain = curveMain.CreateReversed();
+                        }
                         IList<IList<Curve>> listlistcurvesnotbindingface = null;
                         if (m_diclistlistNotBindingRebarCurves.TryGetValue(index, out listlistcurvesnotbindingface))
                         {
@@ -1058,15 +1071,16 @@ namespace IxroBex.MappingRebar
 
                     IList<double> listdbSpaces = new List<double>();
 
-                    XYZ dirTmp = CommonToolUnit.CommonTools.GetDirection(curve, 0.0);
-                    // The stored offsets run along the chained direction of the profile. If this
-                    // model curve runs the opposite way (more than 90° from the stored direction),
-                    // the offsets are read in reverse order.
+                    XYZ dirTmp = CommonToolUnit.CommonTools.GetDirection(pair.Value.GeometryCurve, 0.0);
+                    // The stored offsets run along the chained direction of the profile, in model
+                    // coordinates. If this model curve runs the opposite way (more than 90° from the
+                    // stored direction), the offsets are read in reverse order and measured back
+                    // from its end, which is where the chain enters it.
                     if ((dirTmp).AngleTo(data.m_xyzNormal) > System.Math.PI/2)
                     {
                         for (int detaNo = data.m_listSpaces.Count - 1; detaNo >= 0; detaNo--)
                         {
-                            listdbSpaces.Add(data.m_listSpaces[detaNo]);
+                            listdbSpaces.Add(curve.Length - data.m_listSpaces[detaNo]);
                         }
                     }
                     else
@@ -1423,13 +1437,13 @@ namespace IxroBex.MappingRebar
                     {
                         Curve curve = bindingData.m_listAssistCurves[0];
 
-                        //添加间距,这块需要区分间距的方向性
+                        //添加间距,这块需要区分间距的方向性：逆向时从曲线终点量起
                         XYZ dirTmp = CommonToolUnit.CommonTools.GetDirection(curve, 0.0);
                         if ((dirTmp).AngleTo(data.m_xyzNormal) > System.Math.PI / 2)
                         {
                             for (int detaNo = data.m_listSpaces.Count - 1; detaNo >= 0; detaNo--)
                             {
-                                listSpaces.Add(data.m_listSpaces[detaNo]);
+                                listSpaces.Add(curve.Length - data.m_listSpaces[detaNo]);
                             }
                         }
                         else
@@ -1485,8 +1499,7 @@ namespace IxroBex.MappingRebar
                 }
 
                 // A count of 1 gives a single zero increment. A count below 1, or text that does
-                // not parse, leaves the list empty, and CalcRebarSpace would then fail on
-                // listSpaces[0].
+                // not parse, leaves the list empty, and CalcRebarSpace then places no bars.
                 if (1 == fNum)
                 {
                     listdbReturn.Add(0.0);
@@ -1527,12 +1540,12 @@ namespace IxroBex.MappingRebar
                 }
 
                 // A single spacing value repeats until the running sum reaches the length, so the
-                // total may overshoot by up to one spacing. Several values are used exactly as
-                // given, with no length check.
+                // total may overshoot by up to one spacing; a spacing of zero or less is not
+                // repeated. Several values are used exactly as given, with no length check.
                 if (1 == listdbTmp.Count)
                 {
                     double dblTemp = 0;
-                    while (dblTemp < dbLength)
+                    while (dblTemp < dbLength && listdbTmp[0] > 0)
                     {
                         listdbReturn.Add(listdbTmp[0]);
                         dblTemp += listdbTmp[0];
@@ -1622,7 +1635,7 @@ namespace IxroBex.MappingRebar
                 if (1 == listdbTmp.Count)
                 {
                     dbStart += listdbTmp[0];
-                    while (dbStart < dbEnd + rebarParam.m_rebarBartype.BarDiameter / 2.0)
+                    while (dbStart < dbEnd + rebarParam.m_rebarBartype.BarDiameter / 2.0 && listdbTmp[0] > 0)
                     {
                         yield return listdbTmp[0];
                         dbStart += listdbTmp[0];
@@ -2043,8 +2056,8 @@ namespace IxroBex.MappingRebar
         protected override bool CreateRebar()
         {
             IList<stRebarInfo> listRebarInfo = new List<stRebarInfo>();
-            // All bars are created and grouped in one transaction. Any failure rolls it all back,
-            // yet the method still returns true.
+            // All bars are created and grouped in one transaction. Any failure rolls it all back
+            // and returns false.
             RevitMgr.CRevitMgr.GetInstance.StartTransaction();
             try
             {
@@ -2081,6 +2094,7 @@ namespace IxroBex.MappingRebar
                 RevitLog.CRevitLog.getInstance.WriteLogFile(ex.Message);
                 RevitMgr.CRevitMgr.GetInstance.RollBackTransaction();
                 listRebarInfo.Clear();
+                return false;
             }
             return true;
         }
