@@ -61,10 +61,11 @@ namespace CreationUnit
             }
             catch (Exception exception1)
             {
+                RevitLog.CRevitLog.getInstance.WriteLogFile(exception1.Message);
                 RevitMgr.CRevitMgr.GetInstance.RollBackTransaction();
+                // The rollback removes the plane, so no plane is returned.
+                rfCreated = null;
             }
-            // On failure the rollback removes the plane, and the value returned may be a reference
-            // to an element that was rolled back.
             return rfCreated;
         }
         public static ViewSection LBNewViewSection(ViewSection viewsection)
@@ -305,10 +306,9 @@ namespace CreationUnit
                     Transform planarTrans = listtrans[i];
 
                     Face face = edge.GetFace(0);
-                    // The sketch plane normal is taken at the middle of the edge's first face in
-                    // local coordinates and is not transformed. Only its origin goes through
-                    // planarTrans.
-                    XYZ normal = face.ComputeNormal(new UV(0.5, 0.5));
+                    // The sketch plane normal is taken at the middle of the edge's first face and,
+                    // like its origin, goes through planarTrans.
+                    XYZ normal = planarTrans.OfVector(face.ComputeNormal(new UV(0.5, 0.5)));
                     XYZ xyzorigin = planarTrans.OfPoint(edge.Evaluate(0));
                     Plane plane = null;
                     plane = new Plane(normal, xyzorigin);
@@ -318,7 +318,7 @@ namespace CreationUnit
 
                     // The curve is moved into model coordinates, so it must lie in the sketch
                     // plane built above or NewModelCurve throws. One failed edge rolls back every
-                    // curve, yet the array is still returned holding them.
+                    // curve, and null is returned.
                     var createdModelCurve = RevitMgr.CRevitMgr.GetInstance.GetRvtDoc().Create.NewModelCurve(curve.CreateTransformed(planarTrans), sketchplane);
                     sketchplane.Dispose();
                     modelcurveArray.Append(createdModelCurve);
@@ -330,6 +330,7 @@ namespace CreationUnit
             {
                 RevitLog.CRevitLog.getInstance.WriteLogFile(exception1.Message);
                 RevitMgr.CRevitMgr.GetInstance.RollBackTransaction();
+                modelcurveArray = null;
             }
             return modelcurveArray;
         }
@@ -362,6 +363,7 @@ namespace CreationUnit
             {
                 RevitLog.CRevitLog.getInstance.WriteLogFile(exception1.Message);
                 RevitMgr.CRevitMgr.GetInstance.RollBackTransaction();
+                ilistcreated = null;
             }
 
             return ilistcreated;
@@ -451,9 +453,8 @@ namespace CreationUnit
                     }
 
                     // If creating a bar from the whole chain fails, the catch tries one bar for
-                    // each curve. Those bars still record the whole chain's start and end points
-                    // rather than their own segment's. A failure partway through keeps the bars
-                    // already made.
+                    // each curve, each recording its own segment's start and end points. A failure
+                    // partway through keeps the bars already made.
                     var Rebar = Autodesk.Revit.DB.Structure.Rebar.CreateFromCurves(activeDoc, Autodesk.Revit.DB.Structure.RebarStyle.Standard, type, null, null, host, kvp.Value, kvp.Key, RebarHookOrientation.Left, RebarHookOrientation.Left, true, true);
                     var xyzStart = kvp.Key[0].GetEndPoint(0);
                     var xyzEnd = kvp.Key[kvp.Key.Count - 1].GetEndPoint(1);
@@ -471,8 +472,8 @@ namespace CreationUnit
                             ilistTemp.Add(Curve);
 
                             var Rebar = Autodesk.Revit.DB.Structure.Rebar.CreateFromCurves(activeDoc, Autodesk.Revit.DB.Structure.RebarStyle.Standard, type, null, null, host, kvp.Value, ilistTemp, RebarHookOrientation.Left, RebarHookOrientation.Left, true, true);
-                            var xyzStart = kvp.Key[0].GetEndPoint(0);
-                            var xyzEnd = kvp.Key[kvp.Key.Count - 1].GetEndPoint(1);
+                            var xyzStart = Curve.GetEndPoint(0);
+                            var xyzEnd = Curve.GetEndPoint(1);
                             ilistCreated.Add(new IxroBex.CommonClasses.stRebarInfo(Rebar, xyzStart, xyzEnd));
                         }
                     }
@@ -542,8 +543,7 @@ namespace CreationUnit
                     // * 0.5 + 0.05 ≈ 0.143 ft.
                     double dbHookLength = (type.StandardBendDiameter + 0.0853018372703406) * 0.5 + type.BarDiameter;
                     // Only the first curve group can get a start hook and only the last group can
-                    // get an end hook. iIndex is never advanced, so every group is treated as the
-                    // first.
+                    // get an end hook.
                     if (iIndex == 0 && ilistCurves[0].Length > dbHookLength)
                         hookstart = hooktype;
                     else
@@ -553,6 +553,7 @@ namespace CreationUnit
                     else
                         hookend = null;
                 }
+                iIndex++;
                 try
                 {
                     if (CommonToolUnit.CommonTools.IsValidCurves(type, kvp.Key) >= 0)
@@ -579,8 +580,8 @@ namespace CreationUnit
                             // The fallback for each segment uses Right hook orientation, unlike
                             // the Left used on the first try.
                             var Rebar = Autodesk.Revit.DB.Structure.Rebar.CreateFromCurves(activeDoc, Autodesk.Revit.DB.Structure.RebarStyle.Standard, type, hookstart, hookend, host, xyzNormal, ilistTemp, RebarHookOrientation.Right, RebarHookOrientation.Right, bUsedExistingShape, true);
-                            var xyzStart = ilistCurves[0].GetEndPoint(0);
-                            var xyzEnd = ilistCurves[ilistCurves.Count - 1].GetEndPoint(1);
+                            var xyzStart = Curve.GetEndPoint(0);
+                            var xyzEnd = Curve.GetEndPoint(1);
                             ilistCreated.Add(new IxroBex.CommonClasses.stRebarInfo(Rebar, xyzStart, xyzEnd));
                         }
                     }
@@ -811,11 +812,13 @@ namespace CreationUnit
                         foreach (var obj in solid.Faces)
                         {
                             planarFace = obj as PlanarFace;
-                            if (null != obj)
+                            if (null != planarFace)
                             { break; }
                         }
                     }
                 }
+                if (null != planarFace)
+                { break; }
             }
             return planarFace;
         }
@@ -968,6 +971,7 @@ namespace CreationUnit
             {
                 RevitLog.CRevitLog.getInstance.WriteLogFile(exception1.Message);
                 RevitMgr.CRevitMgr.GetInstance.RollBackTransaction();
+                DShape = null;
             }
             return DShape;
         }

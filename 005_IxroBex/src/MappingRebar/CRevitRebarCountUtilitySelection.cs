@@ -354,9 +354,9 @@ namespace IxroBex.MappingRebar
                 {
                     foreach (Element eachViewSection in listViewSections)
                     {
-                        // The match is by view name, and the first view with the same name is
-                        // returned.
-                        if (eachViewSection.Name == selectedViewSection.Name)
+                        // The match is by view name, and the first section view with the same name
+                        // is returned.
+                        if (eachViewSection.Name == selectedViewSection.Name && eachViewSection is ViewSection)
                         {
                             viewSection = eachViewSection as ViewSection;
                             return true;
@@ -377,14 +377,14 @@ namespace IxroBex.MappingRebar
             try
             {
                 UIDocument uiDoc = CRevitMgr.GetInstance.GetRvtUIDoc();
-                // True is returned even when picking throws or is cancelled. Callers must check
-                // eleHost for null.
+                // False is returned when picking throws or is cancelled.
                 Reference refer = uiDoc.Selection.PickObject(ObjectType.Element, new CRebarHostFilter(), sParam);
                 eleHost = uiDoc.Document.GetElement(refer);
             }
             catch (System.Exception e)
             {
                 RevitLog.CRevitLog.getInstance.WriteLogFile(e.Message);
+                return false;
             }
             return true;
         }
@@ -397,7 +397,7 @@ namespace IxroBex.MappingRebar
             {
                 UIDocument uiDoc = CRevitMgr.GetInstance.GetRvtUIDoc();
                 // Only edges accepted by CLineFilter can be picked. As in PickRebarHost, a caught
-                // exception still returns true with Obj null.
+                // exception returns false with Obj null.
                 Reference refer = uiDoc.Selection.PickObject(ObjectType.Edge, new CLineFilter(uiDoc.Document), sParam);
                 Element element = CRevitMgr.GetInstance.GetElement(refer);
                 if (element == null)
@@ -416,6 +416,7 @@ namespace IxroBex.MappingRebar
             catch (System.Exception e)
             {
                 RevitLog.CRevitLog.getInstance.WriteLogFile(e.Message);
+                return false;
             }
             return true;
         }
@@ -582,10 +583,12 @@ namespace IxroBex.MappingRebar
                 return false;
             }
 
-            // Arcs count as parallel when their centres coincide within 0.000001, whatever their
-            // radii. For example, radii 1.0 and 1.5 about one centre are accepted.
+            // Arcs count as parallel when their centres coincide within 0.000001 and their planes
+            // are parallel, whatever their radii. For example, radii 1.0 and 1.5 about one centre
+            // are accepted.
             double a = arc0.Center.DistanceTo( arc1.Center );
-            if (a < 0.000001)
+            double b = arc0.Normal.AngleTo( arc1.Normal );
+            if (a < 0.000001 && ( Math.Abs( b ) < 0.0001 || Math.Abs( b - Math.PI ) < 0.0001 ))
             {
                 return true;
             }

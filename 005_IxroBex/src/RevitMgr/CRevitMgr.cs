@@ -786,6 +786,10 @@ namespace RevitMgr
             {
                 geoElem = element.get_Geometry(opt);
             }
+            if (null == geoElem)
+            {
+                return null;
+            }
             Solid ReturnSolid = null;
             foreach (GeometryObject obj in geoElem)
             {
@@ -1004,6 +1008,10 @@ namespace RevitMgr
             catch (Exception ex)
             {
                 CRevitLog.getInstance.WriteLogFile(ex.Message);
+                if (TransactionStatus.Started == t.GetStatus())
+                {
+                    t.RollBack();
+                }
             }
 
             return graphicStyle;

@@ -311,9 +311,12 @@ namespace IxroBex.ShowDialog
                             }
                         }
                     }
-                    // Dictionary.Add throws on a repeated component name. The catch then abandons
-                    // the rest of the template, and components read before that remain.
-                    this.m_MapWholeConfigInfo.Add(strCompName, listFormParams);
+                    // For a repeated component name the first one in the template wins, and the
+                    // rest of the template is still read.
+                    if (!this.m_MapWholeConfigInfo.ContainsKey(strCompName))
+                    {
+                        this.m_MapWholeConfigInfo.Add(strCompName, listFormParams);
+                    }
                 }
 
             }
