@@ -160,6 +160,42 @@ namespace Tests
         }
 
         [Fact]
+        public void AHostThatIsNoFamilyInstanceIsCutAtTheSectionPicked()
+        {
+            // a 300 x 600 host from x = 0 to 6000 made straight from its solid, as walls and floors are, not a family instance
+            Document doc = NewDocument();
+            DirectShape host;
+            ViewSection user;
+            using (Transaction t = new Transaction(doc, "host and section"))
+            {
+                t.Start();
+                host = DirectShape.CreateElement(doc, new ElementId(BuiltInCategory.OST_Floors), "", "");
+                host.SetShape(new List<GeometryObject> { Extrude(XYZ.BasisX, Mm(6000), P(0, -150, 0), P(0, 150, 0), P(0, 150, 600), P(0, -150, 600)) });
+                // the same section as above, at the x = 6000 end looking along -X
+                ElementId type = new FilteredElementCollector(doc).OfClass(typeof(ViewFamilyType)).Cast<ViewFamilyType>().First(v => v.ViewFamily == ViewFamily.Section).Id;
+                Transform tf = Transform.Identity;
+                tf.Origin = new XYZ(Mm(6000) + 0.05, 0, Mm(300));
+                tf.BasisX = -XYZ.BasisY;
+                tf.BasisY = XYZ.BasisZ;
+                tf.BasisZ = XYZ.BasisX;
+                user = ViewSection.CreateSection(doc, type, new BoundingBoxXYZ { Transform = tf, Min = new XYZ(-2, -2, -1), Max = new XYZ(2, 2, 0) });
+                t.Commit();
+            }
+            UIApp.ActiveUIDocument.ActiveView = user;
+            var form = Answer<RebarFreeForm>();
+            Pick(new Reference(host), new Reference(user));
+            Run(FunctionType.enum_Free_Rebar);
+            form.Check();
+
+            Assert.Null(LastError);
+            Assert.Same(host, ((CRebarFreeParam)Pending.Single()).m_host);
+            Assert.NotEqual(user.Id, Doc.ActiveView.Id);
+            FamilyInstance cutter = new FilteredElementCollector(Doc).OfClass(typeof(FamilyInstance)).Cast<FamilyInstance>().Single(f => f.Symbol.Name == "切割构件");
+            Assert.False(SolidSolidCutUtils.CanElementCutElement(cutter, host, out CutFailureReason reason));
+            Assert.Equal(CutFailureReason.CutAlreadyExists, reason);
+        }
+
+        [Fact]
         public void LinesOffTheChainAskAndOnlyTheChainBecomesBars()
         {
             FamilyInstance beam = Beam(300, 0, 0, 6000, 0, 6000, 600, 0, 600);
@@ -215,6 +251,25 @@ namespace Tests
             Assert.Empty(Pending);
             Assert.All(lines, mc => Assert.False(mc.IsValidObject));
             Assert.False(Cutting());
+        }
+
+        [Fact]
+        public void AZeroSpacingKeepsTheDialogOpen()
+        {
+            // a spacing of 0 would stack every bar at the first position
+            Beam(300, 0, 0, 6000, 0, 6000, 600, 0, 600);
+            bool stayedOpen = false;
+            var form = Answer<RebarFreeForm>(f =>
+            {
+                f.Find<TextBox>("textBoxLayValue").Text = "0";
+                f.Find<Button>("buttonOK").PerformClick();
+                stayedOpen = f.Visible && f.DialogResult == DialogResult.None;
+            }, ok: false);
+            Run(FunctionType.enum_Free_Rebar);
+            form.Check();
+
+            Assert.True(stayedOpen);
+            Assert.Empty(Pending);
         }
 
         [Fact]

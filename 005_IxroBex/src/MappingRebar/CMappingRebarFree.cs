@@ -397,7 +397,7 @@ namespace IxroBex.MappingRebar
             }
             // The host is cut before the faces are searched, so the geometry read next already
             // shows the cut face.
-            CutElement(fi, dirNormal, xyzNormal, pViewParam);
+            CutElement(host, dirNormal, xyzNormal, pViewParam);
 
             // The geometry is read again because the cut has just changed the host solid.
             ge = host.get_Geometry(option);
@@ -560,7 +560,7 @@ namespace IxroBex.MappingRebar
         /// </summary>
         /// <param name="host"></param>
         /// <param name="BubbleEnd"></param>
-        protected bool CutElement(FamilyInstance host, XYZ xyzNormal, XYZ xyzPos, CViewSectionParam pViewParam)
+        protected bool CutElement(Element host, XYZ xyzNormal, XYZ xyzPos, CViewSectionParam pViewParam)
         {
             Document doc = CRevitMgr.GetInstance.GetRvtDoc();
             if (null == doc)
@@ -933,7 +933,10 @@ namespace IxroBex.MappingRebar
                 return false;
             }
             //生成钢筋
-            CreateRebar();
+            if (!CreateRebar())
+            {
+                return false;
+            }
             //清除数据
             ClearDataEnd();
             return true;
@@ -2038,11 +2041,12 @@ namespace IxroBex.MappingRebar
                     }
                     IntersectionResult iniSect = ira[0];
                     // A hit on an extension line counts only when it lies ahead of that line's
-                    // origin.
+                    // origin; one behind it is no crossing.
                     if ((iniSect.XYZPoint - line.Origin).AngleTo(line.Direction) < (Math.PI / 2))
                     {
                         break;
                     }
+                    scr = SetComparisonResult.Disjoint;
                 }
             }
 
@@ -2320,11 +2324,11 @@ namespace IxroBex.MappingRebar
                             {
                                 if (xyzBegin.DistanceTo(ir.XYZPoint) > xyzEnd.DistanceTo(ir.XYZPoint))
                                 {
-                                    listOutCurves.Add(Line.CreateBound(xyzBegin, ir.XYZPoint));
+                                    curve = Line.CreateBound(xyzBegin, ir.XYZPoint);
                                 }
                                 else
                                 {
-                                    listOutCurves.Add(Line.CreateBound(ir.XYZPoint, xyzEnd));
+                                    curve = Line.CreateBound(ir.XYZPoint, xyzEnd);
                                 }
                             }
                             else if (null != curve as Arc)
@@ -2332,11 +2336,11 @@ namespace IxroBex.MappingRebar
                                 XYZ xyzMid = curve.Evaluate(0.5, true);
                                 if (xyzBegin.DistanceTo(ir.XYZPoint) > xyzEnd.DistanceTo(ir.XYZPoint))
                                 {
-                                    listOutCurves.Add(Arc.Create(xyzBegin, ir.XYZPoint, xyzMid));
+                                    curve = Arc.Create(xyzBegin, ir.XYZPoint, xyzMid);
                                 }
                                 else
                                 {
-                                    listOutCurves.Add(Arc.Create(xyzEnd, ir.XYZPoint, xyzMid));
+                                    curve = Arc.Create(xyzEnd, ir.XYZPoint, xyzMid);
                                 }
                             }
                             else
@@ -2349,7 +2353,8 @@ namespace IxroBex.MappingRebar
                         break;
                     }
                 }
-                // The original curve follows the extension piece, and the chain is joined below.
+                // The curve, its end moved on a very short reach, follows any extension piece, and
+                // the chain is joined below.
                 listOutCurves.Add(curve);
             }
 
@@ -2425,6 +2430,7 @@ namespace IxroBex.MappingRebar
                     RevitLog.CRevitLog.getInstance.WriteLogFile(exc.Message);
                     CRevitMgr.GetInstance.RollBackTransaction();
                     listStRebarInfos.Clear();
+                    return false;
                 }
             }
 

@@ -147,7 +147,7 @@ namespace IxroBex.MappingRebar
                 }
                 // Batch commands return above; every other command builds or reuses a param here.
                 // For edge and extend commands with an empty list, param2 is null and the
-                // dereference lands in the catch, which only logs it.
+                // dereference lands in the catch, which logs it and fails the command.
                 CParam param2 = GetRebarParam(eFunc);
                 if (param2.m_pMappingRebar.RunMappingRebar(eFunc, param2))
                 {
@@ -164,13 +164,13 @@ namespace IxroBex.MappingRebar
             catch (Exception e)
             {
                 CRevitLog.getInstance.WriteLogFile(e.Message);
+                // A logged exception is reported as a failed command, not as success.
+                return false;
             }
             finally
             {
                 CKnScrollBarPackage.getInstance().CloseProgressDialog();
             }
-            // An exception is logged but still reported as true, so callers cannot tell a logged
-            // failure from success.
             return true;
         }
 

@@ -57,6 +57,12 @@ namespace IxroBex.ShowDialog
                     TaskDialog.Show("提示", textBox.LBName + "不能为空");
                     return;
                 }
+                // 间距为0时钢筋全布在同一位置
+                if (0 == Convert.ToDouble(textBox.Text))
+                {
+                    TaskDialog.Show("提示", textBox.LBName + "不能为0");
+                    return;
+                }
             }
             ModifyXMLConfigParam();
             this.DialogResult = DialogResult.OK;
