@@ -81,5 +81,19 @@ namespace Tests
                 }
             }
         }
+
+        [Fact]
+        public void EscAtTheFaceOfASecondBaseLineKeepsTheFirst()
+        {
+            FamilyInstance block = BlockWithProfile();
+            UIApp.ActiveUIDocument.Selection.QueuePick(FaceAt(block, XYZ.BasisZ).Reference);
+            Run(FunctionType.enum_DrawBaseLine);
+            Draw(null, P(3000, 0, 300), P(0, 600, 300));
+            // 绘制基线 again, Esc at the face: the line drawn stays and so does the base it gives.
+            Run(FunctionType.enum_DrawBaseLine);
+
+            Assert.True(Run(FunctionType.enum_Execute));
+            Assert.Equal(new[] { Poly(0, 506, -100, 0, 506, -250, 3000, -94, -250, 3000, -94, -100) }, Bars());
+        }
     }
 }

@@ -204,6 +204,37 @@ namespace Tests
         }
 
         [Fact]
+        public void AnOutlineTheUserMendsAfterTheQuestionIsTaken()
+        {
+            // 是 to the open outline (its end lines are highlighted), then to the outline in two pieces (the second
+            // piece is highlighted); the user draws what is missing and the ties are those of the whole outline.
+            foreach (double[][][] drawn in new[]
+            {
+                new[] { new[] { new double[] { -110, 40, 110, 40, 110, 560, -110, 560 } }, new[] { new double[] { -110, 560, -110, 40 } } },
+                new[] { new[] { new double[] { 110, 40, 110, 560, -100, 560 }, new double[] { -110, 560, -110, 40, 100, 40 } },
+                        new[] { new double[] { 100, 40, 110, 40 }, new double[] { -100, 560, -110, 560 } } },
+            })
+            {
+                Start(Beam());
+                foreach (double[] lines in drawn[0]) Draw(lines);
+                Assert.False(Run(FunctionType.enum_Execute));
+                foreach (double[] lines in drawn[1]) Draw(lines);
+                Assert.True(Run(FunctionType.enum_Execute));
+                Assert.Equal(Enumerable.Range(0, 15).Select(i => Tie(5970 - 400 * i, -105, 560, -105, 40)), Ties());
+            }
+        }
+
+        [Fact]
+        public void NoTieIsLaidAlongTheOutline()
+        {
+            // The bottom line drawn in three pieces, the middle one short.
+            Start(Beam());
+            Draw(-110, 40, -10, 40, 10, 40, 110, 40, 110, 560, -110, 560, -110, 40);
+            Assert.True(Run(FunctionType.enum_Execute));
+            Assert.All(Ties(), t => Assert.EndsWith(" -105 560 > -105 40", t));
+        }
+
+        [Fact]
         public void MistakesEndTheJobWithNothingCreated()
         {
             // A cancelled dialog, a wrong pick (an edge where a face is asked, then Esc), an empty value.
@@ -216,6 +247,13 @@ namespace Tests
                     DialogAnswer<HookRebarForm> cancel = null;
                     // OK with the spacing empty is refused and the dialog stays; the user then cancels it.
                     Start(beam, f => { f.Find<TextBox>("textBoxLayValue").Text = ""; cancel = Answer<HookRebarForm>(ok: false); });
+                    cancel.Check();
+                },
+                beam =>
+                {
+                    DialogAnswer<HookRebarForm> cancel = null;
+                    // So is OK with a hook angle of only a point (the box takes digits and a point), which is no number.
+                    Start(beam, f => { f.Find<TextBox>("textBoxHookAngle").Text = "."; cancel = Answer<HookRebarForm>(ok: false); });
                     cancel.Check();
                 },
             })

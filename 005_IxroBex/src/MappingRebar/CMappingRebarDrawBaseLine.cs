@@ -148,10 +148,6 @@ namespace IxroBex.MappingRebar
                 // Old lines are deleted while m_RefPlane still holds the previous plane, so only
                 // the lines from the last run are removed.
                 ClearLastDrawedModleCurve();
-                if (CRebarParam.m_listbaseCurves != null)
-                {
-                    CRebarParam.m_listbaseCurves.Clear();
-                }
                 if (!Open3Dview())
                 {
                     CRevitMgr.GetInstance.RollBackTransactionGroup();
@@ -174,6 +170,12 @@ namespace IxroBex.MappingRebar
                     CRevitMgr.GetInstance.RollBackTransactionGroup();
                     return false;
                 }
+                // The base curves of the last run are dropped only now, as the group's rollback
+                // above brings back its lines but not this list.
+                if (CRebarParam.m_listbaseCurves != null)
+                {
+                    CRebarParam.m_listbaseCurves.Clear();
+                }
                 // The plane is recorded before it is set as the work plane, so the lines drawn
                 // next can be matched back to it.
                 m_RefPlane = refClass.m_ReferencePlane.GetPlane();
@@ -184,10 +186,9 @@ namespace IxroBex.MappingRebar
             {
                 CRevitMgr.GetInstance.RollBackTransactionGroup();
                 CRevitLog.getInstance.WriteLogFile(ex.Message);
+                return false;
             }
-            // This runs after the try/catch, so the Model Line tool is posted and true is returned
-            // even when an exception rolled the group back. Posting the command lets the user
-            // sketch on the work plane once this command ends.
+            // Posting the command lets the user sketch on the work plane once this command ends.
             CRevitMgr.GetInstance.GetRvtUIApp().PostCommand(RevitCommandId.LookupPostableCommandId(PostableCommand.ModelLine));
             return true;
         }
@@ -276,6 +277,7 @@ namespace IxroBex.MappingRebar
                 }
                 else if (1 == nCount)
                 {
+                    CRebarParam.m_listbaseCurves.Clear();
                     foreach (Curve currcurve in curves)
                     {
                          CRebarParam.m_listbaseCurves.Add(currcurve);
@@ -390,13 +392,14 @@ namespace IxroBex.MappingRebar
                 }
             }
             IList<Element> collector = new FilteredElementCollector(doc).OfClass(typeof(ViewFamilyType)).ToElements();
-            // When no view family type is named "3D View", id stays -1 and CreateIsometric is
-            // expected to throw; the caller catches this and rolls back.
+            // The 3D view family type is found by its view family, as its name follows the UI
+            // language. Without one, id stays -1 and CreateIsometric throws; the caller catches
+            // this and rolls back.
             ElementId id = new ElementId(-1);
             foreach (Element e in collector)
             {
                 ViewFamilyType v = e as ViewFamilyType;
-                if ("3D View" == v.FamilyName)
+                if (ViewFamily.ThreeDimensional == v.ViewFamily)
                 {
                     id = e.Id;
                 }

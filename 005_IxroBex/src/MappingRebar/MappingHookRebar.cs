@@ -439,10 +439,11 @@ namespace IxroBex.MappingRebar
                     XYZ center = new XYZ(curRebar.m_xyzCurPlanePos.X, minCurveYPoint, (minCurveZPoint + maxCurveZPoint) / 2);
 
                     PlanarFace tempPlanarFace = CRevitCreation.LBNewPlanarFace(curveLoop);
-                
+                    // The outline curves are dropped even when no face is made, so they are never
+                    // laid as ties.
+                    curRebar.m_listCurves.Clear();
                     if (null != tempPlanarFace)
                     {
-                        curRebar.m_listCurves.Clear();
                         double offset = rebarType.BarDiameter / 2;
                         double dCurYPoint = minCurveYPoint + offset;
                         // In cross layout every odd section starts half a spacing later, so the
@@ -591,8 +592,15 @@ namespace IxroBex.MappingRebar
             if (null == linkedCurves || linkedCurves.Count == 0 || linkedCurves[0].Count == 0)
                 return false;
 
+            // The highlight below gives lines the free line style, which the weight check above
+            // drops; the lines the user is left to mend get their own style back.
+            IList<Element> listLineStyles = curModelCurves.Select(mc => mc.LineStyle).ToList();
             if (!CheckModelCurvesLinked(linkedCurves, curModelCurves))
             {
+                RevitMgr.CRevitMgr.GetInstance.StartTransaction();
+                for (int i = 0; i < curModelCurves.Count; i++)
+                    curModelCurves[i].LineStyle = listLineStyles[i];
+                RevitMgr.CRevitMgr.GetInstance.CommitTransaction();
                 return false;
             }
             IList<Curve> linkedCurves0 = linkedCurves[0];
@@ -614,6 +622,10 @@ namespace IxroBex.MappingRebar
                 TaskDialogResult HookDialogResult = hookDialog.Show();
                 if (TaskDialogResult.CommandLink2 != HookDialogResult)
                 {
+                    RevitMgr.CRevitMgr.GetInstance.StartTransaction();
+                    for (int i = 0; i < curModelCurves.Count; i++)
+                        curModelCurves[i].LineStyle = listLineStyles[i];
+                    RevitMgr.CRevitMgr.GetInstance.CommitTransaction();
                     return false;
                 }
 
@@ -858,8 +870,8 @@ namespace IxroBex.MappingRebar
             {
                 RevitLog.CRevitLog.getInstance.WriteLogFile(ex.Message);
                 RevitMgr.CRevitMgr.GetInstance.RollBackTransaction();
-                // On failure the transaction is rolled back, but the method still returns true.
                 resultRebars.Clear();
+                return false;
             }
 
 

@@ -121,6 +121,12 @@ namespace IxroBex.ShowDialog.HookRebar
                     TaskDialog.Show("提示", textBox.LBName + "不能为空");
                     return;
                 }
+                double dbValue;
+                if (textBoxLayValue != textBox && !double.TryParse(textBox.Text, out dbValue))
+                {
+                    TaskDialog.Show("提示", textBox.LBName + "必须为数字");
+                    return;
+                }
             }
             m_bSelEdgeFlag = false;
             ModifyXMLConfigParam();
