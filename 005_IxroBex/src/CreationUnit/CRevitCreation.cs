@@ -133,10 +133,10 @@ namespace CreationUnit
                         return null;
                     }
                 }
-                // The crop and far clipping parameters are set on the final view, after any
-                // rebuild, so that the deleted first view does not take them with it.
-                viewsectionCreated.get_Parameter(BuiltInParameter.VIEWER_VOLUME_OF_INTEREST_CROP).Set((int)2);
-                viewsectionCreated.get_Parameter(BuiltInParameter.VIEWER_BOUND_FAR_CLIPPING).Set(0.2);
+                // The far clipping mode and offset are set on the final view, after any rebuild,
+                // so that the deleted first view does not take them with it.
+                viewsectionCreated.get_Parameter(BuiltInParameter.VIEWER_BOUND_FAR_CLIPPING).Set((int)2);
+                viewsectionCreated.get_Parameter(BuiltInParameter.VIEWER_BOUND_OFFSET_FAR).Set(0.2);
 
                 #endregion
                 RevitMgr.CRevitMgr.GetInstance.CommitTransaction();
@@ -273,8 +273,8 @@ namespace CreationUnit
                 {
                     return null;
                 }
-                viewsectionCreated.get_Parameter(BuiltInParameter.VIEWER_VOLUME_OF_INTEREST_CROP).Set((int)2);
-                viewsectionCreated.get_Parameter(BuiltInParameter.VIEWER_BOUND_FAR_CLIPPING).Set(0.2);
+                viewsectionCreated.get_Parameter(BuiltInParameter.VIEWER_BOUND_FAR_CLIPPING).Set((int)2);
+                viewsectionCreated.get_Parameter(BuiltInParameter.VIEWER_BOUND_OFFSET_FAR).Set(0.2);
 
                 #endregion
                 RevitMgr.CRevitMgr.GetInstance.CommitTransaction();
@@ -780,7 +780,7 @@ namespace CreationUnit
             try
             {
                 TessellatedShapeBuilder shapeBuilder = new TessellatedShapeBuilder();
-                shapeBuilder.OpenConnectedFaceSet(true);
+                shapeBuilder.OpenConnectedFaceSet(false);
                 List<XYZ> listSection = new List<XYZ>(4);
                 listSection.Clear();
                 listSection.Add(xyzPointTemp);
@@ -790,9 +790,9 @@ namespace CreationUnit
                 shapeBuilder.AddFace(A5);
                 shapeBuilder.CloseConnectedFaceSet();
 
-                // Building one triangle as a Solid with Abort as the fallback can fail.
-                // buildResult would then be null and the read below would throw.
-                buildResult = shapeBuilder.Build(TessellatedShapeBuilderTarget.Solid, TessellatedShapeBuilderFallback.Abort, new ElementId(BuiltInCategory.OST_LightSketch));
+                // One triangle is no closed solid, so it is built as any geometry: an open shell
+                // whose single face is read below.
+                buildResult = shapeBuilder.Build(TessellatedShapeBuilderTarget.AnyGeometry, TessellatedShapeBuilderFallback.Mesh, new ElementId(BuiltInCategory.OST_LightSketch));
             }
             finally
             {

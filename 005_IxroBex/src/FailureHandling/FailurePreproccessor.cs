@@ -55,11 +55,15 @@ namespace IxroBex.FailureHandling
                 // case-sensitive; every other transaction falls through to Continue.
                 if (transactionName.Equals("Rebar"))
                 {
-                    // Each message is deleted with DeleteWarning and none is resolved, so this
-                    // branch is aimed at warnings rather than errors.
+                    // Warnings are deleted with DeleteWarning and none is resolved; an error is
+                    // left to Revit's default handling.
                     foreach (FailureMessageAccessor failure in failureMessages)
                     {
                         FailureDefinitionId failureId = failure.GetFailureDefinitionId();
+                        if (failure.GetSeverity() != FailureSeverity.Warning)
+                        {
+                            return FailureProcessingResult.Continue;
+                        }
                         failuresAccessor.DeleteWarning(failure);
                     }
                     // Returning ProceedWithCommit commits the transaction without showing a

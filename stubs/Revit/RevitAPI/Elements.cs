@@ -32,8 +32,8 @@ namespace Autodesk.Revit.DB
         FAMILY_BASE_LEVEL_OFFSET_PARAM = -1001108, FAMILY_TOP_LEVEL_PARAM = -1001109, FAMILY_TOP_LEVEL_OFFSET_PARAM = -1001110,
         SCHEDULE_LEVEL_PARAM = -1001350, SCHEDULE_BASE_LEVEL_PARAM = -1001351, SCHEDULE_BASE_LEVEL_OFFSET_PARAM = -1001353,
         SCHEDULE_TOP_LEVEL_PARAM = -1001354, SCHEDULE_TOP_LEVEL_OFFSET_PARAM = -1001355, LINE_COLOR = -1006001, LINE_PEN = -1006002,
-        TEXT_BACKGROUND = -1006025, TEXT_BOX_VISIBILITY = -1006026, REBAR_BAR_DIAMETER = -1018000, VIEWER_BOUND_FAR_CLIPPING = -1005164,
-        VIEWER_VOLUME_OF_INTEREST_CROP = -1005165, Z_JUSTIFICATION = -1001220,
+        TEXT_BACKGROUND = -1006025, TEXT_BOX_VISIBILITY = -1006026, REBAR_BAR_DIAMETER = -1018000, VIEWER_BOUND_FAR_CLIPPING = -1005164, VIEWER_BOUND_OFFSET_FAR = -1005163,
+        Z_JUSTIFICATION = -1001220,
     }
 
     public class ElementSet : APIObject { }
@@ -256,8 +256,8 @@ namespace Autodesk.Revit.DB
                 ViewDirection = bt.BasisZ.Normalize(), UpDirection = bt.BasisY.Normalize(), RightDirection = bt.BasisZ.CrossProduct(bt.BasisY).Normalize(), Origin = bt.Origin,
                 CropBox = new BoundingBoxXYZ { Min = sectionBox.Min, Max = sectionBox.Max, Transform = new Transform(bt), Enabled = true },
             };
-            v.Param("VIEWER_VOLUME_OF_INTEREST_CROP", BuiltInParameter.VIEWER_VOLUME_OF_INTEREST_CROP, StorageType.ElementId, ElementId.InvalidElementId);
             v.Param("VIEWER_BOUND_FAR_CLIPPING", BuiltInParameter.VIEWER_BOUND_FAR_CLIPPING, StorageType.Integer, 1);
+            v.Param("VIEWER_BOUND_OFFSET_FAR", BuiltInParameter.VIEWER_BOUND_OFFSET_FAR, StorageType.Double, 10.0);
             return document.Add(v);
         }
     }

@@ -348,8 +348,8 @@ namespace Autodesk.Revit.DB
         public void Dispose() { }
     }
 
-    public enum TessellatedShapeBuilderTarget { Solid = 1 }
-    public enum TessellatedShapeBuilderFallback { Abort = 0 }
+    public enum TessellatedShapeBuilderTarget { AnyGeometry = 0, Solid = 1 }
+    public enum TessellatedShapeBuilderFallback { Abort = 0, Mesh = 2 }
 
     public class TessellatedShapeBuilderResult : IDisposable
     {
@@ -369,6 +369,13 @@ namespace Autodesk.Revit.DB
         public void Clear() { m_sets.Clear(); m_open = null; }
         public TessellatedShapeBuilderResult Build(TessellatedShapeBuilderTarget target, TessellatedShapeBuilderFallback fallback, ElementId graphicsStyleId)
         {
+            // a solid needs closed face sets (each edge shared by two faces); Abort then builds nothing,
+            // otherwise an open set comes out as an open shell
+            Func<XYZ, string> key = p => $"{Math.Round(p.X, 6)},{Math.Round(p.Y, 6)},{Math.Round(p.Z, 6)}";
+            bool closed = m_sets.All(set => set.SelectMany(f => f.m_pts.Select((p, i) => string.Join("|", new[] { key(p), key(f.m_pts[(i + 1) % f.m_pts.Count]) }.OrderBy(k => k))))
+                .GroupBy(e => e).All(g => g.Count() == 2));
+            if (target == TessellatedShapeBuilderTarget.Solid && fallback == TessellatedShapeBuilderFallback.Abort && !closed)
+                return new TessellatedShapeBuilderResult(new List<GeometryObject>());
             // each face is a planar polygon; its normal follows the vertex order
             var objs = m_sets.Select(set => (GeometryObject)Solid.Build(set.Select(f =>
             {

@@ -19,11 +19,15 @@ namespace Autodesk.Revit.DB
         public FailureDefinitionId(Guid guid) : base(guid) { }
     }
 
+    public enum FailureSeverity { Warning = 1, Error = 2 }
+
     public class FailureMessageAccessor : IDisposable
     {
         readonly FailureDefinitionId m_id;
-        internal FailureMessageAccessor(FailureDefinitionId id) { m_id = id; }
+        readonly FailureSeverity m_severity;
+        internal FailureMessageAccessor(FailureDefinitionId id, FailureSeverity severity) { m_id = id; m_severity = severity; }
         public FailureDefinitionId GetFailureDefinitionId() => m_id;
+        public FailureSeverity GetSeverity() => m_severity;
         public void Dispose() { }
     }
 
