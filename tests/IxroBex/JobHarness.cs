@@ -29,7 +29,7 @@ namespace Tests
     {
         public static Document Doc { get; private set; }
         public static UIApplication UIApp { get; private set; }
-        /// <summary>What Run caught and logged in the last step (CRebarExecute.Run logs it and still answers true).</summary>
+        /// <summary>What Run caught and logged in the last step (CRebarExecute.Run logs it and answers false).</summary>
         public static Exception LastError { get; private set; }
         /// <summary>The params pending on CRebarExecute (started, not yet finished or cancelled).</summary>
         public static IList<CParam> Pending => CRebarExecute.GetInstance.m_listRebarParams;
@@ -123,11 +123,14 @@ namespace Tests
                     }
                     CKnScrollBarPackage.getInstance().ShowProgressDialog("");
                     CKnScrollBarPackage.getInstance().SetShowInformation("创建钢筋中，请稍候...");
+                    bool bAllFinished = true;
                     foreach (var param in exec.m_listRebarParams)
                     {
                         if (param != null && param.m_pMappingRebar != null)
                         {
-                            if (param.m_pMappingRebar.RunMappingRebar(eFunc, param))
+                            bool bResult = param.m_pMappingRebar.RunMappingRebar(eFunc, param);
+                            bAllFinished &= bResult;
+                            if (bResult)
                             {
                                 param.m_CommandState = EParamState.eState_Finish;
                             }
@@ -136,12 +139,12 @@ namespace Tests
                     exec.ClearViewData(FunctionType.enum_Cancel == eFunc);
                     CKnScrollBarPackage.getInstance().CloseProgressDialog();
                     TimeSpan span = DateTime.Now - startTime;
-                    if (FunctionType.enum_Execute == eFunc)
+                    if (FunctionType.enum_Execute == eFunc && bAllFinished)
                     {
                         TaskDialog.Show("创建完成", "创建完成,运行时间" + span.ToString().Substring(0, 8));
                     }
                     LbRebarAppUIMgr.instance.SetRibbonItemStateByFunctionType(eFunc);
-                    return true;
+                    return FunctionType.enum_Execute != eFunc || bAllFinished;
                 }
                 CParam param2 = (CParam)Call(exec, "GetRebarParam", eFunc);
                 if (param2.m_pMappingRebar.RunMappingRebar(eFunc, param2))
@@ -158,6 +161,7 @@ namespace Tests
             {
                 LastError = e;
                 CRevitLog.getInstance.WriteLogFile(e.Message);
+                return false;
             }
             finally
             {

@@ -111,6 +111,7 @@ namespace IxroBex.MappingRebar
                     }
                     CKnScrollBarPackage.getInstance().ShowProgressDialog("");
                     CKnScrollBarPackage.getInstance().SetShowInformation("创建钢筋中，请稍候...");
+                    bool bAllFinished = true;
                     foreach (var param in m_listRebarParams)
                     {
                         if (param != null && param.m_pMappingRebar != null)
@@ -119,6 +120,7 @@ namespace IxroBex.MappingRebar
                             // run only if IsValidParam reports it invalid, since ClearViewData
                             // clears the list anyway.
                             bool bResult = param.m_pMappingRebar.RunMappingRebar(eFunc, param);
+                            bAllFinished &= bResult;
 
                             if (bResult)
                             {
@@ -136,14 +138,15 @@ namespace IxroBex.MappingRebar
                     // minutes and whole seconds, e.g. "00:01:23.4567890" gives "00:01:23". Runs of
                     // a day or more put a day prefix first and shift the cut.
                     string outstr = "创建完成,运行时间" + span.ToString().Substring(0, 8);
-                    if (FunctionType.enum_Execute == eFunc)
+                    // A param that failed to execute is not reported as done, and the command fails.
+                    if (FunctionType.enum_Execute == eFunc && bAllFinished)
                     {
                         TaskDialog.Show("创建完成", outstr);
                     }
 
                     LbRebarAppUIMgr.instance.SetRibbonItemStateByFunctionType(eFunc);
 
-                    return true;
+                    return FunctionType.enum_Execute != eFunc || bAllFinished;
                 }
                 // Batch commands return above; every other command builds or reuses a param here.
                 // For edge and extend commands with an empty list, param2 is null and the
