@@ -145,6 +145,8 @@ namespace CreationUnit
             {
                 TaskDialog.Show("Revit", exception1.Message);
                 RevitMgr.CRevitMgr.GetInstance.RollBackTransaction();
+                // The rollback removes the section, so no section is returned.
+                viewsectionCreated = null;
             }
             return viewsectionCreated;
         }
@@ -283,6 +285,8 @@ namespace CreationUnit
             {
                 TaskDialog.Show("Revit", exception1.Message);
                 RevitMgr.CRevitMgr.GetInstance.RollBackTransaction();
+                // The rollback removes the section, so no section is returned.
+                viewsectionCreated = null;
             }
             return viewsectionCreated;
             #endregion
