@@ -193,5 +193,89 @@ namespace Tests
             Pending.Clear();
             step(null, true, BottomEdge(cap, XYZ.BasisX));
         }
+
+        [Fact]
+        public void ABadGridCellKeepsTheDialogOpenAndALeftPageThatFailsComesBackOnce()
+        {
+            NewDocument();
+            var form = Answer<PlatformRebarForm>(f =>
+            {
+                // a spacing that is no number: OK is refused
+                var grid = Page<Form>(f, "TopForm").Find<DataGridView>("dataGridViewRebar");
+                grid.Rows[0].Cells[2].Value = "2oo";
+                f.Find<Button>("buttonOK").PerformClick();
+                Assert.Equal(DialogResult.None, f.DialogResult);
+                grid.Rows[0].Cells[2].Value = "200";
+                // the top page and the middle page both fail: opening the middle page goes back to the top page
+                Page<Form>(f, "TopForm").Find<TextBox>("textBoxTopPitch").Text = "100,100";
+                Page<Form>(f, "MidForm").Find<TextBox>("textBoxXValue").Text = "";
+                var list = f.Find<ListBox>("listBoxCategory");
+                list.SelectedIndex = 1;
+                Assert.Equal(0, list.SelectedIndex);
+                Assert.True(Page<Form>(f, "TopForm").Visible);
+                Assert.False(Page<Form>(f, "MidForm").Visible);
+            }, false);
+            Assert.True(Run(FunctionType.enum_Platform));
+            form.Check();
+            Assert.Null(LastError);
+        }
+
+        [Fact]
+        public void TheLoopStyleFollowsTheLastChoice()
+        {
+            NewDocument();
+            var form = Answer<PlatformRebarForm>(f =>
+            {
+                var style = Page<Form>(f, "LoopForm").Find<ComboBox>("comboBoxDJStyle");
+                style.SelectedItem = "样式二";
+                Assert.Equal(ELoopRebarLayourStyle.enum_Overlap, f.GetLoopRebarData().LayoutStyle);
+                style.SelectedItem = "样式一";
+                Assert.Equal(ELoopRebarLayourStyle.enum_Continued, f.GetLoopRebarData().LayoutStyle);
+            }, false);
+            Assert.True(Run(FunctionType.enum_Platform));
+            form.Check();
+        }
+
+        [Fact]
+        public void WithoutStoredDefaultsOKClosesTheDialog()
+        {
+            NewDocument();
+            FamilyInstance cap = Cap(0, 0, 0);
+            var config = (System.Collections.IDictionary)typeof(IxroBex.ShowDialog.CDefaultParametersMgr).GetField("m_MapWholeConfigInfo",
+                System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(IxroBex.ShowDialog.CDefaultParametersMgr.CreateInstance());
+            config.Remove("承台");
+
+            // every page keeps its designer values: nothing enabled, nothing laid
+            Start(BottomEdge(cap, XYZ.BasisX));
+            Assert.Empty(Bars(cap));
+        }
+
+        [Fact]
+        public void AnEdgePickedOnTheTopFaceLaysTheSameBarsAsTheBottomEdgeBelowIt()
+        {
+            NewDocument();
+            FamilyInstance cap = Prism(BuiltInCategory.OST_StructuralFoundation, 0, 0, 0, 2400, 0, 1200, 2000);
+            // the top face's loop runs counter-clockwise seen from above, so its y = 0 edge runs against the bottom profile
+            Reference top = cap.get_Geometry(new Options()).OfType<GeometryInstance>().Single().GetSymbolGeometry().OfType<Solid>().Single()
+                .Edges.Cast<Edge>().First(e => e.AsCurve() is Line l && l.Direction.IsAlmostEqualTo(XYZ.BasisX) && Math.Abs(l.GetEndPoint(0).Z - Mm(1000)) < 1e-9).Reference;
+
+            Start(top);
+
+            // as in ATriangularCapLaysTheMatsAndTiesInsideItsOutline
+            IList<Rebar> bars = Bars(cap).Where(r => Name(r) != "16 HRB335").ToList();
+            Assert.Equal("12 HRB335@81x5 25 HRB335@37.5x10 25 HRB335@62.5x11 25 HRB335@937.5x11 25 HRB335@962.5x10", Layers(bars));
+        }
+
+        [Fact]
+        public void AZeroTieSpacingLaysNoTies()
+        {
+            NewDocument();
+            FamilyInstance cap = Cap(0, 0, 0);
+
+            Start(BottomEdge(cap, XYZ.BasisX), f => Page<Form>(f, "HookForm").Find<TextBox>("textBoxLayoutValue").Text = "0/400");
+
+            Assert.DoesNotContain(Bars(cap), r => Name(r) == "12 HRB335");
+            Assert.Contains(Bars(cap), r => Name(r) == "25 HRB335");
+        }
     }
 }

@@ -144,10 +144,12 @@ namespace IxroBex.MappingRebar
             m_platformRebarForm = new PlatformRebarForm();
             if (DialogResult.OK != m_platformRebarForm.ShowDialog())
             {
+                m_platformRebarForm.Dispose();
                 return false;
             }
 
             GetAllUIParameter();
+            m_platformRebarForm.Dispose();
             return true;
         }
 
@@ -957,6 +959,11 @@ namespace IxroBex.MappingRebar
             }
             double dXLayoutValue = Convert.ToDouble(arrLayoutValue[0]) * mmToFeet;
             double dYLayoutValue = Convert.ToDouble(arrLayoutValue[1]) * mmToFeet;
+            // A zero spacing lays no ties, as it lays no mat bars (the sweeps would never advance).
+            if ((dXLayoutValue < 0.000001) || (dYLayoutValue < 0.000001))
+            {
+                return true;
+            }
             // Ties are placed where the X and Y grid lines cross inside the offset profile.
             List<XYZ> lstInterSecPoints = CreatePlaneIntersectionPoints(dXLayoutValue, dYLayoutValue);
             if (null == lstInterSecPoints)
@@ -1340,9 +1347,9 @@ namespace IxroBex.MappingRebar
                     }
 
                     XYZ orginFace = ptPlanarFace.FaceNormal;
-                    // Only faces with a purely vertical normal count. Exactly two are allowed (top
-                    // and bottom), and a third rejects the element.
-                    if (!(System.Math.Abs(orginFace.X) < Double.Epsilon && System.Math.Abs(orginFace.Y) < Double.Epsilon && System.Math.Abs(orginFace.Z) > Double.Epsilon))
+                    // Only faces with a vertical normal (within 1e-6) count. Exactly two are allowed
+                    // (top and bottom), and a third rejects the element.
+                    if (!(System.Math.Abs(orginFace.X) < 0.000001 && System.Math.Abs(orginFace.Y) < 0.000001 && System.Math.Abs(orginFace.Z) > Double.Epsilon))
                     {
                         continue;
                     }
@@ -1684,19 +1691,25 @@ namespace IxroBex.MappingRebar
 
         private Line GetEdgeParallelToRefLine(IList<Curve> profile)
         {
+            Line reversedLine = null;
             foreach (Curve it in profile)
             {
 
                 Line line = it as Line;
-                // Direction must match the picked edge within 1e-6, including sign. An edge
-                // running the opposite way is not matched, and the callers then create nothing.
+                // Direction must match the picked edge within 1e-6. An edge running the same way
+                // wins; else the first one running the opposite way (the picked edge's curve may
+                // run against the profile loop) is used, keeping the profile's own direction.
                 if ((null != line) && line.Direction.IsAlmostEqualTo(m_hostRefLine.Direction, 0.000001))
                 {
                     return line;
                 }
+                if ((null != line) && (null == reversedLine) && line.Direction.IsAlmostEqualTo(-m_hostRefLine.Direction, 0.000001))
+                {
+                    reversedLine = line;
+                }
             }
 
-            return null;
+            return reversedLine;
         }
 
         /// <summary>

@@ -78,6 +78,11 @@ namespace IxroBex.ShowDialog.Platform
         /// </summary>
         public void ModifyLoopRebarXMLConfigParam()
         {
+            // Nothing is updated when no defaults were loaded.
+            if (null == this.m_mapXMLConfigUIParam)
+            {
+                return;
+            }
             // combobox
             foreach (ComboBox value in this.m_allComboBox)
             {
@@ -204,11 +209,14 @@ namespace IxroBex.ShowDialog.Platform
             }
             // 布置样式
             string strValue = this.comboBoxDJStyle.SelectedItem as string;
-            // Only 样式二 assigns LayoutStyle here; any other selection leaves whatever value the
-            // object already holds.
+            // 样式二 laps the ring bars; any other selection lays them continuous.
             if ("样式二" == strValue)
             {
                 this.m_loopRebarData.LayoutStyle = ELoopRebarLayourStyle.enum_Overlap;
+            }
+            else
+            {
+                this.m_loopRebarData.LayoutStyle = ELoopRebarLayourStyle.enum_Continued;
             }
             // X向搭接长度
             this.m_loopRebarData.OverLapLengthX = this.textBoxBendLenX.Text;

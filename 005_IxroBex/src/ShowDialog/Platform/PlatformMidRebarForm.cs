@@ -59,9 +59,14 @@ namespace IxroBex.ShowDialog.Platform
 
         /// <summary>
         /// Only keys already present in the loaded defaults are updated; no new keys are added.
+        /// Nothing is updated when no defaults were loaded.
         /// </summary>
         public void ModifyMidRebarXMLConfigParam()
         {
+            if (null == m_mapXMLConfigUIParam)
+            {
+                return;
+            }
             string szContent = "";
             foreach (ComboBox cb in m_allComboBox)
             {

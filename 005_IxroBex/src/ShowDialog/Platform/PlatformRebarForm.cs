@@ -104,8 +104,8 @@ namespace IxroBex.ShowDialog.Platform
             panelPlatform.Controls.Add(HookForm);
             HookForm.Show();
 
-            // Set before SelectedIndex so that the event raised on the next line checks the top
-            // page. That event then hides the other four pages, which are all shown above.
+            // Set before SelectedIndex so that the event raised on the next line leaves no page
+            // to check. That event then hides the other four pages, which are all shown above.
             m_EPreCatagory = EPaltformCatagory.ETopRebar;
             listBoxCategory.SelectedIndex = (int)EPaltformCatagory.ETopRebar;
         }
@@ -133,7 +133,9 @@ namespace IxroBex.ShowDialog.Platform
 
         private void listBoxCategory_SelectedIndexChanged(object sender, EventArgs e)
         {
-            if (CheckCurrentFormData())
+            // Returning to the page still on show (the restore below, or the first selection)
+            // checks nothing.
+            if ((int)m_EPreCatagory == listBoxCategory.SelectedIndex || CheckCurrentFormData())
             {
                 ShowSelectedForm();
             }
@@ -179,17 +181,13 @@ namespace IxroBex.ShowDialog.Platform
         /// </summary>
         private bool CheckCurrentFormData()
         {
-            // SelectedIndexChanged fires after the index has changed, so this is the page being
-            // opened, while m_EPreCatagory still holds the page being left.
-            EPaltformCatagory nextFormType = (EPaltformCatagory)listBoxCategory.SelectedIndex;
+            // m_EPreCatagory holds the page being left (or, from OK, the page on show).
             if (m_EPreCatagory == EPaltformCatagory.ETopRebar)
             {
                 if (!TopForm.CheckData())
                 {
-                    m_EPreCatagory = nextFormType;
                     // Assigning SelectedIndex raises SelectedIndexChanged again. That nested call
-                    // checks the page stored in m_EPreCatagory just above. If that check passes,
-                    // it shows the restored page and sets m_EPreCatagory back to it.
+                    // finds the page still in m_EPreCatagory and shows it without a check.
                     listBoxCategory.SelectedIndex = (int)EPaltformCatagory.ETopRebar;
                     return false;
                 }
@@ -198,7 +196,6 @@ namespace IxroBex.ShowDialog.Platform
             {
                 if (!MidForm.CheckData())
                 {
-                    m_EPreCatagory = nextFormType;
                     listBoxCategory.SelectedIndex = (int)EPaltformCatagory.EMidRebar;
                     return false;
                 }
@@ -207,7 +204,6 @@ namespace IxroBex.ShowDialog.Platform
             {
                 if (!BotForm.CheckData())
                 {
-                    m_EPreCatagory = nextFormType;
                     listBoxCategory.SelectedIndex = (int)EPaltformCatagory.EBotRebar;
                     return false;
                 }
@@ -216,7 +212,6 @@ namespace IxroBex.ShowDialog.Platform
             {
                 if (!LoopForm.CheckData())
                 {
-                    m_EPreCatagory = nextFormType;
                     listBoxCategory.SelectedIndex = (int)EPaltformCatagory.ELoopRebar;
                     return false;
                 }
@@ -225,7 +220,6 @@ namespace IxroBex.ShowDialog.Platform
             {
                 if (!HookForm.CheckData())
                 {
-                    m_EPreCatagory = nextFormType;
                     listBoxCategory.SelectedIndex = (int)EPaltformCatagory.EHookRebar;
                     return false;
                 }
@@ -245,7 +239,10 @@ namespace IxroBex.ShowDialog.Platform
             // Draw the current item text
             e.DrawFocusRectangle();
             // The list uses an owner draw mode, so each item's text is drawn here.
-            e.Graphics.DrawString(listBoxCategory.Items[e.Index].ToString(), e.Font, new SolidBrush(e.ForeColor), e.Bounds);
+            using (SolidBrush brush = new SolidBrush(e.ForeColor))
+            {
+                e.Graphics.DrawString(listBoxCategory.Items[e.Index].ToString(), e.Font, brush, e.Bounds);
+            }
         }
 
         protected override void Dispose(bool disposing)

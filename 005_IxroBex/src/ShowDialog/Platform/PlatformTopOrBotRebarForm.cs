@@ -148,11 +148,30 @@ namespace IxroBex.ShowDialog.Platform
                 this.textBoxTopPitch.ScrollToCaret();
             }
 
+            // The spacing, bending and start distance cells of every data row must be numbers.
+            for (int iRowIndex = 0; bRet && iRowIndex < iRowCount - 1; iRowIndex++)
+            {
+                foreach (int iCellIndex in new int[] { 2, 4, 5, 6 })
+                {
+                    double dValue;
+                    if (bRet && !double.TryParse(Convert.ToString(this.dataGridViewRebar.Rows[iRowIndex].Cells[iCellIndex].Value), out dValue))
+                    {
+                        TaskDialog.Show(this.checkBoxEnable.Text, this.dataGridViewRebar.Columns[iCellIndex].HeaderText + "格式错误！");
+                        bRet = false;
+                    }
+                }
+            }
+
             return bRet;
         }
 
         public void ModifyTopOrBotRebarXMLConfigParam()
         {
+            // Nothing is updated when no defaults were loaded.
+            if (null == m_mapXMLConfigUIParam)
+            {
+                return;
+            }
             //处理排距
             if (m_mapXMLConfigUIParam.ContainsKey(this.textBoxTopPitch.Name))
             {
