@@ -16,15 +16,30 @@ namespace Tests
     /// <summary>自由绘筋: bars along the host in the shape of model lines drawn on a section of it.</summary>
     public class FreeJobTests
     {
-        static Solid Extrude(XYZ dir, double length, params XYZ[] loop) => GeometryCreationUtilities.CreateExtrusionGeometry(
+        internal static Solid Extrude(XYZ dir, double length, params XYZ[] loop) => GeometryCreationUtilities.CreateExtrusionGeometry(
             new List<CurveLoop> { CurveLoop.Create(loop.Select((p, i) => (Curve)Line.CreateBound(p, loop[(i + 1) % loop.Length])).ToList()) }, dir, length);
 
         /// <summary>A beam 300 wide (y = -150..150) from x = 0 to 6000 whose section is the loop (x, z) in mm; its axis runs along X at z = axisZ.</summary>
-        static FamilyInstance Beam(double axisZ, params double[] xz)
+        internal static FamilyInstance Beam(double axisZ, params double[] xz)
         {
             Document doc = NewDocument();
             Solid solid = Extrude(XYZ.BasisY, Mm(300), Enumerable.Range(0, xz.Length / 2).Select(i => new XYZ(Mm(xz[2 * i]), Mm(-150), Mm(xz[2 * i + 1]))).ToArray());
             return doc.AddHost(BuiltInCategory.OST_StructuralFraming, solid, Line.CreateBound(new XYZ(0, 0, Mm(axisZ)), new XYZ(Mm(6000), 0, Mm(axisZ))));
+        }
+
+        /// <summary>
+        /// The user's section, looking along -X at the x = 6000 end, 0.05 ft out: the working copy is cut at its mid depth, 0.05 ft in,
+        /// which is the end face (the stand-in cuts no solid, so the host has a face there only).
+        /// </summary>
+        static ViewSection EndSection()
+        {
+            ElementId type = new FilteredElementCollector(Doc).OfClass(typeof(ViewFamilyType)).Cast<ViewFamilyType>().First(v => v.ViewFamily == ViewFamily.Section).Id;
+            Transform tf = Transform.Identity;
+            tf.Origin = new XYZ(Mm(6000) + 0.05, 0, Mm(300));
+            tf.BasisX = -XYZ.BasisY;
+            tf.BasisY = XYZ.BasisZ;
+            tf.BasisZ = XYZ.BasisX;
+            return ViewSection.CreateSection(Doc, type, new BoundingBoxXYZ { Transform = tf, Min = new XYZ(-2, -2, -1), Max = new XYZ(2, 2, 0) });
         }
 
         /// <summary>The face or edge of the host's geometry whose middle lies at the model point given in mm.</summary>
@@ -121,15 +136,7 @@ namespace Tests
             using (Transaction t = new Transaction(Doc, "section"))
             {
                 t.Start();
-                // the user's section looks along -X at the x = 6000 end, 0.05 ft out: the working copy is cut at its mid depth, 0.05 ft in,
-                // which is the end face (the stand-in cuts no solid, so the host has a face there only)
-                ElementId type = new FilteredElementCollector(Doc).OfClass(typeof(ViewFamilyType)).Cast<ViewFamilyType>().First(v => v.ViewFamily == ViewFamily.Section).Id;
-                Transform tf = Transform.Identity;
-                tf.Origin = new XYZ(Mm(6000) + 0.05, 0, Mm(300));
-                tf.BasisX = -XYZ.BasisY;
-                tf.BasisY = XYZ.BasisZ;
-                tf.BasisZ = XYZ.BasisX;
-                user = ViewSection.CreateSection(Doc, type, new BoundingBoxXYZ { Transform = tf, Min = new XYZ(-2, -2, -1), Max = new XYZ(2, 2, 0) });
+                user = EndSection();
                 t.Commit();
             }
             UIApp.ActiveUIDocument.ActiveView = user;
@@ -171,14 +178,7 @@ namespace Tests
                 t.Start();
                 host = DirectShape.CreateElement(doc, new ElementId(BuiltInCategory.OST_Floors), "", "");
                 host.SetShape(new List<GeometryObject> { Extrude(XYZ.BasisX, Mm(6000), P(0, -150, 0), P(0, 150, 0), P(0, 150, 600), P(0, -150, 600)) });
-                // the same section as above, at the x = 6000 end looking along -X
-                ElementId type = new FilteredElementCollector(doc).OfClass(typeof(ViewFamilyType)).Cast<ViewFamilyType>().First(v => v.ViewFamily == ViewFamily.Section).Id;
-                Transform tf = Transform.Identity;
-                tf.Origin = new XYZ(Mm(6000) + 0.05, 0, Mm(300));
-                tf.BasisX = -XYZ.BasisY;
-                tf.BasisY = XYZ.BasisZ;
-                tf.BasisZ = XYZ.BasisX;
-                user = ViewSection.CreateSection(doc, type, new BoundingBoxXYZ { Transform = tf, Min = new XYZ(-2, -2, -1), Max = new XYZ(2, 2, 0) });
+                user = EndSection();
                 t.Commit();
             }
             UIApp.ActiveUIDocument.ActiveView = user;
