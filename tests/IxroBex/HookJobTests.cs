@@ -227,11 +227,12 @@ namespace Tests
         [Fact]
         public void NoTieIsLaidAlongTheOutline()
         {
-            // The bottom line drawn in three pieces, the middle one short.
+            // The bottom line drawn in three pieces in a line, the middle one short: the pieces make one side,
+            // and the ties are those of the whole outline, none along it.
             Start(Beam());
             Draw(-110, 40, -10, 40, 10, 40, 110, 40, 110, 560, -110, 560, -110, 40);
             Assert.True(Run(FunctionType.enum_Execute));
-            Assert.All(Ties(), t => Assert.EndsWith(" -105 560 > -105 40", t));
+            Assert.Equal(Enumerable.Range(0, 15).Select(i => Tie(5970 - 400 * i, -105, 560, -105, 40)), Ties());
         }
 
         [Fact]

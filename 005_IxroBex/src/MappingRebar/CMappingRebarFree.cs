@@ -1929,7 +1929,7 @@ namespace IxroBex.MappingRebar
             {
                 Curve srcCurve = listCurves[i];
                 // In a closed shape only a line that is followed by a collinear curve is merged,
-                // and the second curve is simply dropped.
+                // into the longest line through their four end points.
                 if (null == srcCurve as Line)
                 {
                     continue;
@@ -1939,6 +1939,7 @@ namespace IxroBex.MappingRebar
                 SetComparisonResult scr = line.Intersect(listCurves[i + 1], out ira);
                 if (SetComparisonResult.Superset == scr)
                 {
+                    listCurves[i] = CommonTools.GetMaxLengthLine(new List<XYZ> { srcCurve.GetEndPoint(0), srcCurve.GetEndPoint(1), listCurves[i + 1].GetEndPoint(0), listCurves[i + 1].GetEndPoint(1) });
                     listCurves.RemoveAt(i + 1);
                 }
             }
