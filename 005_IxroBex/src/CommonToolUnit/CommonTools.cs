@@ -1290,6 +1290,27 @@ namespace CommonToolUnit
                 checkBox.Checked = "1" == sValue || string.Equals(sValue, "True", StringComparison.OrdinalIgnoreCase);
             }
         }
+
+        /// <summary>
+        /// 按控件名记下下拉框选择和文本，只更新已有的键
+        /// </summary>
+        public static void RecordControlBoxValue(List<ComboBox> listComboBoxes, List<TextBox> listTextBoxes, Dictionary<string, string> dicValues)
+        {
+            foreach (ComboBox comboBox in listComboBoxes)
+            {
+                if (dicValues.ContainsKey(comboBox.Name))
+                {
+                    dicValues[comboBox.Name] = comboBox.SelectedItem as string;
+                }
+            }
+            foreach (TextBox textBox in listTextBoxes)
+            {
+                if (dicValues.ContainsKey(textBox.Name))
+                {
+                    dicValues[textBox.Name] = textBox.Text;
+                }
+            }
+        }
         #endregion
 
         #region 内部函数

@@ -143,20 +143,7 @@ namespace IxroBex.ShowDialog.HookRebar
             {
                 return;
             }
-            foreach (ComboBox cmb in m_allComboBox)
-            {
-                if (m_mapXMLConfigUIParam.ContainsKey(cmb.Name))
-                {
-                    m_mapXMLConfigUIParam[cmb.Name] = cmb.SelectedItem as string;
-                }
-            }
-            foreach (TextBox textBox in m_allTextBox)
-            {
-                if (m_mapXMLConfigUIParam.ContainsKey(textBox.Name))
-                {
-                    m_mapXMLConfigUIParam[textBox.Name] = textBox.Text;
-                }
-            }
+            CommonTools.RecordControlBoxValue(m_allComboBox, m_allTextBox, m_mapXMLConfigUIParam);
         }
     }
 }

@@ -69,20 +69,7 @@ namespace IxroBex.ShowDialog.Platform
             {
                 return;
             }
-            foreach (ComboBox cb in m_allComboBox)
-            {
-                if (m_mapXMLConfigUIParam.ContainsKey(cb.Name))
-                {
-                    m_mapXMLConfigUIParam[cb.Name] = cb.SelectedItem as string;
-                }
-            }
-            foreach (TextBox tb in m_allTextBox)
-            {
-                if (m_mapXMLConfigUIParam.ContainsKey(tb.Name))
-                {
-                    m_mapXMLConfigUIParam[tb.Name] = tb.Text;
-                }
-            }
+            CommonTools.RecordControlBoxValue(m_allComboBox, m_allTextBox, m_mapXMLConfigUIParam);
             if (m_mapXMLConfigUIParam.ContainsKey(checkBoxEnable.Name))
             {
                 m_mapXMLConfigUIParam[checkBoxEnable.Name] = checkBoxEnable.Checked ? "1" : "0";
