@@ -41,37 +41,37 @@ namespace RunRevit
 
         // The loop repeats until a pass finds no process with this id, so a process that survives
         // Kill is retried every 200 ms.
-        bool flag ;
+        bool killed;
         do
         {
           Thread.Sleep(100);
 
-          flag = false;
+          killed = false;
           Process[] ps = Process.GetProcesses();
           foreach(Process p in ps)
           {
             if (id == p.Id)
             {
               p.Kill();
-              flag = true;
+              killed = true;
               break;
             }
           }
           Thread.Sleep(100);
         }
-        while (flag);
+        while (killed);
       }
       
 
-      foreach (RevitProduct _product in RevitProductUtility.GetAllInstalledRevitProducts())
+      foreach (RevitProduct revitProduct in RevitProductUtility.GetAllInstalledRevitProducts())
       {
-        string product = _product.Name.ToString();
+        string product = revitProduct.Name;
         string version = "2016";
         // Takes the first installed product whose name contains "2016"; if none matches, nothing
         // is started.
         if( product.IndexOf(version) != -1)
         {
-          string path = _product.InstallLocation;
+          string path = revitProduct.InstallLocation;
           // Appended with no separator, so InstallLocation must end with a backslash.
           path += @"Revit.exe";
 
@@ -94,11 +94,11 @@ namespace RunRevit
       path = path.Substring(0, index);
       path = path + System.IO.Path.DirectorySeparatorChar + "live.conf";
 
-      StringBuilder returnvalue = new StringBuilder(255);
-      GetPrivateProfileString("PRODUCT OPTION", "PATHNAME", "", returnvalue, 255, path);
+      StringBuilder pathName = new StringBuilder(255);
+      GetPrivateProfileString("PRODUCT OPTION", "PATHNAME", "", pathName, 255, path);
       // Read then cleared, so a stored path is passed on only one launch.
       WritePrivateProfileString("PRODUCT OPTION", "PATHNAME", "", path);
-      return returnvalue.ToString();
+      return pathName.ToString();
     }
   }
 }
