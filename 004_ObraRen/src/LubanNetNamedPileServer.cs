@@ -84,11 +84,10 @@ namespace ObraRen
         {
             if (!m_bCreatedSuccess)////假如启动命名管道失败
                 return;
-            string szInput = string.Empty;
             // The reply is read and then ignored, but it still has to be read so it does not stay
             // in the pipe as the answer to the next request.
             string szOutput = "1";
-            szInput = ExecutePileInServer(szOutput);
+            ExecutePileInServer(szOutput);
         }
 
 
@@ -137,11 +136,9 @@ namespace ObraRen
         {
             if (!m_bCreatedSuccess)////假如启动命名管道失败
                 return;
-            string szInput = string.Empty;
             string szOutput = "4";
             // The reply is read and then dropped. A failed logout is not reported.
-            szInput = ExecutePileInServer(szOutput);
-            return;
+            ExecutePileInServer(szOutput);
         }
 
         /// <summary>
@@ -152,7 +149,6 @@ namespace ObraRen
             if (!m_bCreatedSuccess)////假如启动命名管道失败
                 return;
             string szCheckByManual = bCheckByManual ? "1" : "0";
-            string szInput = string.Empty;
             // Manual check is sent as "5*1", automatic as "5*0".
             string szOutput = "5" + "*" + szCheckByManual;
             ExecutePileInServer(szOutput);
@@ -423,7 +419,7 @@ namespace ObraRen
         bool StartNamedPileClient()
         {
             // 获取客户端程序的路径
-            string ClientPath = Assembly.GetExecutingAssembly().Location.ToString();
+            string ClientPath = Assembly.GetExecutingAssembly().Location;
             // Cuts the assembly's file name at the platform's separator to leave its folder.
             int nPos = ClientPath.LastIndexOf(Path.DirectorySeparatorChar);
             if (nPos != -1)
@@ -471,12 +467,9 @@ namespace ObraRen
         /// </summary>
         private string NamedPipeReadInServer()
         {
-            string szInput = "";
             // Replies are line based: ReadLine blocks until the client sends a newline, and
             // returns null if the client closes the pipe.
-            szInput = this.m_StreamReader.ReadLine();
-
-            return szInput;
+            return this.m_StreamReader.ReadLine();
         }
 
         /// <summary>
