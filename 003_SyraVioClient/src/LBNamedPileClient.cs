@@ -33,13 +33,13 @@ namespace SyraVioClient
                         return;
                     }
                     //创建读写流
-                    this.m_StreamWriter = new StreamWriter(this.m_PipeClient); ;
+                    this.m_StreamWriter = new StreamWriter(this.m_PipeClient);
                     this.m_StreamReader = new StreamReader(this.m_PipeClient) ;
                         
 
-                    string strResult = "";
-                    string strServerCmd = "";
-                    ServiceInfoProcesser pro = ServiceInfoProcesser.GetInstance();
+                    string strResult;
+                    string strServerCmd;
+                    ServiceInfoProcesser processer = ServiceInfoProcesser.GetInstance();
                     while (true)
                     {
                         strResult = NamedPipeReadInClient(); //从服务器端读取指令
@@ -49,14 +49,14 @@ namespace SyraVioClient
                             break;
                         }
 
-                        strServerCmd = pro.ExeculteLBNetMath(strResult);
+                        strServerCmd = processer.ExeculteLBNetMath(strResult);
                         NamedPipeWriteInClient(strServerCmd); //像服务端发送消息
 
                     }
 
                 }
             }
-            catch( System.Exception ex)
+            catch( System.Exception)
             {
                 
             }
@@ -68,9 +68,7 @@ namespace SyraVioClient
         /// <returns></returns>
         public string NamedPipeReadInClient()
         {
-            string strServerRead = "";
-            strServerRead = this.m_StreamReader.ReadLine();
-            return strServerRead;
+            return this.m_StreamReader.ReadLine();
         }
 
         /// <summary>

@@ -139,7 +139,7 @@ namespace SyraVioClient
                      bool bCheckByManual = true; //是否通过手动检查
                      if (2 == arrCmd.Length)
                      {
-                         bCheckByManual = ("1" == arrCmd[1]) ? true : false;
+                         bCheckByManual = "1" == arrCmd[1];
                      }
                      CheckUpdate4App(bCheckByManual);
                      break;

@@ -177,8 +177,7 @@ namespace SyraVioClient
                 m_bShowWind = false;
             }
 
-            string strResult =  JsonConvert.SerializeObject( m_UserInfo );
-            return strResult;
+            return JsonConvert.SerializeObject( m_UserInfo );
         }
 
         /// <summary>
@@ -283,8 +282,7 @@ namespace SyraVioClient
 
             //赋值用户账户
             {
-                string strValue = string.Empty;
-                strValue = ((string)hashMsg[NICK_NAME_KEY]);
+                string strValue = ((string)hashMsg[NICK_NAME_KEY]);
                 if(null != strValue)
                 {
                     m_UserInfo.strNickName = strValue;
@@ -322,7 +320,7 @@ namespace SyraVioClient
                 strValue = ((string)hashMsg[ONLINE_SERVICE_KEY]);
                 if( null != strValue )
                 {
-                    m_UserInfo.bOnlineService = (0 == string.Compare(strValue, TRUE_STR, true)) ? true : false;
+                    m_UserInfo.bOnlineService = 0 == string.Compare(strValue, TRUE_STR, true);
                 }
 
                 strValue = ((string)hashMsg[VIP_SD_KEY]);
