@@ -184,10 +184,10 @@ namespace IxroBex.ShowDialog
                                 // kept.
                                 string strCompName = eachCompNode.Attributes["Name"].Value;
                                 string strFormName = eachFormNode.Attributes["Name"].Value;
-                                Dictionary<string, string> mapTemp = this.GetUIConfigInfoByName(strCompName, strFormName);
+                                Dictionary<string, string> mapFormParam = this.GetUIConfigInfoByName(strCompName, strFormName);
                                 // Forms that are not in the template are skipped, so the recorded
                                 // file cannot add new forms.
-                                if (mapTemp == null)
+                                if (mapFormParam == null)
                                 {
                                     continue;
                                 }
@@ -200,11 +200,11 @@ namespace IxroBex.ShowDialog
 
                                     // Parameters unknown to the template are ignored, and only
                                     // existing keys get the recorded value.
-                                    if (mapTemp.ContainsKey(strParamName))
+                                    if (mapFormParam.ContainsKey(strParamName))
                                     {
-                                        if (strParamValue != mapTemp[strParamName])
+                                        if (strParamValue != mapFormParam[strParamName])
                                         {
-                                            mapTemp[strParamName] = eachParamNode.Attributes["Value"].Value;
+                                            mapFormParam[strParamName] = strParamValue;
                                         }
                                     }
 
@@ -216,10 +216,9 @@ namespace IxroBex.ShowDialog
                 return;
 
             }
-            catch (Exception e)
+            catch (Exception)
             {
                 // Any failure leaves template defaults for every value not merged yet.
-                string strInfo = e.Message;
             }
 
         }
@@ -320,9 +319,8 @@ namespace IxroBex.ShowDialog
                 }
 
             }
-            catch (Exception e)
+            catch (Exception)
             {
-                e.ToString();
             }
         }
 
@@ -374,9 +372,8 @@ namespace IxroBex.ShowDialog
                 // that the file was not written.
                 doc.Save(xmlFilePath);
             }
-            catch (Exception e)
+            catch (Exception)
             {
-                e.ToString();
             }
         }
 

@@ -27,7 +27,7 @@ namespace IxroBex.ShowDialog
         private IList<System.Windows.Forms.ComboBox> m_listComboBoxs = new List<System.Windows.Forms.ComboBox>();
         private Dictionary<string, string> m_mapXMLConfigUIParam;
         private Dictionary<string, ERebarLayoutType> m_dicLayoutType;
-        private Dictionary<string, RebarBarType> m_mapRebarBarTypeToName;
+        private Dictionary<string, RebarBarType> m_mapNameToRebarBarType;
         public RebarMeshPlaneForm()
         {
             InitializeComponent();
@@ -93,22 +93,22 @@ namespace IxroBex.ShowDialog
 
         public stRebarPtyParam GetRabarParam(RebarMeshPlaneForm.eMeshType eType)
         {
-            RebarBarType pRebarBarType = null;
+            RebarBarType pRebarBarType;
             // TryGetValue assigns its out parameter even on a miss, so an unknown layout text
-            // yields the enum's default, not this initial value.
-            ERebarLayoutType layoutType = ERebarLayoutType.eLayout_Number;
-            string layoutValue = null;
+            // yields the enum's default, eLayout_Interval.
+            ERebarLayoutType layoutType;
+            string layoutValue;
 
             if (eType == RebarMeshPlaneForm.eMeshType.eHRebar)
             {
                 // pRebarBarType stays null when the selected name is not in the map.
-                m_mapRebarBarTypeToName.TryGetValue(comboBox_HRebarType.Text, out pRebarBarType);
+                m_mapNameToRebarBarType.TryGetValue(comboBox_HRebarType.Text, out pRebarBarType);
                 m_dicLayoutType.TryGetValue(comboBox_HLayType.Text, out layoutType);
                 layoutValue = textBox_HLayValue.Text;
             }
             else
             {
-                m_mapRebarBarTypeToName.TryGetValue(comboBox_VRebarType.Text, out pRebarBarType);
+                m_mapNameToRebarBarType.TryGetValue(comboBox_VRebarType.Text, out pRebarBarType);
                 m_dicLayoutType.TryGetValue(comboBox_VLayType.Text, out layoutType);
                 layoutValue = textBox_VLayValue.Text;
             }
@@ -183,7 +183,7 @@ namespace IxroBex.ShowDialog
                     return false;
                 }
             }
-            if (!m_mapRebarBarTypeToName.ContainsKey(comboBox_HRebarType.Text))
+            if (!m_mapNameToRebarBarType.ContainsKey(comboBox_HRebarType.Text))
             {
                 TaskDialog.Show("提示", "横筋钢筋类型不能为空");
                 return false;
@@ -215,10 +215,10 @@ namespace IxroBex.ShowDialog
                 }
 
                 RebarBarType pRebarBarType = null;
-                string rebarName = (string)comboBox_HRebarType.Text;
+                string rebarName = comboBox_HRebarType.Text;
                 if (rebarName != null)
                 {
-                    m_mapRebarBarTypeToName.TryGetValue(rebarName, out pRebarBarType);
+                    m_mapNameToRebarBarType.TryGetValue(rebarName, out pRebarBarType);
                 }
 
                 foreach (var value in dis)
@@ -228,9 +228,9 @@ namespace IxroBex.ShowDialog
                     // "f0", so 0.03937 ft becomes 12 mm, and a spacing of 10 is rejected while 12
                     // passes.
                     v /= c_dMillimetersToFoot;
-                    double ss = pRebarBarType.BarDiameter / c_dMillimetersToFoot;
+                    double diameter = pRebarBarType.BarDiameter / c_dMillimetersToFoot;
 
-                    string s = ss.ToString("f0");
+                    string s = diameter.ToString("f0");
                     int size = System.Convert.ToInt32(s);
                     if (v < size)
                     {
@@ -243,7 +243,7 @@ namespace IxroBex.ShowDialog
 
             }
 
-            if (!m_mapRebarBarTypeToName.ContainsKey(comboBox_VRebarType.Text))
+            if (!m_mapNameToRebarBarType.ContainsKey(comboBox_VRebarType.Text))
             {
                 TaskDialog.Show("提示", "纵筋钢筋类型不能为空");
                 return false;
@@ -272,19 +272,19 @@ namespace IxroBex.ShowDialog
                 }
 
                 RebarBarType pRebarBarType = null;
-                string rebarName = (string)comboBox_VRebarType.Text;
+                string rebarName = comboBox_VRebarType.Text;
                 if (rebarName != null)
                 {
-                    m_mapRebarBarTypeToName.TryGetValue(rebarName, out pRebarBarType);
+                    m_mapNameToRebarBarType.TryGetValue(rebarName, out pRebarBarType);
                 }
 
                 foreach (var value in dis)
                 {
                     double v = value;
                     v /= c_dMillimetersToFoot;
-                    double ss = pRebarBarType.BarDiameter / c_dMillimetersToFoot;
+                    double diameter = pRebarBarType.BarDiameter / c_dMillimetersToFoot;
 
-                    string s = ss.ToString("f0");
+                    string s = diameter.ToString("f0");
                     int size = System.Convert.ToInt32(s);
 
                     if (v < size)
@@ -305,12 +305,12 @@ namespace IxroBex.ShowDialog
             comboBox_HRebarType.Items.Clear();
             comboBox_VRebarType.Items.Clear();
             //获得钢筋名称
-            m_mapRebarBarTypeToName = CRevitMgr.GetInstance.GetRebarbarType();
-            if (null == m_mapRebarBarTypeToName)
+            m_mapNameToRebarBarType = CRevitMgr.GetInstance.GetRebarbarType();
+            if (null == m_mapNameToRebarBarType)
             {
-                m_mapRebarBarTypeToName = new Dictionary<string, RebarBarType>();
+                m_mapNameToRebarBarType = new Dictionary<string, RebarBarType>();
             }
-            foreach (var pair in m_mapRebarBarTypeToName)
+            foreach (var pair in m_mapNameToRebarBarType)
             {
                 var name = pair.Key;
                 if (!comboBox_HRebarType.Items.Contains(name))

@@ -84,16 +84,16 @@ namespace IxroBex.ShowDialog.Platform
                 return;
             }
             // combobox
-            foreach (ComboBox value in this.m_allComboBox)
+            foreach (ComboBox comboBox in this.m_allComboBox)
             {
                 // Only keys already in the map are updated; nothing is added.
-                if (this.m_mapXMLConfigUIParam.ContainsKey(value.Name))
+                if (this.m_mapXMLConfigUIParam.ContainsKey(comboBox.Name))
                 {
                     // Null when nothing is selected, and that null is stored.
-                    string strValue = value.SelectedItem as string;
-                    if (strValue != this.m_mapXMLConfigUIParam[value.Name])
+                    string strValue = comboBox.SelectedItem as string;
+                    if (strValue != this.m_mapXMLConfigUIParam[comboBox.Name])
                     {
-                        this.m_mapXMLConfigUIParam[value.Name] = strValue;
+                        this.m_mapXMLConfigUIParam[comboBox.Name] = strValue;
                     }
                 }
             }

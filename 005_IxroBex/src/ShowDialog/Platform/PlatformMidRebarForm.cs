@@ -204,7 +204,7 @@ namespace IxroBex.ShowDialog.Platform
             if ("按间距" == szContent)
             {
                 //放大系数 1/304.8
-                rebarData.RowsLayoutValue = Convert.ToDouble(textBoxRowsValue.Text) * 0.0032808398950131;
+                rebarData.RowsLayoutValue = Convert.ToDouble(textBoxRowsValue.Text) * CCommonFunc.sc_fMMToFeet;
             }
             else
             { 
@@ -213,8 +213,8 @@ namespace IxroBex.ShowDialog.Platform
 
             // Bend length and start offset are always millimetres converted to feet. For example,
             // 150 mm becomes about 0.492 ft.
-            rebarData.BendingLength = Convert.ToDouble(textBoxBend.Text) * 0.0032808398950131;
-            rebarData.QiBuDistance = Convert.ToDouble(textBoxQiBu.Text) * 0.0032808398950131;
+            rebarData.BendingLength = Convert.ToDouble(textBoxBend.Text) * CCommonFunc.sc_fMMToFeet;
+            rebarData.QiBuDistance = Convert.ToDouble(textBoxQiBu.Text) * CCommonFunc.sc_fMMToFeet;
 
 
             szContent = comboBoxXType.SelectedItem as string;

@@ -81,24 +81,24 @@ namespace IxroBex.ShowDialog.Platform
                 }
 
                 platformLevelRebars platformLevelRebarData = new platformLevelRebars();
-                RebarBarType temp = CRevitMgr.GetInstance.GetRebarBarTypeByName(lstCellValue[1]);
-                if (null == temp)
+                RebarBarType barType = CRevitMgr.GetInstance.GetRebarBarTypeByName(lstCellValue[1]);
+                if (null == barType)
                 {
                     return null;
                 }
-                platformLevelRebarData.XBarType = temp;
+                platformLevelRebarData.XBarType = barType;
                 // The factor is feet per millimetre (1 / 304.8), converting the millimetre grid
                 // values into feet. For example, a spacing of 200 gives about 0.656.
-                platformLevelRebarData.XSpacing = Convert.ToDouble(lstCellValue[2]) * 0.0032808398950131;
-                temp = CRevitMgr.GetInstance.GetRebarBarTypeByName(lstCellValue[3]);
-                if (null == temp)
+                platformLevelRebarData.XSpacing = Convert.ToDouble(lstCellValue[2]) * CCommonFunc.sc_fMMToFeet;
+                barType = CRevitMgr.GetInstance.GetRebarBarTypeByName(lstCellValue[3]);
+                if (null == barType)
                 {
                     return null;
                 }
-                platformLevelRebarData.YBarType = temp;
-                platformLevelRebarData.YSpacing = Convert.ToDouble(lstCellValue[4]) * 0.0032808398950131;
-                platformLevelRebarData.Bending = Convert.ToDouble(lstCellValue[5]) * 0.0032808398950131;
-                platformLevelRebarData.QiBuDistance = Convert.ToDouble(lstCellValue[6]) * 0.0032808398950131;
+                platformLevelRebarData.YBarType = barType;
+                platformLevelRebarData.YSpacing = Convert.ToDouble(lstCellValue[4]) * CCommonFunc.sc_fMMToFeet;
+                platformLevelRebarData.Bending = Convert.ToDouble(lstCellValue[5]) * CCommonFunc.sc_fMMToFeet;
+                platformLevelRebarData.QiBuDistance = Convert.ToDouble(lstCellValue[6]) * CCommonFunc.sc_fMMToFeet;
                 // The key is the row number text, so a non-numeric cell throws here. Duplicate
                 // numbers keep only the last row.
                 mapLayerToRebars[Convert.ToInt32(lstCellValue[0])] = platformLevelRebarData;
@@ -331,9 +331,9 @@ namespace IxroBex.ShowDialog.Platform
             {
                 return false;
             }
-            int row = map["Column1"].Length;
+            int rowCount = map["Column1"].Length;
             List<stPlatformLevelRebarData> lstRebarData = new List<stPlatformLevelRebarData>();
-            for (int i = 0; i < row; i++)
+            for (int i = 0; i < rowCount; i++)
             {
                 stPlatformLevelRebarData rebarData = new stPlatformLevelRebarData();
                 rebarData.row = map["Column1"][i];

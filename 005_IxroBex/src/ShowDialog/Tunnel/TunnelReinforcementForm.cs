@@ -19,7 +19,7 @@ namespace IxroBex.ShowDialog.Tunnel
      
         private Dictionary<string, string> m_mapXMLConfigUIParam = new Dictionary<string, string>();
         private Dictionary<int, stRebarPtyParam> m_mapExchangedUIParam = new Dictionary<int, stRebarPtyParam>();
-        private Dictionary<string, RebarBarType> m_mapRebarBarTypeToName = null;
+        private Dictionary<string, RebarBarType> m_mapNameToRebarBarType = null;
         private List<ComboBox> m_listComboBox = new List<ComboBox>();
         private List<TextBox> m_listTextBox = new List<TextBox>();
 
@@ -97,7 +97,7 @@ namespace IxroBex.ShowDialog.Tunnel
 
         private void InitializeRebarbarType()
         {
-            m_mapRebarBarTypeToName = CRevitMgr.GetInstance.GetRebarbarType();
+            m_mapNameToRebarBarType = CRevitMgr.GetInstance.GetRebarbarType();
         }
 
         /// <summary>
