@@ -135,7 +135,7 @@ namespace CreationUnit
                 }
                 // The far clipping mode and offset are set on the final view, after any rebuild,
                 // so that the deleted first view does not take them with it.
-                viewsectionCreated.get_Parameter(BuiltInParameter.VIEWER_BOUND_FAR_CLIPPING).Set((int)2);
+                viewsectionCreated.get_Parameter(BuiltInParameter.VIEWER_BOUND_FAR_CLIPPING).Set(2);
                 viewsectionCreated.get_Parameter(BuiltInParameter.VIEWER_BOUND_OFFSET_FAR).Set(0.2);
 
                 #endregion
@@ -154,22 +154,22 @@ namespace CreationUnit
         {
             Document activeDoc = RevitMgr.CRevitMgr.GetInstance.GetRvtDoc();
             Element elementRef = activeDoc.GetElement(ViewSecRef);
-            FamilyInstance pColSwitch = elementRef as FamilyInstance;
+            FamilyInstance familyInstance = elementRef as FamilyInstance;
             GeometryObject geomObj = elementRef.GetGeometryObjectFromReference(ViewSecRef);
             PlanarFace planarFace = geomObj as PlanarFace;
             Autodesk.Revit.DB.Options opGeom = new Autodesk.Revit.DB.Options();
             opGeom.DetailLevel = ViewDetailLevel.Fine;
             GeometryElement geomElement = elementRef.get_Geometry(opGeom);
-            if (pColSwitch != null)
+            if (familyInstance != null)
             {
                 // For family instances the original, untransformed geometry is measured. Only its
                 // size is used here, so the placement transform does not matter.
-                geomElement = pColSwitch.GetOriginalGeometry(opGeom);
+                geomElement = familyInstance.GetOriginalGeometry(opGeom);
             }
-            BoundingBoxXYZ test = geomElement.GetBoundingBox();
+            BoundingBoxXYZ geomBox = geomElement.GetBoundingBox();
             // The half-width of the crop box is the diagonal of the element's bounding box. This
             // keeps the whole element inside the crop whatever the orientation of the section.
-            double xyzScaleRadius = test.Max.DistanceTo(test.Min);
+            double dbScaleRadius = geomBox.Max.DistanceTo(geomBox.Min);
             Transform planarTrans = CommonToolUnit.CommonTools.GetElementTransform(elementRef);
 
             // This is a precondition: the reference must resolve to a PlanarFace that has at least
@@ -189,11 +189,10 @@ namespace CreationUnit
             XYZ XYZy = (planarTrans.OfVector(planarFace.FaceNormal.CrossProduct(planarFace.YVector)));
             XYZ XYZz = (planarTrans.OfVector(planarFace.FaceNormal));
 
-            XYZ xyzProject = XYZz;
             BoundingBoxXYZ boundingBoxXYZ = new BoundingBoxXYZ();
             boundingBoxXYZ.Enabled = true;
-            XYZ xyzMax = new XYZ(xyzScaleRadius, xyzScaleRadius, CRevitCreation.ViewSectionDefThickness);
-            XYZ xyzMin = new XYZ(-xyzScaleRadius, -xyzScaleRadius, -CRevitCreation.ViewSectionDefThickness);
+            XYZ xyzMax = new XYZ(dbScaleRadius, dbScaleRadius, CRevitCreation.ViewSectionDefThickness);
+            XYZ xyzMin = new XYZ(-dbScaleRadius, -dbScaleRadius, -CRevitCreation.ViewSectionDefThickness);
             boundingBoxXYZ.Max = xyzMax;
             boundingBoxXYZ.Min = xyzMin;
             boundingBoxXYZ.Transform = Transform.Identity;
@@ -262,11 +261,11 @@ namespace CreationUnit
                     Transform cropBoxTransform = viewsectionCreated.CropBox.Transform;
                     boundingBoxXYZ = new BoundingBoxXYZ();
                     boundingBoxXYZ.Enabled = true;
-                    XYZ testMax = viewsectionCreated.CropBox.Max;
-                    XYZ testMin = viewsectionCreated.CropBox.Min;
+                    XYZ cropMax = viewsectionCreated.CropBox.Max;
+                    XYZ cropMin = viewsectionCreated.CropBox.Min;
                     boundingBoxXYZ.Transform = cropBoxTransform;
-                    boundingBoxXYZ.Max = testMax;
-                    boundingBoxXYZ.Min = testMin;
+                    boundingBoxXYZ.Max = cropMax;
+                    boundingBoxXYZ.Min = cropMin;
                     RevitMgr.CRevitMgr.GetInstance.DelElement(viewsectionCreated.Id);
                     viewsectionCreated = ViewSection.CreateSection(activeDoc, viewfamilytypeid, boundingBoxXYZ);
                 }
@@ -275,7 +274,7 @@ namespace CreationUnit
                 {
                     return null;
                 }
-                viewsectionCreated.get_Parameter(BuiltInParameter.VIEWER_BOUND_FAR_CLIPPING).Set((int)2);
+                viewsectionCreated.get_Parameter(BuiltInParameter.VIEWER_BOUND_FAR_CLIPPING).Set(2);
                 viewsectionCreated.get_Parameter(BuiltInParameter.VIEWER_BOUND_OFFSET_FAR).Set(0.2);
 
                 #endregion
@@ -314,8 +313,7 @@ namespace CreationUnit
                     // like its origin, goes through planarTrans.
                     XYZ normal = planarTrans.OfVector(face.ComputeNormal(new UV(0.5, 0.5)));
                     XYZ xyzorigin = planarTrans.OfPoint(edge.Evaluate(0));
-                    Plane plane = null;
-                    plane = new Plane(normal, xyzorigin);
+                    Plane plane = new Plane(normal, xyzorigin);
 
                     SketchPlane sketchplane = SketchPlane.Create(doc, plane);
                     Curve curve = edge.AsCurve();
@@ -396,25 +394,25 @@ namespace CreationUnit
         public static IList<IxroBex.CommonClasses.stRebarInfo> LBCreateFromCurve(Element host, RebarBarType type, IList<Curve> Curves, Transform trans, XYZ xyzDefNormal = null, bool bHookAdded = false, bool bUsedExistingShape = true)
         {
 
-            IList<Curve> ilistCcreated = new List<Curve>();
+            IList<Curve> listTransformed = new List<Curve>();
             foreach (var cur in Curves)
             {
                 // The curves are moved into the frame the rebar is built in. The start and end
                 // points stored in the result are mapped back by the inverse, so callers get them
                 // in their original frame.
-                ilistCcreated.Add(cur.CreateTransformed(trans));
+                listTransformed.Add(cur.CreateTransformed(trans));
             }
 
             IList<IxroBex.CommonClasses.stRebarInfo> ilistReturn = new List<IxroBex.CommonClasses.stRebarInfo>();
             IList<IxroBex.CommonClasses.stRebarInfo> ilistCreated = null;
             if (!bHookAdded)
-                ilistCreated = CRevitCreation.LBCreateFromCurve(host, type, ilistCcreated, xyzDefNormal);
+                ilistCreated = CRevitCreation.LBCreateFromCurve(host, type, listTransformed, xyzDefNormal);
             else
             {
                 // The hooks used are always 135 degrees with a straight-length multiplier of 8. An
                 // existing type is reused where one matches.
                 RebarHookType hooktype = LBCreateRabarHookType(135.0 * Math.PI / 180.0, 8.0);
-                ilistCreated = LBCreateHookFromCurve(host, type, ilistCcreated, xyzDefNormal, hooktype, bUsedExistingShape);
+                ilistCreated = LBCreateHookFromCurve(host, type, listTransformed, xyzDefNormal, hooktype, bUsedExistingShape);
             }
 
 
@@ -645,8 +643,7 @@ namespace CreationUnit
         }
         public static IList<IxroBex.CommonClasses.stRebarInfo> LBCreateRebarFromCurve(Element host, RebarBarType type, IList<Curve> Curves, int nCount, double dSpace, XYZ normal)
         {
-            IList<IxroBex.CommonClasses.stRebarInfo> ilistCreated = new List<IxroBex.CommonClasses.stRebarInfo>();
-            return ilistCreated;
+            return new List<IxroBex.CommonClasses.stRebarInfo>();
         }
 
 
@@ -728,9 +725,9 @@ namespace CreationUnit
             XYZ xyzPointTemp1 = OrTsInv.OfPoint(xyzPoint);
             XYZ xyzPointTemp2 = OrTsInv.OfPoint(xyzPointTemp1);
             IList<Curve> ilistCurves = new List<Curve>();
-            ilistCurves.Add((Curve)Line.CreateBound(xyzPoint, xyzPointTemp1));
-            ilistCurves.Add((Curve)Line.CreateBound(xyzPointTemp1, xyzPointTemp2));
-            ilistCurves.Add((Curve)Line.CreateBound(xyzPointTemp2, xyzPoint));
+            ilistCurves.Add(Line.CreateBound(xyzPoint, xyzPointTemp1));
+            ilistCurves.Add(Line.CreateBound(xyzPointTemp1, xyzPointTemp2));
+            ilistCurves.Add(Line.CreateBound(xyzPointTemp2, xyzPoint));
             CurveLoop curveloop = CurveLoop.Create(ilistCurves);
             return CRevitCreation.LBNewPlanarFace(curveloop);
         }
@@ -752,16 +749,16 @@ namespace CreationUnit
             {
                 return null;
             }
-            ElementId TestId = null;
+            ElementId materialId = null;
             ElementCategoryFilter Filter = new ElementCategoryFilter(BuiltInCategory.OST_Materials);
             FilteredElementCollector collector = new FilteredElementCollector(activeDoc);
             // The last material in the collector becomes the face material. When the document has
-            // none, TestId stays null.
+            // none, materialId stays null.
             ICollection<Element> FEleSel = collector.WherePasses(Filter).WhereElementIsNotElementType().ToElements();
             foreach (Element ele in FEleSel)
             {
-                var Fele = ele as Material;
-                TestId = Fele.Id;
+                var material = ele as Material;
+                materialId = material.Id;
             }
             //传入参数
             XYZ xyzPointTemp = new XYZ(xyzOrigin.X + dbSize, xyzOrigin.Y, xyzOrigin.Z);
@@ -786,12 +783,11 @@ namespace CreationUnit
                 TessellatedShapeBuilder shapeBuilder = new TessellatedShapeBuilder();
                 shapeBuilder.OpenConnectedFaceSet(false);
                 List<XYZ> listSection = new List<XYZ>(4);
-                listSection.Clear();
                 listSection.Add(xyzPointTemp);
                 listSection.Add(xyzPoint2);
                 listSection.Add(xyzPoint3);
-                TessellatedFace A5 = new TessellatedFace(listSection, TestId);
-                shapeBuilder.AddFace(A5);
+                TessellatedFace tessellatedFace = new TessellatedFace(listSection, materialId);
+                shapeBuilder.AddFace(tessellatedFace);
                 shapeBuilder.CloseConnectedFaceSet();
 
                 // One triangle is no closed solid, so it is built as any geometry: an open shell
@@ -803,14 +799,14 @@ namespace CreationUnit
                 RevitMgr.CRevitMgr.GetInstance.RollBackTransaction();
             }
             //直接开始创建
-            IList<GeometryObject> Curves = buildResult.GetGeometricalObjects();
+            IList<GeometryObject> geomObjects = buildResult.GetGeometricalObjects();
 
-            foreach (var curve in Curves)
+            foreach (var geomObj in geomObjects)
             {
-                planarFace = curve as PlanarFace;
+                planarFace = geomObj as PlanarFace;
                 if (null == planarFace)
                 {
-                    var solid = curve as Solid;
+                    var solid = geomObj as Solid;
                     if (null != solid)
                     {
                         foreach (var obj in solid.Faces)
@@ -833,9 +829,9 @@ namespace CreationUnit
         /// <returns></returns> PlanarFace
         public static PlanarFace LBNewPlanarFace(CurveLoop curveloop)
         {
-            bool NotOpen = curveloop.IsOpen();
+            bool bOpen = curveloop.IsOpen();
             bool ifHasPlane = curveloop.HasPlane();
-            if (NotOpen || !ifHasPlane)
+            if (bOpen || !ifHasPlane)
             {
                 RevitLog.CRevitLog.getInstance.WriteLogFile("curveloop 没在一个平面 或 不闭合，计算face失败");
                 return null;
@@ -892,14 +888,14 @@ namespace CreationUnit
                 return null;
             }
             DirectShape DShape = null;
-            ElementId TestId = null;
+            ElementId materialId = null;
             ElementCategoryFilter Filter = new ElementCategoryFilter(BuiltInCategory.OST_Materials);
             FilteredElementCollector collector = new FilteredElementCollector(activeDoc);
             ICollection<Element> FEleSel = collector.WherePasses(Filter).WhereElementIsNotElementType().ToElements();
             foreach (Element ele in FEleSel)
             {
-                var Fele = ele as Material;
-                TestId = Fele.Id;
+                var material = ele as Material;
+                materialId = material.Id;
             }
             //传入参数
             XYZ xyzPointTemp = new XYZ(xyzOrigin.X + dbSize, xyzOrigin.Y, xyzOrigin.Z);
@@ -916,8 +912,8 @@ namespace CreationUnit
             XYZ xyzPoint3 = OrTsInv.OfPoint(xyzPoint2);
             // The apex is placed 1.5 x dbSize along the normal, which makes a tetrahedron over the
             // base triangle.
-            XYZ xyzRotateNormal = xyzNormal.Normalize().Multiply(dbSize * 1.5);
-            Transform tsNormal = Transform.CreateTranslation(xyzRotateNormal);
+            XYZ xyzApexOffset = xyzNormal.Normalize().Multiply(dbSize * 1.5);
+            Transform tsNormal = Transform.CreateTranslation(xyzApexOffset);
             XYZ xyzPoint4 = tsNormal.OfPoint(xyzOrigin);
             IList<XYZ> ilisPoints = new List<XYZ>();
             ilisPoints.Add(xyzPointTemp);
@@ -950,12 +946,11 @@ namespace CreationUnit
                 for (int i = 0; i < 4; i++)
                 {
                     List<XYZ> listSection = new List<XYZ>(4);
-                    listSection.Clear();
                     listSection.Add(ilisPoints[ilisInt[i * 3]]);
                     listSection.Add(ilisPoints[ilisInt[i * 3 + 1]]);
                     listSection.Add(ilisPoints[ilisInt[i * 3 + 2]]);
-                    TessellatedFace A5 = new TessellatedFace(listSection, TestId);
-                    shapeBuilder.AddFace(A5);
+                    TessellatedFace tessellatedFace = new TessellatedFace(listSection, materialId);
+                    shapeBuilder.AddFace(tessellatedFace);
                 }
                 shapeBuilder.CloseConnectedFaceSet();
 

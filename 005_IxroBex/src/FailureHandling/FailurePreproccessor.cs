@@ -59,7 +59,6 @@ namespace IxroBex.FailureHandling
                     // left to Revit's default handling.
                     foreach (FailureMessageAccessor failure in failureMessages)
                     {
-                        FailureDefinitionId failureId = failure.GetFailureDefinitionId();
                         if (failure.GetSeverity() != FailureSeverity.Warning)
                         {
                             return FailureProcessingResult.Continue;

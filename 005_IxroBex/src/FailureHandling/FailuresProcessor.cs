@@ -74,7 +74,6 @@ namespace IxroBex.FailureHandling
                 {
                     foreach (FailureMessageAccessor failure in failureMessages)
                     {
-                        FailureDefinitionId failureId = failure.GetFailureDefinitionId();
                         // ResolveFailure applies each message's current resolution, so it acts on
                         // errors that cannot simply be deleted like warnings.
                         failuresAccessor.ResolveFailure(failure);                   

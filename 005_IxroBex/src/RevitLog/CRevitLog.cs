@@ -63,13 +63,13 @@ namespace RevitLog
         {   // 清除日志文件
             string d = Directory.GetCurrentDirectory();
             DirectoryInfo dinfo = new DirectoryInfo(d);
-            foreach (FileInfo File in dinfo.GetFiles())
+            foreach (FileInfo fileInfo in dinfo.GetFiles())
             {
-                string s = File.Name.ToString();
+                string s = fileInfo.Name;
                 // Contains also matches the time-prefixed rolled files, so they are deleted too.
                 if (s.Contains("LogFile.txt"))
                 {
-                    File.Delete();
+                    fileInfo.Delete();
                 }
             }
         }

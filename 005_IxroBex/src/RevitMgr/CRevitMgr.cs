@@ -206,10 +206,9 @@ namespace RevitMgr
         /// <returns></returns>
         public RebarBarType GetRebarBarTypeByName(string name)
         {
-            RebarBarType bartype = null;
             if (m_dicRebarBarType.ContainsKey(name))
                 return m_dicRebarBarType[name];
-            return bartype;
+            return null;
         }
         /// <summary>
         /// 设置模式选项卡状态
@@ -766,8 +765,7 @@ namespace RevitMgr
                 // origin whose normal is the Y axis.
                 if (null != geoElem && fi.Mirrored)
                 {
-                    Autodesk.Revit.DB.Plane pl = null;
-                    pl = GetInstance.GetRvtApp().Create.NewPlane(Autodesk.Revit.DB.XYZ.BasisY, Autodesk.Revit.DB.XYZ.Zero);
+                    Autodesk.Revit.DB.Plane pl = GetInstance.GetRvtApp().Create.NewPlane(Autodesk.Revit.DB.XYZ.BasisY, Autodesk.Revit.DB.XYZ.Zero);
                     Autodesk.Revit.DB.Transform tf = Transform.CreateReflection(pl);
                     geoElem = geoElem.GetTransformed(tf);
                 }
@@ -854,7 +852,7 @@ namespace RevitMgr
 
             }
             int num = 0;
-            double endDistance = 0;
+            double minDistance = 0;
             PlanarFace retFace = null;
             foreach (Face objFace in solid.Faces)
             {
@@ -883,14 +881,14 @@ namespace RevitMgr
                 double dtmp = stPnt.DistanceTo(planFace.Origin);
                 if (num == 0)
                 {
-                    endDistance = dtmp;
+                    minDistance = dtmp;
                     retFace = planFace;
                 }
                 else
                 {
-                    if (dtmp < endDistance)
+                    if (dtmp < minDistance)
                     {
-                        endDistance = dtmp;
+                        minDistance = dtmp;
                         retFace = planFace;
                     }
                 }
@@ -1056,11 +1054,11 @@ namespace RevitMgr
             foreach (Rebar rebar in listRebars)
             {
                 // The view collector is rebuilt for each bar, using that bar's own document.
-                FilteredElementCollector all3Dview = new FilteredElementCollector(rebar.Document).OfClass(typeof(View));//筛选出当前文档中所有的3、2d视图
+                FilteredElementCollector allViews = new FilteredElementCollector(rebar.Document).OfClass(typeof(View));//筛选出当前文档中所有的3、2d视图
 
                 //设置出现钢筋
 
-                foreach (View v in all3Dview)
+                foreach (View v in allViews)
                 {
                     if (v != null)
                     {
@@ -1069,7 +1067,7 @@ namespace RevitMgr
                 }
 
                 //设置出现实体
-                foreach (View v in all3Dview)
+                foreach (View v in allViews)
                 {
                     if (v != null)
                     {
