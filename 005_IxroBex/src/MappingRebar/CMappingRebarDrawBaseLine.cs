@@ -75,7 +75,7 @@ namespace IxroBex.MappingRebar
         {
             baseCurves = new List<Curve>();
 
-            IList<ModelCurve> listModelCurves = null;
+            IList<ModelCurve> listModelCurves;
             // This returns false only when no plane is recorded yet or there is no document; an
             // empty list is checked separately below.
             if (!CollectModelCurveOnRecordedPlane(out listModelCurves))
@@ -156,7 +156,7 @@ namespace IxroBex.MappingRebar
                 // Cutting instances are hidden so the face the user picks belongs to the host, not
                 // to the cutting solid.
                 HideCuttingInstances();
-                Reference refPlanarFace = null; ;
+                Reference refPlanarFace;
 
                 if (!UISelections.GetInstance.PickRvtReference<PlanarFace>(out refPlanarFace, "指定该实体上的一个平面"))
                 {
@@ -225,7 +225,7 @@ namespace IxroBex.MappingRebar
             {
                 CRebarParam.m_listbaseCurves = new List<Curve>();
             }
-            IList<Curve> curves = null;
+            IList<Curve> curves;
             // When no valid drawn chain is found, this block is skipped and the result depends
             // only on curves collected by earlier calls.
             if (GetDrawedBaseCurve(out curves) && curves != null)
@@ -245,7 +245,7 @@ namespace IxroBex.MappingRebar
                 int nCount = 0;   //与线相交
                 foreach (Curve curve in curves)
                 {
-                    IntersectionResultArray xyzArray= new IntersectionResultArray();
+                    IntersectionResultArray xyzArray;
                     // A curve lying in the face is reported as Subset and adds nothing. A curve
                     // that crosses the face is reported as Overlap and adds its intersection
                     // points. Any other result is rejected.
@@ -306,7 +306,7 @@ namespace IxroBex.MappingRebar
         /// </summary>
         private void ClearLastDrawedModleCurve()
         {
-            IList<ModelCurve> listModelCurves = null;
+            IList<ModelCurve> listModelCurves;
 
             if (!CollectModelCurveOnRecordedPlane(out listModelCurves))
             {
@@ -370,13 +370,12 @@ namespace IxroBex.MappingRebar
         private View3D Get3DView()
         {
             Document doc = CRevitMgr.GetInstance.GetRvtDoc();
-            List<Element> list3dViews = new List<Element>();
             FilteredElementCollector col = new FilteredElementCollector(doc);
             IEnumerable<Element> elements = col.OfClass(typeof(View3D)).
                 Select((Element elem) => { return new { elem = elem, viewElem = elem as View3D }; })
                 .Where(d => d.viewElem != null && d.viewElem.IsTemplate == false)
                 .Select(d => d.elem);
-            list3dViews = elements.ToList();
+            List<Element> list3dViews = elements.ToList();
             foreach (Element e in list3dViews)
             {
                 View3D v3d = e as View3D;
@@ -405,11 +404,10 @@ namespace IxroBex.MappingRebar
                 }
             }
             View3D v3Init = View3D.CreateIsometric(doc, id);
-            // The eye direction (1,1,-1) and the up direction (0,0,1) are perpendicular, as
-            // ViewOrientation3D requires, since 1·0 + 1·0 + (-1)·1 = -1 ≠ 0 would fail; here the
-            // forward vector is (0,1,0) and up is (0,0,1), and their dot product is 0.
-            ViewOrientation3D m_viewOrientation = new ViewOrientation3D(new XYZ(1, 1, -1), new XYZ(0, 0, 1), new XYZ(0, 1,0));
-            v3Init.SetOrientation(m_viewOrientation);
+            // The eye position is (1,1,-1). The up direction (0,0,1) and the forward direction
+            // (0,1,0) are perpendicular, as ViewOrientation3D requires: their dot product is 0.
+            ViewOrientation3D viewOrientation = new ViewOrientation3D(new XYZ(1, 1, -1), new XYZ(0, 0, 1), new XYZ(0, 1,0));
+            v3Init.SetOrientation(viewOrientation);
             v3Init.SaveOrientation();
             return v3Init;
         }

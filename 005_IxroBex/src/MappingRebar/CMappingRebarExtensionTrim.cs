@@ -193,8 +193,7 @@ namespace IxroBex.MappingRebar
             }
 
             // 3维起点
-            IList<Curve> originalCurves = null;
-            originalCurves = selectedRebars[0].GetCenterlineCurves(false, true, true);
+            IList<Curve> originalCurves = selectedRebars[0].GetCenterlineCurves(false, true, true);
             if (null == originalCurves || originalCurves.Count < 1)
             {
                 return false;
@@ -218,7 +217,7 @@ namespace IxroBex.MappingRebar
         private IList<Rebar> PickRebars()
         {
             IList<Rebar> selectedRebars = null;
-            IList<Transform> trans = null;
+            IList<Transform> trans;
             // 拾取 钢筋
             CRevitMgr.GetInstance.StartTransaction();
             try
@@ -245,8 +244,7 @@ namespace IxroBex.MappingRebar
         private void ProcessingOriginalRebar(Rebar rebar, Face refFace, Transform faceTrans)
         {
             // 获取钢筋的曲线
-            IList<Curve> curves = null;
-            curves = rebar.GetCenterlineCurves(false, true, true);
+            IList<Curve> curves = rebar.GetCenterlineCurves(false, true, true);
             // Closed bars have no free end to extend or trim, so they are left unchanged and are
             // not added to the creation list.
             if (IsCurvesClosed(curves))
@@ -275,26 +273,26 @@ namespace IxroBex.MappingRebar
                 // 分离式钢筋貌似只会变换和旋转，还需要例证之前的猜测
                 IList<Curve> curvesInBarPosCoor = TransformedCurves(curves, t);
                 IList<Curve> curvesInFaceCoor = TransformedCurves(curvesInBarPosCoor, faceTrans.Inverse);
-                Curve palls = HandleRebarCenterLineCurves(curvesInFaceCoor, out startCurves, out endCurves);
+                Curve maxLenCurve = HandleRebarCenterLineCurves(curvesInFaceCoor, out startCurves, out endCurves);
 
 
                 // 截取Face，并生成曲线
                 Curve regeneratedCurve = null;
                 IntersectionResultArray resultArray;
-                SetComparisonResult iRes = refFace.Intersect(palls, out resultArray);
+                SetComparisonResult iRes = refFace.Intersect(maxLenCurve, out resultArray);
                 // A longest curve that misses the face is passed on whole and then extended toward
                 // the face; an overlapping one is first cut at the hits, keeping the longest
                 // piece.
                 if (SetComparisonResult.Disjoint == iRes)
                 {
-                    regeneratedCurve = palls;
+                    regeneratedCurve = maxLenCurve;
                 }
                 else if (SetComparisonResult.Overlap == iRes)
                 {
                     // 寻找钢筋中线Curves的打断点，生成新结果
                     double dStartParam, dEndParam;
-                    TrimIntersectCurve(palls, resultArray, out dStartParam, out dEndParam);
-                    regeneratedCurve = RegenerateTrimmedRebarCurve(ref startCurves, ref endCurves, palls, dStartParam, dEndParam);
+                    TrimIntersectCurve(maxLenCurve, resultArray, out dStartParam, out dEndParam);
+                    regeneratedCurve = RegenerateTrimmedRebarCurve(ref startCurves, ref endCurves, maxLenCurve, dStartParam, dEndParam);
                 }
 
                 // 处理非空曲线部分
@@ -303,8 +301,8 @@ namespace IxroBex.MappingRebar
                     // 判断arc是否和其他重合，如果相交区分特殊处理, arc段是弧齿钢筋的特点
                     if (regeneratedCurve as Arc != null)
                     {
-                        Arc Arc = regeneratedCurve as Arc;
-                        if (HandleDisJointArcRebar(refFace, startCurves, endCurves, Arc, out outresult))
+                        Arc arc = regeneratedCurve as Arc;
+                        if (HandleDisJointArcRebar(refFace, startCurves, endCurves, arc, out outresult))
                         {
                             IList<Curve> tranOutresult = TransformedCurves(outresult, faceTrans);
                             createRebarInfo.listCurves.Add(tranOutresult);
@@ -769,7 +767,7 @@ namespace IxroBex.MappingRebar
             out List<Curve> startCurves, out List<Curve> endCurves)
         {
             // 找出最长曲线
-            Curve palls = null;
+            Curve maxLenCurve = null;
             startCurves = new List<Curve>();
             endCurves = new List<Curve>();
 
@@ -780,11 +778,11 @@ namespace IxroBex.MappingRebar
             {
                 Curve curve = curves[curveIndex];
                 // Strict comparison keeps the first curve when lengths tie; if every length is
-                // zero, palls stays null.
+                // zero, maxLenCurve stays null.
                 if (curve.Length > dMaxLen)
                 {
                     dMaxLen = curve.Length;
-                    palls = curve;
+                    maxLenCurve = curve;
                     iMaxLenIndex = curveIndex;
                 }
             }
@@ -804,7 +802,7 @@ namespace IxroBex.MappingRebar
                     endCurves.Add(curve);
                 }
             }
-            return palls;
+            return maxLenCurve;
         }
 
         /// <summary>
@@ -817,7 +815,7 @@ namespace IxroBex.MappingRebar
         {
             if (null != curve)
             {
-                XYZ rstCurve = null;
+                XYZ rstPt;
 
                 IList<XYZ> tessPts = curve.Tessellate();
                 int tessPtsCount = tessPts.Count;
@@ -833,11 +831,11 @@ namespace IxroBex.MappingRebar
                 {
                     if (eEndPointType.enum_EndPoint == ePtType)
                     {
-                        rstCurve = arc.GetEndPoint(1);
+                        rstPt = arc.GetEndPoint(1);
                     }
                     else
                     {
-                        rstCurve = arc.GetEndPoint(0);
+                        rstPt = arc.GetEndPoint(0);
                     }
                 }
                 else
@@ -846,15 +844,15 @@ namespace IxroBex.MappingRebar
                     {
                         // For the end of a non-arc curve the last tessellated point is used
                         // instead of GetEndPoint(1).
-                        rstCurve = tessPts[tessPtsCount - 1];
+                        rstPt = tessPts[tessPtsCount - 1];
                     }
                     else
                     {
-                        rstCurve = curve.GetEndPoint(0);
+                        rstPt = curve.GetEndPoint(0);
                     }
                 }
 
-                return rstCurve;
+                return rstPt;
             }
             return null;
         }

@@ -41,9 +41,6 @@ namespace IxroBex.MappingRebar
         /// <returns>success or not</returns>
         public bool PickRvtObjects<T>(out IList<T> listObjs, out IList<Transform> listtrans, string sParam) where T : class
         {
-            listtrans = null;
-            // PickRvtObjs assigns listtrans itself, so the null set above is only to satisfy the
-            // out rule.
             return PickRvtObjs<T>(true, out listObjs, out listtrans, sParam, null);
         }
         /// <summary>
@@ -57,10 +54,10 @@ namespace IxroBex.MappingRebar
         public bool PickRvtObject<T>(out T Obj, out Transform trans, string sParam) where T : class
         {
             trans = null;
-            IList<Transform> listtrans = null;
+            IList<Transform> listtrans;
             Obj = default(T);
 
-            IList<T> listObjs = null;
+            IList<T> listObjs;
             // Single-pick mode. PickRvtObjs reports false when picking fails or is cancelled.
             if (!PickRvtObjs<T>(false, out listObjs, out listtrans, sParam, null))
             {
@@ -170,10 +167,10 @@ namespace IxroBex.MappingRebar
         public bool PickRvtObject<T>( out T Obj, out Transform trans, string sParam, IList<Element> listElements ) where T : class
         {
             trans = null;
-            IList<Transform> listtrans = null;
+            IList<Transform> listtrans;
             Obj = default(T);
 
-            IList<T> listObjs = null;
+            IList<T> listObjs;
             if ( !PickRvtObjs<T>( false, out listObjs, out listtrans, sParam, listElements ) )
             {
                 return false;
@@ -194,7 +191,7 @@ namespace IxroBex.MappingRebar
         public bool PickRvtReference<T>(out Reference outRef, string sParam) where T : class
         {
             outRef = null;
-            IList<Reference> listRefs = null;
+            IList<Reference> listRefs;
             if (!PickRvtReferences<T>(false, out listRefs, sParam, null))
             {
                 return false;
@@ -215,7 +212,7 @@ namespace IxroBex.MappingRebar
         public bool PickRvtReference<T>(out Reference outRef, string sParam, IList<Element> listelements) where T : class
         {
             outRef = null;
-            IList<Reference> listRefs = null;
+            IList<Reference> listRefs;
             if (!PickRvtReferences<T>(false, out listRefs, sParam, listelements))
             {
                 return false;
@@ -233,7 +230,7 @@ namespace IxroBex.MappingRebar
             listRefs = null;
             // T decides what the user may pick: Edge maps to edges, any Element type to elements,
             // and Face or PlanarFace to faces. Any other T returns false without prompting.
-            ObjectType ot = ObjectType.Edge;
+            ObjectType ot;
             // The appended text tells the user that Esc cancels.
             sParam = sParam + "，取消点击ESC";
 
@@ -294,15 +291,15 @@ namespace IxroBex.MappingRebar
             listObjs = new List<T>();
 
             UIDocument uiDoc = CRevitMgr.GetInstance.GetRvtUIDoc();
-            IList<Reference> listReferzence = null;
-            if (!PickRvtReferences<T>(bMuti, out listReferzence, sParam, listElements))
+            IList<Reference> listReferences;
+            if (!PickRvtReferences<T>(bMuti, out listReferences, sParam, listElements))
             {
                 return false;
             }
 
-            if (listReferzence != null)
+            if (listReferences != null)
             {
-                foreach (Reference refer in listReferzence)
+                foreach (Reference refer in listReferences)
                 {
                     // References without a valid element id are skipped.
                     if (refer != null && refer.ElementId != ElementId.InvalidElementId)
@@ -324,8 +321,8 @@ namespace IxroBex.MappingRebar
                         if (t != null)
                         {
                             listObjs.Add(t);
-                            Transform a = CommonTools.GetElementTransform(element);
-                            listtrans.Add(a);
+                            Transform elementTrans = CommonTools.GetElementTransform(element);
+                            listtrans.Add(elementTrans);
                         }
                     }
                 }
@@ -559,9 +556,9 @@ namespace IxroBex.MappingRebar
             }
             // AngleTo gives 0..π, so both same and opposite directions count as parallel, within
             // 0.0001 rad.
-            double a = line0.Direction.AngleTo( line1.Direction );
+            double dAngle = line0.Direction.AngleTo( line1.Direction );
 
-            if ( Math.Abs( a ) < 0.0001 || Math.Abs( a - Math.PI ) < 0.0001 )
+            if ( Math.Abs( dAngle ) < 0.0001 || Math.Abs( dAngle - Math.PI ) < 0.0001 )
             {
                 return true;
             }
@@ -586,9 +583,9 @@ namespace IxroBex.MappingRebar
             // Arcs count as parallel when their centres coincide within 0.000001 and their planes
             // are parallel, whatever their radii. For example, radii 1.0 and 1.5 about one centre
             // are accepted.
-            double a = arc0.Center.DistanceTo( arc1.Center );
-            double b = arc0.Normal.AngleTo( arc1.Normal );
-            if (a < 0.000001 && ( Math.Abs( b ) < 0.0001 || Math.Abs( b - Math.PI ) < 0.0001 ))
+            double dCenterDist = arc0.Center.DistanceTo( arc1.Center );
+            double dAngle = arc0.Normal.AngleTo( arc1.Normal );
+            if (dCenterDist < 0.000001 && ( Math.Abs( dAngle ) < 0.0001 || Math.Abs( dAngle - Math.PI ) < 0.0001 ))
             {
                 return true;
             }

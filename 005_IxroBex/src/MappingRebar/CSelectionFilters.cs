@@ -117,7 +117,7 @@ namespace IxroBex.MappingRebar
             {
                 XYZ xyzDir = m_curve.ComputeDerivatives( i, true ).BasisX.Normalize();
                 Line line = Line.CreateUnbound( m_curve.GetEndPoint( i ), xyzDir );
-                IntersectionResultArray ira = null;
+                IntersectionResultArray ira;
                 // 共线、平行都不算相交
                 if ( SetComparisonResult.Overlap == curveFilter.Intersect( line, out ira ) )
                 {

@@ -509,7 +509,7 @@ namespace IxroBex.MappingRebar
         /// </summary>
         public IMappingRebar GetMappingClass(FunctionType eFunc)
         {
-            IMappingRebar ret = null;
+            IMappingRebar ret;
             if (m_mapRabar.TryGetValue((int)eFunc, out ret))
             {
                 return ret;
