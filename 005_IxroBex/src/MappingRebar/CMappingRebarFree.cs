@@ -369,17 +369,16 @@ namespace IxroBex.MappingRebar
             }
             pViewParam.m_viewSection = viewSection;
 
-            XYZ xyzCenter = viewSection.CropBox.Max;
+            XYZ xyzMaxPos = viewSection.CropBox.Max;
             XYZ xyzMinPos = viewSection.CropBox.Min;
             // Midpoint of the crop box in the section's own coordinates; the crop transform then
             // maps it into model coordinates.
-            XYZ xyzInCenter = new XYZ((xyzCenter.X + xyzMinPos.X) / 2, (xyzCenter.Y + xyzMinPos.Y) / 2, (xyzCenter.Z + xyzMinPos.Z) / 2);
-            XYZ xyzNormal = viewSection.CropBox.Transform.OfPoint(xyzInCenter);
+            XYZ xyzInCenter = new XYZ((xyzMaxPos.X + xyzMinPos.X) / 2, (xyzMaxPos.Y + xyzMinPos.Y) / 2, (xyzMaxPos.Z + xyzMinPos.Z) / 2);
+            XYZ xyzCutPos = viewSection.CropBox.Transform.OfPoint(xyzInCenter);
             // The crop box Z basis is the section's viewing direction and serves as the cut
             // normal.
             XYZ dirNormal = viewSection.CropBox.Transform.get_Basis(2);
 
-            FamilyInstance fi = host as FamilyInstance;
             Options option = CRevitMgr.GetInstance.GetRvtApp().Create.NewGeometryOptions();
             option.ComputeReferences = true;
             GeometryElement ge = host.get_Geometry(option);
@@ -388,22 +387,22 @@ namespace IxroBex.MappingRebar
             // The crop centre is moved sideways onto the line through the host centre along the
             // view direction. Only the depth of the section is kept; the cut then passes through
             // the middle of the host.
-            Curve curLine = Line.CreateUnbound(xyzNormal, dirNormal);
+            Curve curLine = Line.CreateUnbound(xyzCutPos, dirNormal);
             IntersectionResult ir_proj = curLine.Project(xyzHostCenter);
             if (null != ir_proj)
             {
                 XYZ ofSet = xyzHostCenter - ir_proj.XYZPoint;
-                xyzNormal = new XYZ(xyzNormal.X + ofSet.X, xyzNormal.Y + ofSet.Y, xyzNormal.Z + ofSet.Z);
+                xyzCutPos = new XYZ(xyzCutPos.X + ofSet.X, xyzCutPos.Y + ofSet.Y, xyzCutPos.Z + ofSet.Z);
             }
             // The host is cut before the faces are searched, so the geometry read next already
             // shows the cut face.
-            CutElement(host, dirNormal, xyzNormal, pViewParam);
+            CutElement(host, dirNormal, xyzCutPos, pViewParam);
 
             // The geometry is read again because the cut has just changed the host solid.
             ge = host.get_Geometry(option);
             // Tracks the smallest distance from the cut point to a face parallel to the section;
             // the closest face becomes the reference.
-            double disMinMax = Double.MaxValue;
+            double disMin = Double.MaxValue;
             foreach (GeometryObject obj in ge)
             {
                 Solid sol = obj as Solid;
@@ -422,7 +421,7 @@ namespace IxroBex.MappingRebar
                             }
                             // Project returns null when the foot of the point falls outside the
                             // face boundary.
-                            IntersectionResult ir = planarFace.Project(xyzNormal);
+                            IntersectionResult ir = planarFace.Project(xyzCutPos);
                             if (null == ir)
                             {
                                 // As a fallback, a square face is built on the same plane, centred
@@ -433,11 +432,11 @@ namespace IxroBex.MappingRebar
                                 double width = bboxxyz.Max.DistanceTo(bboxxyz.Min);
                                 XYZ pos = planarFace.Evaluate(new UV(0.5, 0.5));
                                 PlanarFace newplanarFace = CreationUnit.CRevitCreation.LBNewPlanarFaceByMakeLoop(pos, planarFace.FaceNormal, width);
-                                ir = newplanarFace.Project(xyzNormal);
+                                ir = newplanarFace.Project(xyzCutPos);
                             }
-                            if (null != ir && ir.Distance < disMinMax)
+                            if (null != ir && ir.Distance < disMin)
                             {
-                                disMinMax = ir.Distance;
+                                disMin = ir.Distance;
                                 pViewParam.m_Reference = face.Reference;
                             }
                         }
@@ -446,7 +445,7 @@ namespace IxroBex.MappingRebar
             }
             // If no parallel face lies within 0.01 feet of the cut point, the section does not
             // pass through the host and the pick is rejected.
-            if (disMinMax > 0.01)
+            if (disMin > 0.01)
             {
                 TaskDialog.Show("Error", "请选在在实体上的剖面");
                 return false;
@@ -1080,7 +1079,7 @@ namespace IxroBex.MappingRebar
             {
                 dbRebarSpacing = Convert.ToDouble(m_freeRebarParam.m_sLayoutValue);
                 //从mm变成feet
-                dbRebarSpacing *= 0.0032808398950131;
+                dbRebarSpacing *= CCommonFunc.sc_fMMToFeet;
             }
             catch (Exception exc)
             {
@@ -1258,10 +1257,10 @@ namespace IxroBex.MappingRebar
 
             #endregion
 
-            IList<Curve> listlistCurvesOpen = null;
+            IList<Curve> listFirstCurves = null;
             if (listlistCurves.Count > 0)
             {
-                listlistCurvesOpen = listlistCurves[0];
+                listFirstCurves = listlistCurves[0];
             }
 
             // The lines are pinned so the user cannot move them while bars are being defined.
@@ -1272,13 +1271,13 @@ namespace IxroBex.MappingRebar
             CRevitMgr.GetInstance.StartTransaction();
             {
                 rebarParam.m_dicModelCurveIds.Clear();
-                if (null != listlistCurvesOpen)
+                if (null != listFirstCurves)
                 {
-                    for (int j = 0; j < listlistCurvesOpen.Count; j++)
+                    for (int j = 0; j < listFirstCurves.Count; j++)
                     {
                         // Each chain curve is matched back to its model line, so the dictionary
                         // key is the position of that line in the chain.
-                        int iIndex = GetModelCurveByCurve(listlistCurvesOpen[j], listModelCurves);
+                        int iIndex = GetModelCurveByCurve(listFirstCurves[j], listModelCurves);
                         if (iIndex >= 0 && iIndex < listModelCurves.Count)
                         {
                             if (bLineStyle)
@@ -1656,7 +1655,7 @@ namespace IxroBex.MappingRebar
             foreach (Curve curve in listCurves)
             {
                 int iIndex = GetModelCurveByCurve(curve, listModelCurves);
-                if (0 <= iIndex && iIndex >= 0 && iIndex < listModelCurves.Count)
+                if (iIndex >= 0 && iIndex < listModelCurves.Count)
                 {
                     listModelCurveErr.Add(listModelCurves[iIndex]);
                 }
@@ -1806,8 +1805,6 @@ namespace IxroBex.MappingRebar
         /// <returns></returns>
         protected bool ConnectRebarCurve(bool bOpen = true)
         {
-            IList<IList<Curve>> listlistCurves = new List<IList<Curve>>();
-
             for (int i = 0; i < m_listRebarCurves.Count; i++)
             {
                 CRebarCurve rebarCurve = m_listRebarCurves[i];
@@ -2054,18 +2051,18 @@ namespace IxroBex.MappingRebar
             if (SetComparisonResult.Overlap == scr && null != ira && ira.Size > 0)
             {
                 IntersectionResult ir = ira[0];
-                double extBeginExtend0 = curveExtend.GetEndPoint(0).DistanceTo(ir.XYZPoint);
-                double extBeginExtend1 = curveExtend.GetEndPoint(1).DistanceTo(ir.XYZPoint);
+                double dbDis0 = curveExtend.GetEndPoint(0).DistanceTo(ir.XYZPoint);
+                double dbDis1 = curveExtend.GetEndPoint(1).DistanceTo(ir.XYZPoint);
 
                 // The curve is trimmed back to the crossing, keeping the side away from the
                 // crossing.
-                if (extBeginExtend0 > extBeginExtend1)
+                if (dbDis0 > dbDis1)
                 {
-                    outcurveSrc = CommonTools.TrimByParam(curveExtend, 0, curveExtend.Length - extBeginExtend1);
+                    outcurveSrc = CommonTools.TrimByParam(curveExtend, 0, curveExtend.Length - dbDis1);
                 }
                 else
                 {
-                    outcurveSrc = CommonTools.TrimByParam(curveExtend, extBeginExtend0, curveExtend.Length);
+                    outcurveSrc = CommonTools.TrimByParam(curveExtend, dbDis0, curveExtend.Length);
                 }
                 if (null == outcurveSrc)
                 {
@@ -2603,19 +2600,19 @@ namespace IxroBex.MappingRebar
             // count.
             foreach (Autodesk.Revit.DB.BuiltInCategory item in listBuiltInCategories)
             {
-                FilteredElementCollector ColumnsColl = new FilteredElementCollector(doc);
+                FilteredElementCollector collector = new FilteredElementCollector(doc);
 
-                ElementCategoryFilter ColumnStructFilter = new ElementCategoryFilter(item);
+                ElementCategoryFilter categoryFilter = new ElementCategoryFilter(item);
 
-                IList<Element> listStructColumns = ColumnsColl.WherePasses(ColumnStructFilter).WhereElementIsNotElementType().ToElements();
-                int iColumnCount = listStructColumns.Count;
+                IList<Element> listElements = collector.WherePasses(categoryFilter).WhereElementIsNotElementType().ToElements();
+                int iElementCount = listElements.Count;
                 int iCount = 0;
-                foreach (Element item0 in listStructColumns)
+                foreach (Element ele in listElements)
                 {
                     iCount++;
-                    string sColumnStr = item0.UniqueId + "  " + item0.Name;
-                    sColumnStr += "  (" + iCount.ToString() + "/" + iColumnCount.ToString() + ")";
-                    RevitLog.CRevitLog.getInstance.WriteLogFile(sColumnStr);
+                    string sLine = ele.UniqueId + "  " + ele.Name;
+                    sLine += "  (" + iCount.ToString() + "/" + iElementCount.ToString() + ")";
+                    RevitLog.CRevitLog.getInstance.WriteLogFile(sLine);
                 }
             }
             TaskDialog.Show("Revit", "导出guid完成");
@@ -2639,12 +2636,6 @@ namespace IxroBex.MappingRebar
             {
                 return curve;
             }
-            IList<Curve> listCurvesEdges = new List<Curve>();
-            foreach (Edge edge in binding.m_listbindingEdge)
-            {
-                listCurvesEdges.Add(edge.AsCurve());
-            }
-
             // The edge index is used to pick the curve from the face cut, so the cut curves must
             // come in the same order as the binding's edges.
             int iIndex = binding.m_listbindingEdge.IndexOf(binding.m_bindingEdge);
@@ -2735,8 +2726,7 @@ namespace IxroBex.MappingRebar
 
         public IList<Edge> GetQueuedEdges(IList<Edge> listedges)
         {
-            IList<Edge> listOut = new List<Edge>();
-            return listOut;
+            return new List<Edge>();
         }
     }
 }

@@ -352,12 +352,12 @@ namespace IxroBex.MappingRebar
             // Spacing is in millimetres while BarDiameter is in Revit's internal feet, so the
             // diameter is divided by the mm-to-feet factor before comparing. A spacing smaller
             // than one bar diameter stops the whole layout.
-            if (dbHookSpan < rebarType.BarDiameter/0.0032808398950131)
+            if (dbHookSpan < rebarType.BarDiameter/CCommonFunc.sc_fMMToFeet)
             {
                 return false;
             }
             // Converts the spacing to feet, for example 200 mm becomes about 0.656 ft.
-            dbHookSpan *= 0.0032808398950131;
+            dbHookSpan *= CCommonFunc.sc_fMMToFeet;
 
             EHookLayType layType = m_hookRebarParam.m_eLayoutType;
 
@@ -458,19 +458,19 @@ namespace IxroBex.MappingRebar
                         while (dCurYPoint <= (maxCurveYPoint - rebarType.StandardBendDiameter))
                         {
                             XYZ retPt = new XYZ(center.X, dCurYPoint, center.Z);
-                            IList<Curve> interPoints = new List<Curve>();
-                            if (CommonTools.Intersect(tempPlanarFace, retPt, XYZ.BasisY, out interPoints))
+                            IList<Curve> interCurves = null;
+                            if (CommonTools.Intersect(tempPlanarFace, retPt, XYZ.BasisY, out interCurves))
                             {
-                                foreach (var interPt in interPoints)
+                                foreach (var interCurve in interCurves)
                                 {
                                     //当前模型线
-                                    Curve curveItem = interPt.CreateTransformed(hookCurveTransform.Inverse);
-                                    XYZ   pt0 = CommonTools.GetDirection(curveItem,0);
-                                    XYZ   pt3 = pt0.CrossProduct(curRebar.m_xyzCurPlaneNormal);
+                                    Curve curveItem = interCurve.CreateTransformed(hookCurveTransform.Inverse);
+                                    XYZ   curveDir = CommonTools.GetDirection(curveItem,0);
+                                    XYZ   sideDir = curveDir.CrossProduct(curRebar.m_xyzCurPlaneNormal);
                                     // Reverses any piece whose side vector points away from the
                                     // tie direction, so every tie is created with the same
                                     // orientation.
-                                    if(pt3.AngleTo(hookDirBeforeTransform) > Math.PI/2)
+                                    if(sideDir.AngleTo(hookDirBeforeTransform) > Math.PI/2)
                                     {
                                         curveItem = curveItem.CreateReversed();
                                     }
@@ -510,14 +510,14 @@ namespace IxroBex.MappingRebar
             // is used instead.
             if ( Math.Abs( dbAngle - Math.PI) < 1e-6)
             {
-                Transform normal = Transform.CreateRotationAtPoint(XYZ.BasisZ, Math.PI, rebarCurve.m_xyzCurPlanePos);
-                transGenera = normal.Multiply(transGenera);
+                Transform transRotate = Transform.CreateRotationAtPoint(XYZ.BasisZ, Math.PI, rebarCurve.m_xyzCurPlanePos);
+                transGenera = transRotate.Multiply(transGenera);
             }
             else if (Math.Abs(dbAngle) > 1e-6)
             {
-                XYZ dir1 = dir.CrossProduct(XYZ.BasisX);
-                Transform normal = Transform.CreateRotationAtPoint(dir1, dbAngle, rebarCurve.m_xyzCurPlanePos);
-                transGenera = normal.Multiply(transGenera);
+                XYZ axis = dir.CrossProduct(XYZ.BasisX);
+                Transform transRotate = Transform.CreateRotationAtPoint(axis, dbAngle, rebarCurve.m_xyzCurPlanePos);
+                transGenera = transRotate.Multiply(transGenera);
             }
 
             return transGenera;
@@ -728,11 +728,11 @@ namespace IxroBex.MappingRebar
 
             // Same check as in CalcHookRebar, here on the second value, which is the spacing
             // between sections along the baseline.
-            if (dbHookSpan < rebarType.BarDiameter / 0.0032808398950131)
+            if (dbHookSpan < rebarType.BarDiameter / CCommonFunc.sc_fMMToFeet)
             {
                 return false;
             }
-            dbHookSpan *= 0.0032808398950131;
+            dbHookSpan *= CCommonFunc.sc_fMMToFeet;
             
             // Cross layout places sections at half the spacing, so each staggered set keeps the
             // full spacing.
@@ -743,7 +743,7 @@ namespace IxroBex.MappingRebar
 
             double dbCover = CommonTools.GetCoverDistance(m_clsReference.m_hostele, m_clsReference.m_PlanarFaceRef);
             // The first section sits one cover plus half a bar from the start of the baseline.
-            double curveLength = dbCover + rebarType.BarDiameter / 2;
+            double firstDis = dbCover + rebarType.BarDiameter / 2;
             
             XYZ firstTangent = CommonTools.GetDirection(m_listBaseCurves, 0, true);
             if (null == firstTangent)
@@ -754,12 +754,12 @@ namespace IxroBex.MappingRebar
             double dbLen = CommonTools.GetLength(m_listBaseCurves, false);
             // Hard limit on the number of sections. The loop normally ends earlier, once the
             // length ratio goes past 1.
-            const int nmultiple = 10000;
-            for (int i = 0; i < nmultiple; i++)
+            const int nMaxSections = 10000;
+            for (int i = 0; i < nMaxSections; i++)
             {
                 // Position as a fraction of the baseline length. For example, with cover 0.1, a
                 // 0.05 half bar, a 0.5 spacing and a 10 long baseline, section 2 falls at 0.115.
-                double curveLengthPer = (curveLength + i * dbHookSpan) / dbLen;
+                double curveLengthPer = (firstDis + i * dbHookSpan) / dbLen;
                 if (curveLengthPer <= -double.Epsilon || (curveLengthPer - 1) >= double.Epsilon)
                 {
                     break;
@@ -834,9 +834,6 @@ namespace IxroBex.MappingRebar
                                 continue;
                             }
 
-                            XYZ tangent = CommonTools.GetDirection(curve, 0.0);
-                            double dAngle0 = hostNormal.AngleTo(tangent);
-
                             IList<Rebar> hookRebars = CRevitCreation.LBCreateHookFromCurve(m_clsReference.m_hostele, m_hookRebarParam.m_rebarType, curve.CreateTransformed(m_eleTrans), hostNormal, rebarHookType);
                             foreach (var rebar in hookRebars)
                             {
@@ -856,13 +853,13 @@ namespace IxroBex.MappingRebar
 
                 }
                 RevitMgr.CRevitMgr.GetInstance.ShowRebar(resultRebars, true, true);
-                IList<ElementId> sureRebars = new List<ElementId> ();
+                IList<ElementId> rebarIds = new List<ElementId> ();
                 foreach (var resultRebar in resultRebars)
                 {
-                    sureRebars.Add(resultRebar.Id);
+                    rebarIds.Add(resultRebar.Id);
                 }
                 // All created ties go into one group, which is committed in the final transaction.
-                CRevitCreation.LBNewGroup(sureRebars);
+                CRevitCreation.LBNewGroup(rebarIds);
                 RevitMgr.CRevitMgr.GetInstance.CommitTransaction();
                 
             }
