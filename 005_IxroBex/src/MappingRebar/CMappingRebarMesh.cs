@@ -335,7 +335,7 @@ namespace IxroBex.MappingRebar
                     TextNote textNote = CRevitCreation.LBNewTextNote(view, i, "╳", dbSymbolSize);
                     listElements.Add(textNote);
                 }
-                // The first commit lets the notes get bounding boxes. A second transaction then
+                // Committing the notes lets them get bounding boxes. A second transaction then
                 // moves each note so its box centre sits on its point rather than its insertion
                 // corner.
                 RevitMgr.CRevitMgr.GetInstance.CommitTransaction();
@@ -415,9 +415,7 @@ namespace IxroBex.MappingRebar
 
         public Curve GetFaceBaseCurve(Face face, Edge edge)
         {
-            Curve baseCurve = null;
-
-            return baseCurve;
+            return null;
         }
         /// <summary>
         /// Returns null when there is no host or when the host is not placed by a curve.
@@ -447,19 +445,19 @@ namespace IxroBex.MappingRebar
             stRebarPtyParam rebarParamV = m_FormPlane.GetRabarParam(RebarMeshPlaneForm.eMeshType.eVRebar);
             double dbOffset = rebarParamH.m_rebarBartype.BarDiameter / 2 + m_dbCorveDistance;
             m_FaceData.m_VRefCurve = CommonTools.CreateOffsetCurveByTransform(m_FaceData.m_VRefCurve, dbOffset, -m_FaceData.m_xyzFaceNormal);
-            bool bshow = CalcCurvesPlaneStyle(RebarMeshPlaneForm.eMeshType.eHRebar);
+            bool bResultH = CalcCurvesPlaneStyle(RebarMeshPlaneForm.eMeshType.eHRebar);
             dbOffset = rebarParamV.m_rebarBartype.BarDiameter / 2 + m_dbCorveDistance;
             if (m_FaceData.m_listlistHCurves.Count != 0)
             {
                 dbOffset += rebarParamH.m_rebarBartype.BarDiameter;
             }
             m_FaceData.m_HRefCurve = CommonTools.CreateOffsetCurveByTransform(m_FaceData.m_HRefCurve, dbOffset, -m_FaceData.m_xyzFaceNormal);
-            bool bshowV = CalcCurvesPlaneStyle(RebarMeshPlaneForm.eMeshType.eVRebar);
+            bool bResultV = CalcCurvesPlaneStyle(RebarMeshPlaneForm.eMeshType.eVRebar);
             // Returns true only when both directions succeed. The V layer is computed whether or
             // not the H layer succeeded.
-            if (bshow)
+            if (bResultH)
             {
-                return bshowV;
+                return bResultV;
             }
             return false;
         }
@@ -485,7 +483,7 @@ namespace IxroBex.MappingRebar
 
                         foreach (string sDisT in sFromDises)
                         {
-                            double dbDis = Convert.ToDouble(sDisT) * 0.0032808398950131;
+                            double dbDis = Convert.ToDouble(sDisT) * CCommonFunc.sc_fMMToFeet;
                             if (dbDis < 0)
                             {
                                 dbDis = 0;
@@ -560,9 +558,9 @@ namespace IxroBex.MappingRebar
                 // The bar is first offset within the face by its distance from the curve start. It
                 // is then moved and rotated onto the point at parameterH, so it follows a curved
                 // normal reference.
-                Curve curcur = CreateOffsetCurve(curveParallel, dbDis, m_FaceData.m_xyzFaceNormal, xyzDirection);
-                Transform transformTran = GetTransform(curveNormal, parameterH, curcur.GetEndPoint(0), xyzDirection);
-                Curve changeCurve = curcur.CreateTransformed(transformTran);
+                Curve curveOffset = CreateOffsetCurve(curveParallel, dbDis, m_FaceData.m_xyzFaceNormal, xyzDirection);
+                Transform transformTran = GetTransform(curveNormal, parameterH, curveOffset.GetEndPoint(0), xyzDirection);
+                Curve changeCurve = curveOffset.CreateTransformed(transformTran);
                 IList<Curve> curveTran = CommonTools.ChangeToArcOrLine(changeCurve);
                 listCurvesOrigin.Add(curveTran);
             }
@@ -583,7 +581,7 @@ namespace IxroBex.MappingRebar
         /// Yields spacing increments rather than positions. The caller adds each value to a running
         /// position that starts at dbStart. The first value is always 0, so the first bar sits
         /// exactly at dbStart. Dialog values are in millimetres and are converted to Revit's
-        /// internal feet by the factor 0.0032808398950131.
+        /// internal feet by CCommonFunc.sc_fMMToFeet.
         /// </summary>
         IEnumerable<double> GetSpaceEnumerable(double dbStart, double dbEnd, stRebarPtyParam rebarParam)
         {
@@ -592,28 +590,28 @@ namespace IxroBex.MappingRebar
             // laid.
             if (rebarParam.m_eLayoutType == ELayoutType.Direct)
             {
-                double am = 0.0;
+                double dbCount = 0.0;
                 try
                 {
-                    am = Convert.ToDouble(rebarParam.m_sLayoutValue);
+                    dbCount = Convert.ToDouble(rebarParam.m_sLayoutValue);
 
                 }
                 catch (System.Exception ex)
                 {
                     RevitLog.CRevitLog.getInstance.WriteLogFile(ex.Message);
-                    am = 0.0;
+                    dbCount = 0.0;
                 }
-                if (1 == am)
+                if (1 == dbCount)
                 {
                     yield return 0;
                 }
-                else if (am >= 2)
+                else if (dbCount >= 2)
                 {
                     yield return 0;
                     // The spacing divides the span evenly. For example, dbStart 0.1, dbEnd 1.1 and
                     // a count of 5 give a spacing of 0.25, so the yielded values are 0 followed by
                     // four 0.25s, which puts bars at 0.1, 0.35, 0.6, 0.85 and 1.1.
-                    double dbSpace = (dbEnd - dbStart) / (am - 1);
+                    double dbSpace = (dbEnd - dbStart) / (dbCount - 1);
                     dbStart = dbStart + dbSpace;
                     // Half a bar diameter of tolerance lets the last bar land on dbEnd despite
                     // floating-point drift. Without it, the example above could lose its bar at
@@ -640,12 +638,12 @@ namespace IxroBex.MappingRebar
                     string[] sNumExt = sSpace.Split('*');
                     if (sNumExt.Count() == 1)
                     {
-                        listSpaces.Add(Convert.ToDouble(sNumExt[0]) * 0.0032808398950131);
+                        listSpaces.Add(Convert.ToDouble(sNumExt[0]) * CCommonFunc.sc_fMMToFeet);
                     }
                     else if (sNumExt.Count() == 2)
                     {
                         int nCount = Convert.ToInt32(sNumExt[0]);
-                        double dbSpace = Convert.ToDouble(sNumExt[1]) * 0.0032808398950131;
+                        double dbSpace = Convert.ToDouble(sNumExt[1]) * CCommonFunc.sc_fMMToFeet;
                         while (nCount-- > 0)
                         {
                             listSpaces.Add(dbSpace);
@@ -673,8 +671,7 @@ namespace IxroBex.MappingRebar
                 {
                     foreach (double dbT in listSpaces)
                     {
-                        double dbSpace = dbT;
-                        yield return dbSpace;
+                        yield return dbT;
 
                     }
 
@@ -689,7 +686,6 @@ namespace IxroBex.MappingRebar
         bool CalcHCurvesProfileStyle(double dbParam, out IList<Curve> listCurves, out XYZ xyzOrigin)
         {
             listCurves = null;
-            xyzOrigin = null;
             xyzOrigin = m_FaceData.m_VRefCurve.Evaluate(dbParam, true);
             Transform tranRef = m_FaceData.m_VRefCurve.ComputeDerivatives(0, true);
             Transform tran = m_FaceData.m_VRefCurve.ComputeDerivatives(dbParam, true);
@@ -771,7 +767,6 @@ namespace IxroBex.MappingRebar
         /// <returns></returns>
         private bool CalcHCurvesProfileStyle()
         {
-            Autodesk.Revit.DB.Document dc = RevitMgr.CRevitMgr.GetInstance.GetRvtDoc();
             double parameterH = 0;
             IList<KeyValuePair<XYZ, IList<Curve>>> listOringOrder = new List<KeyValuePair<XYZ, IList<Curve>>>();
          
@@ -909,7 +904,6 @@ namespace IxroBex.MappingRebar
         {
             try
             {
-                DateTime dtBegin = DateTime.Now;
               
                 if (m_FaceData.m_eMeshRebarStyle==EMeshRebarStyle.EProfileStyle)
                 {
@@ -923,7 +917,6 @@ namespace IxroBex.MappingRebar
                 }
                
                 
-                TimeSpan ts = DateTime.Now - dtBegin;
                 ClearData();
             }
             catch (System.Exception ex)
@@ -1021,7 +1014,6 @@ namespace IxroBex.MappingRebar
             RevitMgr.CRevitMgr.GetInstance.StartTransaction();
             try
             {
-                stRebarPtyParam rebarParam = m_FormPlane.GetRabarParam(RebarMeshPlaneForm.eMeshType.eVRebar);
                 foreach (IList<Curve> curves in m_FaceData.m_listlistVCurves)
                 {
                     IList<stRebarInfo> rebarInfos = CRevitCreation.LBCreateFromCurve(m_FaceData.m_host, rebarParamV.m_rebarBartype, curves, m_FaceData.m_trans);
@@ -1240,14 +1232,14 @@ namespace IxroBex.MappingRebar
             double dbEnd = 0;
             if (sLens.Count() == 1)
             {
-                dbStart = Convert.ToDouble(sLens[0]) * 0.0032808398950131;
+                dbStart = Convert.ToDouble(sLens[0]) * CCommonFunc.sc_fMMToFeet;
                 dbEnd = dbStart;
 
             }
             else if (sLens.Count() >= 2)
             {
-                dbStart = Convert.ToDouble(sLens[0]) * 0.0032808398950131;
-                dbEnd = Convert.ToDouble(sLens[1]) * 0.0032808398950131;
+                dbStart = Convert.ToDouble(sLens[0]) * CCommonFunc.sc_fMMToFeet;
+                dbEnd = Convert.ToDouble(sLens[1]) * CCommonFunc.sc_fMMToFeet;
             }
             // Ends with a non-zero value are extended first. Ends with a zero value are then
             // trimmed back by dbCover, so a bar with no requested extension stops at cover
@@ -1323,7 +1315,6 @@ namespace IxroBex.MappingRebar
             double dbLen;
             foreach (IList<Curve> curves in listlistCurves)
             {
-                listcurveDone = curves;
                 dbLen = CommonTools.GetLength(curves);
                 listcurveDone = CommonTools.TrimByParam(curves, m_dbCorveDistance, dbLen - m_dbCorveDistance);
                 listcurveDoneLists.Add(listcurveDone);
@@ -1358,14 +1349,14 @@ namespace IxroBex.MappingRebar
                 return false;
             }
             XYZ xyzNormal = planarFace.FaceNormal;
-            stRebarPtyParam rebarParamH = m_FormPlane.GetRabarParam(RebarMeshPlaneForm.eMeshType.eHRebar);
-            double dbLen = m_FormPlane.GetBendLength(RebarMeshPlaneForm.eMeshType.eHRebar) * 0.0032808398950131;
+            stRebarPtyParam rebarParam = m_FormPlane.GetRabarParam(RebarMeshPlaneForm.eMeshType.eHRebar);
+            double dbLen = m_FormPlane.GetBendLength(RebarMeshPlaneForm.eMeshType.eHRebar) * CCommonFunc.sc_fMMToFeet;
             // The dialog angle is in degrees. It is converted to radians and replaced by its
             // supplement, so a 90 degree hook becomes a turn of pi/2 and a 135 degree hook becomes
             // pi/4.
             double dbAngle = m_FormPlane.GetBendAngle(RebarMeshPlaneForm.eMeshType.eHRebar) / 180 * Math.PI;
             dbAngle = Math.PI - dbAngle;
-            double dbDarius = rebarParamH.m_rebarBartype.StandardBendDiameter;
+            double dbBendDiameter = rebarParam.m_rebarBartype.StandardBendDiameter;
             double dbTan = Math.Tan(dbAngle / 2);
             // A turn near zero would make the tangent near zero and the division below blow up, so
             // no bends are added in that case.
@@ -1374,28 +1365,28 @@ namespace IxroBex.MappingRebar
                 // Minimum bend leg: half the standard bend diameter plus one bar diameter, divided
                 // by tan(turn/2), plus a fixed allowance. For a 90 degree hook the tangent is 1,
                 // so the minimum is D/2 + d plus the allowance.
-                double _dbTemp = (dbDarius / 2 + rebarParamH.m_rebarBartype.BarDiameter) / dbTan + 0.0853018372703406;
+                double dbMinLength = (dbBendDiameter / 2 + rebarParam.m_rebarBartype.BarDiameter) / dbTan + 0.0853018372703406;
                 // A requested length under a fifth of the minimum means no bend for this
                 // direction. Any longer request is raised to at least the minimum.
-                if (dbLen > _dbTemp / 5)
+                if (dbLen > dbMinLength / 5)
                 {
-                    dbLen = Math.Max(dbLen, _dbTemp);
+                    dbLen = Math.Max(dbLen, dbMinLength);
                     CalcBendRebar(m_FaceData.m_listlistHCurves, xyzNormal, dbAngle, dbLen);
                 }
 
             }
-            rebarParamH = m_FormPlane.GetRabarParam(RebarMeshPlaneForm.eMeshType.eVRebar);
-            dbLen = m_FormPlane.GetBendLength(RebarMeshPlaneForm.eMeshType.eVRebar) * 0.0032808398950131;
+            rebarParam = m_FormPlane.GetRabarParam(RebarMeshPlaneForm.eMeshType.eVRebar);
+            dbLen = m_FormPlane.GetBendLength(RebarMeshPlaneForm.eMeshType.eVRebar) * CCommonFunc.sc_fMMToFeet;
             dbAngle = m_FormPlane.GetBendAngle(RebarMeshPlaneForm.eMeshType.eVRebar) / 180 * Math.PI;
             dbAngle = Math.PI - dbAngle;
-            dbDarius = rebarParamH.m_rebarBartype.StandardBendDiameter;
+            dbBendDiameter = rebarParam.m_rebarBartype.StandardBendDiameter;
             dbTan = Math.Tan(dbAngle / 2);
             if (Math.Abs(dbTan) > Math.Tan(1e-6))
             {
-                double _dbTemp = (dbDarius / 2 + rebarParamH.m_rebarBartype.BarDiameter) / dbTan + 0.0853018372703406;
-                if (dbLen > _dbTemp / 5)
+                double dbMinLength = (dbBendDiameter / 2 + rebarParam.m_rebarBartype.BarDiameter) / dbTan + 0.0853018372703406;
+                if (dbLen > dbMinLength / 5)
                 {
-                    dbLen = Math.Max(dbLen, _dbTemp);
+                    dbLen = Math.Max(dbLen, dbMinLength);
                     CalcBendRebar(m_FaceData.m_listlistVCurves, xyzNormal, dbAngle, dbLen);
                 }
 
@@ -1404,22 +1395,22 @@ namespace IxroBex.MappingRebar
         }
         public bool CalcBendRebarProfileStyle(IList<XYZ> listStartNormal, IList<XYZ> listEndNormal)
         {
-            stRebarPtyParam rebarParamH = m_FormProfile.GetRebarParam();
-            double dbLen = m_FormProfile.GetBendLength() * 0.0032808398950131;
+            stRebarPtyParam rebarParam = m_FormProfile.GetRebarParam();
+            double dbLen = m_FormProfile.GetBendLength() * CCommonFunc.sc_fMMToFeet;
             double dbAngle = m_FormProfile.GetBendAngle()/180*Math.PI;
             dbAngle = Math.PI-dbAngle;
-            double dbDarius = rebarParamH.m_rebarBartype.StandardBendDiameter;
+            double dbBendDiameter = rebarParam.m_rebarBartype.StandardBendDiameter;
             double dbTan =Math.Tan(dbAngle/2);
             if (Math.Abs(dbTan)>Math.Tan(1e-6))
             {
-                double _dbTemp = (dbDarius / 2 + rebarParamH.m_rebarBartype.BarDiameter)/dbTan + 0.0853018372703406;
+                double dbMinLength = (dbBendDiameter / 2 + rebarParam.m_rebarBartype.BarDiameter)/dbTan + 0.0853018372703406;
                 // In profile style, a requested length under a fifth of the minimum skips the
                 // bends and returns false. The bars are still created without them.
-                if (dbLen < _dbTemp / 5)
+                if (dbLen < dbMinLength / 5)
                 {
                     return false;
                 }
-                dbLen = Math.Max(dbLen, _dbTemp);
+                dbLen = Math.Max(dbLen, dbMinLength);
                 CalcBendRebar(m_FaceData.m_listlistVCurves, listStartNormal, listEndNormal, dbAngle, dbLen);  
             }
             return true;
@@ -1513,14 +1504,14 @@ namespace IxroBex.MappingRebar
             double dbEnd = 0;
             if (sLens.Count() == 1)
             {
-                dbStart = Convert.ToDouble(sLens[0]) * 0.0032808398950131;
+                dbStart = Convert.ToDouble(sLens[0]) * CCommonFunc.sc_fMMToFeet;
                 CalcRebarExtend(m_FaceData.m_listlistVCurves, dbStart, dbStart);
 
             }
             else if (sLens.Count() >= 2)
             {
-                dbStart = Convert.ToDouble(sLens[0]) * 0.0032808398950131;
-                dbEnd = Convert.ToDouble(sLens[1]) * 0.0032808398950131;
+                dbStart = Convert.ToDouble(sLens[0]) * CCommonFunc.sc_fMMToFeet;
+                dbEnd = Convert.ToDouble(sLens[1]) * CCommonFunc.sc_fMMToFeet;
                 CalcRebarExtend(m_FaceData.m_listlistVCurves, dbStart, dbEnd);
             }
         }
@@ -1534,26 +1525,26 @@ namespace IxroBex.MappingRebar
             double dbEnd = 0;
             if (sLens.Count() == 1)
             {
-                dbStart = Convert.ToDouble(sLens[0]) * 0.0032808398950131;
+                dbStart = Convert.ToDouble(sLens[0]) * CCommonFunc.sc_fMMToFeet;
                 CalcRebarExtend(m_FaceData.m_listlistHCurves, dbStart, dbStart);
 
             }
             else if (sLens.Count() >= 2)
             {
-                dbStart = Convert.ToDouble(sLens[0]) * 0.0032808398950131;
-                dbEnd = Convert.ToDouble(sLens[1]) * 0.0032808398950131;
+                dbStart = Convert.ToDouble(sLens[0]) * CCommonFunc.sc_fMMToFeet;
+                dbEnd = Convert.ToDouble(sLens[1]) * CCommonFunc.sc_fMMToFeet;
                 CalcRebarExtend(m_FaceData.m_listlistHCurves, dbStart, dbEnd);
             }
             if (sLens2.Count() == 1)
             {
-                dbStart = Convert.ToDouble(sLens2[0]) * 0.0032808398950131;
+                dbStart = Convert.ToDouble(sLens2[0]) * CCommonFunc.sc_fMMToFeet;
                 CalcRebarExtend(m_FaceData.m_listlistVCurves, dbStart, dbStart);
 
             }
             else if (sLens2.Count() >= 2)
             {
-                dbStart = Convert.ToDouble(sLens2[0]) * 0.0032808398950131;
-                dbEnd = Convert.ToDouble(sLens2[1]) * 0.0032808398950131;
+                dbStart = Convert.ToDouble(sLens2[0]) * CCommonFunc.sc_fMMToFeet;
+                dbEnd = Convert.ToDouble(sLens2[1]) * CCommonFunc.sc_fMMToFeet;
                 CalcRebarExtend(m_FaceData.m_listlistVCurves, dbStart, dbEnd);
             }
         }
@@ -1715,7 +1706,6 @@ namespace IxroBex.MappingRebar
                 return false;
             }
             stRebarPtyParam rebarParam = m_FormProfile.GetRebarParam();
-            IList<IList<XYZ>> doneHCurveInfo = new List<IList<XYZ>>();
             IntersectionResult iresHcuve = m_FaceData.m_HRefCurve.Project(m_FaceData.m_xyzSelThroughPt);
             double dbTemp = m_FaceData.m_HRefCurve.GetEndParameter(0);
             double dbTemp1 = m_FaceData.m_HRefCurve.GetEndParameter(1);
@@ -1820,12 +1810,12 @@ namespace IxroBex.MappingRebar
             for (int i = 0; i < nMaxCount; i++)
             {
                 IList<XYZ> listxyzs = new List<XYZ>();
-                foreach (IList<XYZ> curves in listlistXyz)
+                foreach (IList<XYZ> listRowXyz in listlistXyz)
                 {
                     XYZ xyztemp = null;
-                    if (i < curves.Count)
+                    if (i < listRowXyz.Count)
                     {
-                        xyztemp = curves[i];
+                        xyztemp = listRowXyz[i];
                     }
                     // Null placeholders and rows that are too short are dropped. A column may
                     // therefore join fewer points than there are rows, and a column with no points
@@ -1846,9 +1836,9 @@ namespace IxroBex.MappingRebar
                 listlistXyzTran.Add(listxyzs);
             }
             outlistlistCurves = new List<IList<Curve>>();
-            foreach (IList<XYZ> curve in listlistXyzTran)
+            foreach (IList<XYZ> listColumnXyz in listlistXyzTran)
             {
-                IList<Curve> curves = CommonTools.ChangeToArcOrLine(curve);
+                IList<Curve> curves = CommonTools.ChangeToArcOrLine(listColumnXyz);
                 if (null != curves && curves.Count > 0)
                 {
                     outlistlistCurves.Add(curves);
@@ -1914,7 +1904,7 @@ namespace IxroBex.MappingRebar
                 TaskDialog.Show("Error", "缺少剪切族");
                 return false;
             }
-            FamilyInstance instance = null;
+            FamilyInstance cutterInstance = null;
             RevitMgr.CRevitMgr.GetInstance.StartTransaction();
             try
             {
@@ -1923,18 +1913,18 @@ namespace IxroBex.MappingRebar
                 // The line is shifted sideways by a twentieth of the size along a curve normal
                 // before placement.
                 Curve curveOffset = line.CreateOffset(dbSize / 20, xyzTemp);
-                instance = RevitMgr.CRevitMgr.GetInstance.GetRvtDoc().Create.NewFamilyInstance(curveOffset, cuttingSymbol, level, StructuralType.NonStructural);
-                Parameter pa = instance.get_Parameter(BuiltInParameter.ELEM_PARTITION_PARAM);
+                cutterInstance = RevitMgr.CRevitMgr.GetInstance.GetRvtDoc().Create.NewFamilyInstance(curveOffset, cuttingSymbol, level, StructuralType.NonStructural);
+                Parameter pa = cutterInstance.get_Parameter(BuiltInParameter.ELEM_PARTITION_PARAM);
                 if ((pa != null) && (false == pa.IsReadOnly))
                 {
                     pa.Set(1);
                 }
-                Parameter pb = instance.LookupParameter("L");
+                Parameter pb = cutterInstance.LookupParameter("L");
                 if ((pb != null) && (false == pb.IsReadOnly))
                 {
                     pb.Set(dbSize);
                 }
-                Parameter pc = instance.LookupParameter("W");
+                Parameter pc = cutterInstance.LookupParameter("W");
                 if ((pc != null) && (false == pc.IsReadOnly))
                 {
                     pc.Set(dbSize);
@@ -1945,21 +1935,21 @@ namespace IxroBex.MappingRebar
             }
             catch (System.Exception ex)
             {
-                instance = null;
+                cutterInstance = null;
                 RevitMgr.CRevitMgr.GetInstance.RollBackTransaction();
                 RevitLog.CRevitLog.getInstance.WriteLogFile(ex.Message);
             }
 
-            if (instance != null)
+            if (cutterInstance != null)
             {
                 // The id is recorded before the cut is attempted, so the instance can be cleaned
                 // up even when the cut is refused. In that case the method returns false without
                 // hiding it.
-                m_eleCuttingId = instance.Id;
+                m_eleCuttingId = cutterInstance.Id;
                 try
                 {
                     CutFailureReason cutFailureReason;
-                    bool canCutElement = SolidSolidCutUtils.CanElementCutElement(instance, host, out cutFailureReason);
+                    bool canCutElement = SolidSolidCutUtils.CanElementCutElement(cutterInstance, host, out cutFailureReason);
                     if ( false == canCutElement )
                     {
                         String errMessage = "不能剪切的原因" + cutFailureReason.ToString();
@@ -1967,7 +1957,7 @@ namespace IxroBex.MappingRebar
                         return false;
                     }
                     RevitMgr.CRevitMgr.GetInstance.StartTransaction();
-                    SolidSolidCutUtils.AddCutBetweenSolids(doc, host, instance);
+                    SolidSolidCutUtils.AddCutBetweenSolids(doc, host, cutterInstance);
                     RevitMgr.CRevitMgr.GetInstance.CommitTransaction();
                 }
                 catch (System.Exception ex)
@@ -1978,7 +1968,7 @@ namespace IxroBex.MappingRebar
 
                 // The cutter is hidden in both the section view and the original view, so only the
                 // cut shape of the host is visible.
-                LbHideElements(instance.Id);
+                LbHideElements(cutterInstance.Id);
             }
             return true;
         }
@@ -1991,10 +1981,10 @@ namespace IxroBex.MappingRebar
                 lsEleIds.Add(eleId);
                 if (null != m_viewSectionId)
                 {
-                    View View = RevitMgr.CRevitMgr.GetInstance.GetElement(m_viewSectionId) as View;
-                    if (null != View)
+                    View viewSection = RevitMgr.CRevitMgr.GetInstance.GetElement(m_viewSectionId) as View;
+                    if (null != viewSection)
                     {
-                        View.HideElements(lsEleIds);
+                        viewSection.HideElements(lsEleIds);
                     }
                 }
                 if (null != m_OldViewId)

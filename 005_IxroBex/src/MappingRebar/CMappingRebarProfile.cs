@@ -573,7 +573,7 @@ namespace IxroBex.MappingRebar
             IList<Curve> listCurve = new List<Curve>();
             //拿到模型线的值
             int iNo = System.Int32.MaxValue;
-            ModelCurve temp = null;
+            ModelCurve modelCurveFirst = null;
             foreach (KeyValuePair<int, ElementId> pair in m_dicModelCurveIds)
             {
                 if (null == pair.Value)
@@ -595,7 +595,7 @@ namespace IxroBex.MappingRebar
                 if (iNo > pair.Key)
                 {
                     iNo = pair.Key;
-                    temp = modelCurve;
+                    modelCurveFirst = modelCurve;
                 }
                 listCurve.Add(modelCurve.GeometryCurve);
             }
@@ -616,13 +616,13 @@ namespace IxroBex.MappingRebar
             bool bIsPositive = false;
             Curve curveT = listlistcurves[0][0];
             IntersectionResultArray resultArray = null;
-            SetComparisonResult result4 = curveT.Intersect(temp.GeometryCurve, out resultArray);
-            if (SetComparisonResult.Equal == result4)
+            SetComparisonResult compareResult = curveT.Intersect(modelCurveFirst.GeometryCurve, out resultArray);
+            if (SetComparisonResult.Equal == compareResult)
             {
                 bIsPositive = true;
             }
-            else if (curveT.GetType() == temp.GeometryCurve.GetType()
-                && SetComparisonResult.Overlap == result4)//这种情况下要区分两种情形，伪平行和完全平行
+            else if (curveT.GetType() == modelCurveFirst.GeometryCurve.GetType()
+                && SetComparisonResult.Overlap == compareResult)//这种情况下要区分两种情形，伪平行和完全平行
             {
                 if (null != resultArray && resultArray.Size >= 3)
                 {
@@ -1028,19 +1028,19 @@ namespace IxroBex.MappingRebar
             IDictionary<int, ModelCurve> dicModelcurve = new Dictionary<int, ModelCurve>();
             foreach (KeyValuePair<int, ElementId> pair in m_dicModelCurveIds)
             {
-                bool bNotBinding = false;
+                bool bBinding = false;
                 foreach (CBinding binding in m_listBindingParallelEdges)
                 {
                     // Curves bound to a parallel edge are excluded here; their bars come from the
                     // binding path in CalcVCurvesProfileStyle instead.
                     if (pair.Value == binding.m_ModelCurveId)
                     {
-                        bNotBinding = true;
+                        bBinding = true;
                         break;
                     }
                 }
 
-                if (!bNotBinding)
+                if (!bBinding)
                 {
                     Element ele = RevitMgr.CRevitMgr.GetInstance.GetElement(pair.Value);
                     ModelCurve curve = ele as ModelCurve;
@@ -1200,12 +1200,12 @@ namespace IxroBex.MappingRebar
             }
             // This walks backwards so RemoveAt does not skip entries. Bindings whose cuts produced
             // nothing are dropped.
-            int iNoTT = m_listBindingFaceData.Count - 1;
-            for (; iNoTT >=0 ; iNoTT --)
+            int iDataNo = m_listBindingFaceData.Count - 1;
+            for (; iDataNo >=0 ; iDataNo --)
             {
-                if (null == m_listBindingFaceData[iNoTT].m_listAssistCurves || 0 == m_listBindingFaceData[iNoTT].m_listAssistCurves.Count)
+                if (null == m_listBindingFaceData[iDataNo].m_listAssistCurves || 0 == m_listBindingFaceData[iDataNo].m_listAssistCurves.Count)
                 {
-                    m_listBindingFaceData.RemoveAt(iNoTT);
+                    m_listBindingFaceData.RemoveAt(iDataNo);
                 }
             }
             
@@ -1555,8 +1555,7 @@ namespace IxroBex.MappingRebar
                 {
                     foreach (double length in listdbTmp)
                     {
-                        double dbTmp = length;
-                        listdbReturn.Add(dbTmp);
+                        listdbReturn.Add(length);
                     }
                 }
             }
@@ -1645,8 +1644,7 @@ namespace IxroBex.MappingRebar
                 {
                     foreach (double length in listdbTmp)
                     {
-                        double dbTmp = length;
-                        yield return dbTmp;
+                        yield return length;
                     }
                 }
             }
@@ -2008,9 +2006,8 @@ namespace IxroBex.MappingRebar
                 {
                     //用来定位并计算方向的过程就是钢筋中心位置的间距的比例
                     double dbvalue = index * dbelta / curveBase.Length;
-                    // The left-hand side is zero, so this only stops at the far end of the path,
-                    // just short of parameter 1.
-                    if (dbvalue < double.Epsilon - double.Epsilon || dbvalue > 1 - double.Epsilon)
+                    // This stops at the far end of the path, just short of parameter 1.
+                    if (dbvalue < 0 || dbvalue > 1 - double.Epsilon)
                     {
                         break;
                     }
