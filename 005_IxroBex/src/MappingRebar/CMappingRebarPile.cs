@@ -241,7 +241,7 @@ namespace IxroBex.MappingRebar
             {
                 // 桩截面只能有一个圆弧
                 Arc a = c as Arc;
-                if (null != (GeometryObject)a)
+                if (null != a)
                 {
                     // The arc radius is stored in the field named dPileProfileDia. The first arc
                     // found in the profile is used.
@@ -327,11 +327,11 @@ namespace IxroBex.MappingRebar
         }
             
         // 生成螺旋钢筋
-        private Rebar GeneratingSingleHelixRebar(XYZ centerPt, double dDiameter, double dHeight, double dPipch, RebarBarType type)
+        private Rebar GeneratingSingleHelixRebar(XYZ centerPt, double dRadius, double dHeight, double dPipch, RebarBarType type)
         {
             Rebar reabar = null;
 
-            IList<Curve> draw = CreateCircle(dDiameter, centerPt);
+            IList<Curve> draw = CreateCircle(dRadius, centerPt);
             XYZ a = draw[0].GetEndPoint(0);
             XYZ b = draw[0].GetEndPoint(1);
             XYZ c = draw[0].Evaluate(0.5, true);
@@ -437,8 +437,7 @@ namespace IxroBex.MappingRebar
                 XYZ startPt1 = null;
                 XYZ startPt2 = null;
 
-                int iRadioNum = 0;
-                iRadioNum = (int)(dMainRebarNum/2);
+                int iRadioNum = (int)(dMainRebarNum/2);
                 double dRadio = 1.0 / iRadioNum;
                 for (int i = 0; i < iRadioNum; i++)
                 {
@@ -558,10 +557,8 @@ namespace IxroBex.MappingRebar
         // 生成单个钢筋
         private bool GeneratingSingleMainRebar(ref SingleMainRebarInfo mainnRebar, XYZ pileTopPt)
         {
-            List<XYZ> mainRebarPts = null;              // 计算单根钢筋的点的集合
-
             // 得到单根钢筋的点的集合
-            mainRebarPts = GetSingleMainRebarPoints(mainnRebar, pileTopPt);
+            List<XYZ> mainRebarPts = GetSingleMainRebarPoints(mainnRebar, pileTopPt);
             // GetSingleMainRebarPoints always returns at least two points, so this check is never
             // hit by the lists built here.
             if (mainRebarPts.Count < 1)
@@ -939,9 +936,9 @@ namespace IxroBex.MappingRebar
 
             // The text after the last "@" is the point count, and the text before it is the
             // spacing. Both are parsed with Convert, which throws on text that is not a number.
-            // The spacing is scaled by the constant before use.
+            // The spacing is converted from millimetres to feet.
             int iPointNum = Convert.ToInt16(rebarData.Substring(iFlagPos + 1));                 // 单数点或者是双数点       
-            double dSpacing = Convert.ToDouble(rebarData.Substring(0, iFlagPos)) * 0.0032808398950131;
+            double dSpacing = Convert.ToDouble(rebarData.Substring(0, iFlagPos)) * CCommonFunc.sc_fMMToFeet;
             double dDistance = dRebarHeight - dSpacing;          // 下移
 
             XYZ orignPt = new XYZ(pt.X, pt.Y, (pt.Z - dDistance));
@@ -1133,17 +1130,16 @@ namespace IxroBex.MappingRebar
             XYZ b = circle[0].GetEndPoint(1);
             XYZ c = circle[0].Evaluate(0.5, true);
             XYZ d = circle[1].Evaluate(0.5, true);
-            RebarRectBox rvtBox = new RebarRectBox()
+            return new RebarRectBox()
             {
                 OriginPt = a + (d - c) / 2.0,
                 XVec = c - d,
                 YVec = b - a                
             };
-            return rvtBox;
         }
 
         // 创建由两段半圆弧组成的圆
-        private System.Collections.Generic.IList<Curve> CreateCircle(double diameter, XYZ center)
+        private IList<Curve> CreateCircle(double radius, XYZ center)
         {
             IList<Curve> draw = new List<Curve>();
 
@@ -1151,18 +1147,18 @@ namespace IxroBex.MappingRebar
             double endAngle = Math.PI;
             XYZ xBasis = new XYZ(1, 0, 0);
             XYZ yBasis = new XYZ(0, 1, 0);
-            // Arc.Create takes this value as the radius. Two half arcs, 0 to π and π to 2π, form
-            // the full circle. Callers rely on index 0 and 1 being the upper and lower halves.
-            Arc curve = Arc.Create(center, diameter, startAngle, endAngle, xBasis, yBasis);
-            if (null == (GeometryObject)curve)
+            // Two half arcs, 0 to π and π to 2π, form the full circle. Callers rely on index 0
+            // and 1 being the upper and lower halves.
+            Arc curve = Arc.Create(center, radius, startAngle, endAngle, xBasis, yBasis);
+            if (null == curve)
             {
                 return null;
             }
 
             startAngle = Math.PI;
             endAngle = Math.PI * 2.0;
-            Arc curve2 = Arc.Create(center, diameter, startAngle, endAngle, xBasis, yBasis);
-            if (null == (GeometryObject)curve2)
+            Arc curve2 = Arc.Create(center, radius, startAngle, endAngle, xBasis, yBasis);
+            if (null == curve2)
             {
                 return null;
             }
@@ -1277,11 +1273,9 @@ namespace IxroBex.MappingRebar
         // 得到主筋高度
         private double GetMainRebarHeight()
         {
-            double dRes = 0.0;
-
             // The longest main bar of the active style sets the height for ties, braced bars,
             // local bars and bottom rings.
-            dRes = m_mainRebarData.FirstMainRebar.RebarLength;
+            double dRes = m_mainRebarData.FirstMainRebar.RebarLength;
             if (EZJStyle.E_ZJStyleFirst != m_mainRebarData.EMainRebarType)
             {
                 double dTemp = m_mainRebarData.SecondMainRebar.RebarLength;
@@ -1480,11 +1474,10 @@ namespace IxroBex.MappingRebar
                 // 但是桩的长度是可以变化的，桩Z值会发生变化，因此我们只需得到桩的底部高程和桩基承台的顶部高程即可，不需要得到桩的顶部高程。 
                 
                 // 得到底部高程
-                double dBaseOffset = 0.0;
                 // For foundations the bottom comes from the element's box in the active view.
                 BoundingBoxXYZ box = m_hostObject.get_BoundingBox(m_rvtDoc.ActiveView);
-                dBaseOffset = box.Min.Z;
-                m_pilePlatformData.dBotElevation = dBaseOffset;
+                double dBotElevation = box.Min.Z;
+                m_pilePlatformData.dBotElevation = dBotElevation;
 
                 // 得到族的尺寸
                 Options opt = new Options();
@@ -1492,8 +1485,8 @@ namespace IxroBex.MappingRebar
 
                 // 得到桩构件Solid
                 Solid solid = CRevitMgr.GetInstance.GetElementSolid(m_hostObject, opt, true, false);
-                // The ints iSum, f1 and f2 capture the two horizontal faces below.
-                if (null == (GeometryObject)solid)
+                // iSum counts the horizontal faces below, and f1 and f2 keep the first two.
+                if (null == solid)
                 {
                     return false;
                 }
@@ -1503,13 +1496,13 @@ namespace IxroBex.MappingRebar
                 int iSum = 0;
                 foreach (Face eachFace in solid.Faces)
                 {
-                    if (null == (GeometryObject)eachFace)
+                    if (null == eachFace)
                     {
                         continue;
                     }
 
                     PlanarFace pFace = eachFace as PlanarFace;
-                    if (null == (GeometryObject)pFace)
+                    if (null == pFace)
                     {
                         continue;
                     }
@@ -1539,7 +1532,7 @@ namespace IxroBex.MappingRebar
                     }
                 }
 
-                if (null == (GeometryObject)f1 || null == (GeometryObject)f2)
+                if (null == f1 || null == f2)
                 {
                     return false;
                 }
@@ -1558,7 +1551,7 @@ namespace IxroBex.MappingRebar
                 // The top elevation is derived from the bounding-box bottom plus the distance
                 // between the two horizontal faces. For example, a bottom at -20 and faces 15
                 // apart give a top of -5.
-                double dTopElevation = dBaseOffset + dHeight;
+                double dTopElevation = dBotElevation + dHeight;
                 m_pilePlatformData.dTopElevation = dTopElevation;
                 return true;
             } 
@@ -1590,7 +1583,7 @@ namespace IxroBex.MappingRebar
             Options opt = new Options();
             opt.DetailLevel = ViewDetailLevel.Fine;
             Solid solid = CRevitMgr.GetInstance.GetElementSolid(m_hostObject, opt, true, true);
-            if (null == (GeometryObject)solid)
+            if (null == solid)
             {
                 return null;
             }
@@ -1606,7 +1599,7 @@ namespace IxroBex.MappingRebar
 
 
             PlanarFace pFace = CRevitMgr.GetInstance.GetPlanarFace(solid, revLine);       // 几何体上与当前直线执行的平面
-            if (null == (GeometryObject)pFace)
+            if (null == pFace)
             {
                 return null;
             }
@@ -1629,7 +1622,7 @@ namespace IxroBex.MappingRebar
             foreach (Edge edge in edges)
             {
                 Curve curve = edge.AsCurveFollowingFace(pFace);
-                if (null == (GeometryObject)curve)
+                if (null == curve)
                 {
                     continue;
                 }

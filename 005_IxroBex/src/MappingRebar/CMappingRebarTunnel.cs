@@ -754,18 +754,18 @@ namespace IxroBex.MappingRebar
         {
             m_TunnelData.m_listHookCurves.Clear();
             // 将环筋背景曲线向外偏移一个箍筋钢筋半径
-            stRebarPtyParam stHookPara = m_FormTunnel.GetRebarUIParaByCategory(ERebarCategory.eCategory_HXZJ);
-            stRebarPtyParam stLogitudinalPara = m_FormTunnel.GetRebarUIParaByCategory(ERebarCategory.eCategory_LGJ);
+            stRebarPtyParam stCyclicPara = m_FormTunnel.GetRebarUIParaByCategory(ERebarCategory.eCategory_HXZJ);
+            stRebarPtyParam stTiePara = m_FormTunnel.GetRebarUIParaByCategory(ERebarCategory.eCategory_LGJ);
 
-            Parameter pPara = stHookPara.m_rebarBartype.get_Parameter(BuiltInParameter.REBAR_BAR_DIAMETER);
-            Transform trans = Transform.CreateTranslation(new XYZ((pPara.AsDouble() + stLogitudinalPara.m_rebarBartype.BarDiameter) / 2, 0, 0));
+            Parameter pPara = stCyclicPara.m_rebarBartype.get_Parameter(BuiltInParameter.REBAR_BAR_DIAMETER);
+            Transform trans = Transform.CreateTranslation(new XYZ((pPara.AsDouble() + stTiePara.m_rebarBartype.BarDiameter) / 2, 0, 0));
 
             foreach (KeyValuePair<ERebarCategory, CCurveInfo> pair in m_TunnelData.m_dicCyclicData)
             {
-                // The hook reference curves are the ring profiles pushed out by half a tie bar
-                // diameter plus a full longitudinal bar diameter. Profiles that are not marked
+                // The hook reference curves are the ring profiles pushed out by half a ring bar
+                // diameter plus a full tie bar diameter. Profiles that are not marked
                 // outer are offset the other way.
-                double dbOffset = stHookPara.m_rebarBartype.BarDiameter / 2 + stLogitudinalPara.m_rebarBartype.BarDiameter;
+                double dbOffset = stCyclicPara.m_rebarBartype.BarDiameter / 2 + stTiePara.m_rebarBartype.BarDiameter;
                 if (!pair.Value.m_bIsOut)
                 {
                     dbOffset *= -1;
@@ -796,24 +796,23 @@ namespace IxroBex.MappingRebar
         {
             m_TunnelData.m_listCyclicTransforms.Clear();
 
-            stRebarPtyParam stHookPara = m_FormTunnel.GetRebarUIParaByCategory(ERebarCategory.eCategory_HXZJ);
-            stRebarPtyParam stLogitudinalPara = m_FormTunnel.GetRebarUIParaByCategory(ERebarCategory.eCategory_HXZJ);
-            double dVectionDistance = stLogitudinalPara.m_dLayoutValue;
+            stRebarPtyParam stCyclicPara = m_FormTunnel.GetRebarUIParaByCategory(ERebarCategory.eCategory_HXZJ);
+            stRebarPtyParam stCyclicLayoutPara = m_FormTunnel.GetRebarUIParaByCategory(ERebarCategory.eCategory_HXZJ);
+            double dVectionDistance = stCyclicLayoutPara.m_dLayoutValue;
             double dbTotalLength = CommonTools.GetLength(m_TunnelData.m_listRefBaseCurves, true);
-            if (ERebarLayoutType.eLayout_TopNumSpace == stLogitudinalPara.m_eLayoutType)
+            if (ERebarLayoutType.eLayout_TopNumSpace == stCyclicLayoutPara.m_eLayoutType)
             {
                 // For count-based layout, the layout value is a count. Dividing the total base
                 // length by it gives the step. Example: a length of 120 with 40 rings gives a step
                 // of 3.
                 dVectionDistance = dbTotalLength / dVectionDistance;
             }
-            var stLogParam = m_FormTunnel.GetRebarUIParaByCategory(ERebarCategory.eCategory_LGJ);
-            double dbOffset = m_TunnelData.m_dbCoverDistance + stHookPara.m_rebarBartype.BarDiameter / 2;
+            double dbOffset = m_TunnelData.m_dbCoverDistance + stCyclicPara.m_rebarBartype.BarDiameter / 2;
 
             // The offset (cover plus half the ring bar diameter) is divided by the shared factor.
             // GetTransform multiplies it back, so dbEndLength is expressed in the same units as
             // dbParameter and dVectionDistance.
-            double dbEndLength = dbOffset / 0.0032808398950131;
+            double dbEndLength = dbOffset / CCommonFunc.sc_fMMToFeet;
             double dbParameter = dbEndLength;
             // Rings are placed from dbEndLength up to, but excluding, the total length minus
             // dbEndLength. A zero step would never advance this loop, so it lays no ring.
@@ -953,13 +952,6 @@ namespace IxroBex.MappingRebar
                 // 计算受到箍筋影响之后的曲线列表
                 CommonTools.GetOffsetPoly(pair.Value.m_listCurves, dbHookRebarOffset, m_TunnelData.m_xyzNormal, listTempCurves);
                 CPtInfo pInfo = m_TunnelData.m_dicLongitudinalData[pair.Key];
-                double dbTotalLength = CommonTools.GetLength(listTempCurves, true);
-
-                double dbFirstSpaceFilter = 1 / (stFirstPara.m_dLayoutValue - 1);
-                if (ERebarLayoutType.eLayout_Interval == stFirstPara.m_eLayoutType)
-                {
-                    dbFirstSpaceFilter = stFirstPara.m_dLayoutValue / dbTotalLength;
-                }
                 pInfo.m_listPts = GetLongitudinalDivededPts(listTempCurves, stFirstPara.m_dLayoutValue, stFirstPara.m_eLayoutType, 0, dbEndLengh);
             }
 
@@ -1352,8 +1344,7 @@ namespace IxroBex.MappingRebar
                         continue;
                     }
                     Arc arcTemp = Arc.Create(listPts[0], listPts[cnt - 1], xyzTemp);
-                    double dbRadiu = arcTemp.Radius;
-                    return dbRadiu;
+                    return arcTemp.Radius;
                 }
             }
             catch(Exception)
@@ -1648,7 +1639,7 @@ namespace IxroBex.MappingRebar
         public int CreateTunnelHookRebar()
         {
             int iRet = 0;
-            stRebarPtyParam stLongitudinalPara = m_FormTunnel.GetRebarUIParaByCategory(ERebarCategory.eCategory_LGJ);
+            stRebarPtyParam stTiePara = m_FormTunnel.GetRebarUIParaByCategory(ERebarCategory.eCategory_LGJ);
             IList<IList<Curve>> listListCurves = new List<IList<Curve>>();
             IList<IList<XYZ>> listListVectors = new List<IList<XYZ>>();
 
@@ -1679,7 +1670,7 @@ namespace IxroBex.MappingRebar
                 {
                     Curve curve = listListCurves[i][j];
                     XYZ xyz = listListVectors[i][j];
-                    IList<Rebar> listRebars = CRevitCreation.LBCreateHookFromCurve(m_listHostElements[0], stLongitudinalPara.m_rebarBartype, curve, xyz, hookType);
+                    IList<Rebar> listRebars = CRevitCreation.LBCreateHookFromCurve(m_listHostElements[0], stTiePara.m_rebarBartype, curve, xyz, hookType);
                     iRet += listRebars.Count;
                     m_iCreatedRebarCount += listRebars.Count;
                     CRevitMgr.GetInstance.ShowRebar(listRebars, true, true);
@@ -1752,12 +1743,12 @@ namespace IxroBex.MappingRebar
                 stRebarPtyParam stTemp = m_FormTunnel.GetRebarUIParaByCategory(ERebarCategory.eCategory_WCECZXZJ);
                 // The diameter is divided by the shared factor so that GetLongitudinalDivededPts
                 // can scale it back. The extension is then one bar diameter in curve-length units.
-                dbRet = stTemp.m_rebarBartype.BarDiameter / 0.0032808398950131;
+                dbRet = stTemp.m_rebarBartype.BarDiameter / CCommonFunc.sc_fMMToFeet;
             }
             else if (eType == ERebarCategory.eCategory_NCECZXZJ)
             {
                 stRebarPtyParam stTemp = m_FormTunnel.GetRebarUIParaByCategory(ERebarCategory.eCategory_NCECZXZJ);
-                dbRet = stTemp.m_rebarBartype.BarDiameter / 0.0032808398950131;
+                dbRet = stTemp.m_rebarBartype.BarDiameter / CCommonFunc.sc_fMMToFeet;
             }
             return dbRet;
         }
@@ -1781,13 +1772,13 @@ namespace IxroBex.MappingRebar
             else
             {
                 // An unnormalized parameter arrives in the caller's units and is scaled by
-                // 0.0032808398950131 to match curve lengths. CalcCyclicTransforms divides by the
+                // CCommonFunc.sc_fMMToFeet to match curve lengths. CalcCyclicTransforms divides by the
                 // same factor before calling, so the two conversions cancel.
-                dbParameter = dbParameter * 0.0032808398950131;
+                dbParameter = dbParameter * CCommonFunc.sc_fMMToFeet;
             }
             // dbCover is given in the same units as an unnormalized parameter and must be scaled
             // the same way.
-            dbCover *= 0.0032808398950131;
+            dbCover *= CCommonFunc.sc_fMMToFeet;
             Curve curveFind = null;
             double dbLength = 0;
             // This walks the chain, subtracting each curve's length until the remaining distance
@@ -1956,7 +1947,7 @@ namespace IxroBex.MappingRebar
 
             // The end extension arrives in layout units and is scaled into curve-length units,
             // matching GetEndLength, which divides bar diameters by the same factor.
-            dbEndLength *= 0.0032808398950131;
+            dbEndLength *= CCommonFunc.sc_fMMToFeet;
             double dbSpace = 0;
             IList<XYZ> listPts = new List<XYZ>();
             double dbLength = CommonTools.GetLength(listcurves, false);
@@ -1982,7 +1973,7 @@ namespace IxroBex.MappingRebar
             }
             else
             {
-                dbSpace = dLayoutValue * 0.0032808398950131;
+                dbSpace = dLayoutValue * CCommonFunc.sc_fMMToFeet;
             }
             // With the first node type, every bar is shifted half a spacing inward, so the bars
             // sit at the centres of the gaps.
@@ -2003,12 +1994,12 @@ namespace IxroBex.MappingRebar
                 while (0 < dbSpace && dbCurveLength > dbTemp1)
                 {
                     // Points beyond the chain length minus the end extension are dropped. The
-                    // extra 0.0032808398950131 of slack keeps a last bar that lands exactly on the
+                    // extra 1 mm of slack keeps a last bar that lands exactly on the
                     // limit despite rounding.
-                    if (dbTemp2 <= dbLength - dbEndLength + 0.0032808398950131)
+                    if (dbTemp2 <= dbLength - dbEndLength + CCommonFunc.sc_fMMToFeet)
                     {
-                        XYZ parameter = curve.Evaluate(dbTemp1 / dbCurveLength, true);
-                        listPts.Add(parameter);
+                        XYZ xyzPt = curve.Evaluate(dbTemp1 / dbCurveLength, true);
+                        listPts.Add(xyzPt);
                     }
                     dbTemp2 += dbSpace;
                     dbTemp1 += dbSpace;

@@ -134,6 +134,8 @@ namespace IxroBex.MappingRebar
             CKnScrollBarPackage.getInstance().CloseProgressDialog();
 
             TimeSpan timeSpan = DateTime.Now - dtStart;
+            // TimeSpan.ToString() starts with "hh:mm:ss", so the first 8 characters
+            // give whole seconds. For example, "00:01:05.1234567" becomes "00:01:05".
             string strSuccess = "创建完成,运行时间" + timeSpan.ToString().Substring(0, 8);
             TaskDialog.Show("创建完成", strSuccess);
             return true;
@@ -712,14 +714,13 @@ namespace IxroBex.MappingRebar
             double dOffsetforX = m_loopRebarData.XVecStandard.RebarBarType.BarDiameter;
             double dOffsetforY = m_loopRebarData.YVecStandard.RebarBarType.BarDiameter;
             // The first ring sits one spacing above the bottom mat plus one ring diameter. The
-            // inward offset clears the cover and the vertical loop bar, so the rings wrap
-            // outside... inside the vertical bars.
+            // inward offset clears the cover and the vertical loop bar, so the rings sit
+            // inside the vertical bars.
             double dMidOffset = dOffsetforX + m_dBotLen + dSpace;
             double dOffset = m_dCoverDistance + dOffsetforY + dOffsetforX / 2;
 
             IList<Curve> offsetCurves = CommonTools.CreateCurvesViaTransform(m_profileCurves, dMidOffset, XYZ.BasisZ);
-            IList<Curve> Offsetcurvesx = CommonTools.CreateCurvesViaOffset(offsetCurves, dOffset, XYZ.BasisZ);
-            return Offsetcurvesx;
+            return CommonTools.CreateCurvesViaOffset(offsetCurves, dOffset, XYZ.BasisZ);
         }
 
         /// <summary>
@@ -870,8 +871,8 @@ namespace IxroBex.MappingRebar
                 // In spacing mode the count is the whole number of spacings minus one, so no row
                 // touches either mat. For example, 3 ft / 0.8 = 3.75, which gives 3 - 1 = 2 rows.
                 double YMod = Height % dSpacing;
-                double remainder = (Height - YMod) / dSpacing;
-                nCount = Convert.ToInt32(remainder) - 1;
+                double dWholeSpacings = (Height - YMod) / dSpacing;
+                nCount = Convert.ToInt32(dWholeSpacings) - 1;
             }
 
             for (int i = 0; i < nCount; ++i)
@@ -1053,8 +1054,7 @@ namespace IxroBex.MappingRebar
                 YCutLines = GetYDirectionCutLine(dYSpace, curPt, YvecDirection, YOffsetCurves);
             }
 
-            List<XYZ> pInterSecPts = GetIntersectionPoints(XCutLines, YCutLines);
-            return pInterSecPts;
+            return GetIntersectionPoints(XCutLines, YCutLines);
         }
 
         /// <summary>
@@ -1188,8 +1188,7 @@ namespace IxroBex.MappingRebar
             // The collector is limited to the picked element, so the host must be a concrete or
             // "Other" material structural column or foundation instance.
             FilteredElementCollector collector = new FilteredElementCollector(m_rvtDoc, ids);
-            Element pHostObject = collector.OfClass(typeof(FamilyInstance)).WherePasses(elemFilterAnd).FirstElement() as FamilyInstance;
-            m_hostObject = pHostObject as FamilyInstance;
+            m_hostObject = collector.OfClass(typeof(FamilyInstance)).WherePasses(elemFilterAnd).FirstElement() as FamilyInstance;
             if (null == m_hostObject)
             {
                 TaskDialog.Show("Revit", "请选择所需要布置承台主体！");
@@ -1255,8 +1254,6 @@ namespace IxroBex.MappingRebar
                     param = m_hostObject.get_Parameter(BuiltInParameter.SCHEDULE_LEVEL_PARAM);
                     if (null != param)
                     {
-                        // TimeSpan.ToString() starts with "hh:mm:ss", so the first 8 characters
-                        // give whole seconds. For example, "00:01:05.1234567" becomes "00:01:05".
                         level = m_rvtDoc.GetElement(param.AsElementId()) as Level;
                     }
                 }
@@ -1316,10 +1313,9 @@ namespace IxroBex.MappingRebar
             }
             else if (BuiltInCategory.OST_StructuralFoundation == cat)
             {
-                double dTopOffset = 0.0;
                 BoundingBoxXYZ boundingBox = m_hostObject.get_BoundingBox(m_rvtDoc.ActiveView);
-                dTopOffset = boundingBox.Min.Z;
-                m_pilePlatformData.dBotElevation = dTopOffset;
+                double dBotElevation = boundingBox.Min.Z;
+                m_pilePlatformData.dBotElevation = dBotElevation;
 
                 Options opt = new Options();
                 opt.DetailLevel = ViewDetailLevel.Fine;
@@ -1346,10 +1342,10 @@ namespace IxroBex.MappingRebar
                         continue;
                     }
 
-                    XYZ orginFace = ptPlanarFace.FaceNormal;
+                    XYZ faceNormal = ptPlanarFace.FaceNormal;
                     // Only faces with a vertical normal (within 1e-6) count. Exactly two are allowed
                     // (top and bottom), and a third rejects the element.
-                    if (!(System.Math.Abs(orginFace.X) < 0.000001 && System.Math.Abs(orginFace.Y) < 0.000001 && System.Math.Abs(orginFace.Z) > Double.Epsilon))
+                    if (!(System.Math.Abs(faceNormal.X) < 0.000001 && System.Math.Abs(faceNormal.Y) < 0.000001 && System.Math.Abs(faceNormal.Z) > Double.Epsilon))
                     {
                         continue;
                     }
@@ -1386,8 +1382,8 @@ namespace IxroBex.MappingRebar
                 double dHeight = System.Math.Abs(topFace.Origin.Z - botFace.Origin.Z);
                 m_pilePlatformData.dPlatfromHeight = dHeight;
 
-                double dOffset = dTopOffset + dHeight;
-                m_pilePlatformData.dTopElevation = dOffset;
+                double dTopElevation = dBotElevation + dHeight;
+                m_pilePlatformData.dTopElevation = dTopElevation;
                 return true;
             }
 
@@ -1405,9 +1401,9 @@ namespace IxroBex.MappingRebar
                 return false;
             }
 
-            var data = pLocation.Point;
-            botPt = new XYZ(data.X, data.Y, m_pilePlatformData.dBotElevation);
-            topPt = new XYZ(data.X, data.Y, m_pilePlatformData.dTopElevation);
+            var locPt = pLocation.Point;
+            botPt = new XYZ(locPt.X, locPt.Y, m_pilePlatformData.dBotElevation);
+            topPt = new XYZ(locPt.X, locPt.Y, m_pilePlatformData.dTopElevation);
             m_pilePlatformData.pBotPt = botPt;
             m_pilePlatformData.pTopPt = topPt;
 
@@ -1501,10 +1497,10 @@ namespace IxroBex.MappingRebar
         /// </summary>
         private void SetProfileMinPoint()
         {
-            BoundingBoxXYZ arr = GetBoundingBox();
-            double minX = arr.Max.X < arr.Min.X ? arr.Max.X : arr.Min.X;
-            double maxX = arr.Max.X > arr.Min.X ? arr.Max.X : arr.Min.X;
-            double minY = arr.Max.Y < arr.Min.Y ? arr.Max.Y : arr.Min.Y;
+            BoundingBoxXYZ box = GetBoundingBox();
+            double minX = box.Max.X < box.Min.X ? box.Max.X : box.Min.X;
+            double maxX = box.Max.X > box.Min.X ? box.Max.X : box.Min.X;
+            double minY = box.Max.Y < box.Min.Y ? box.Max.Y : box.Min.Y;
 
             m_minLeftPt = new XYZ(minX, minY, 0);
             m_minRightPt = new XYZ(maxX, minY, 0);
