@@ -96,7 +96,7 @@ namespace IxroBex.CommonClasses
         public double dTopElevation;
         public double dBotElevation;
         public double dPileHeight;
-        public double dPileProfileDia;
+        public double dPileProfileRadius;
         public double dPlatfromHeight;
         public XYZ pTopPt;
         public XYZ pBotPt;

@@ -186,7 +186,7 @@ namespace IxroBex.MappingRebar
             m_allRebarRadius = new ReabarLayoutRadius();
 
             // 螺旋箍轴线直径 =桩直径 - 钢筋保护层厚度
-            m_allRebarRadius.HelixRebarRadius = m_pilePlatformData.dPileProfileDia - m_dCoverDistance;
+            m_allRebarRadius.HelixRebarRadius = m_pilePlatformData.dPileProfileRadius - m_dCoverDistance;
 
             if (null != m_mainRebarData.SecondMainRebar)
             {
@@ -243,9 +243,8 @@ namespace IxroBex.MappingRebar
                 Arc a = c as Arc;
                 if (null != a)
                 {
-                    // The arc radius is stored in the field named dPileProfileDia. The first arc
-                    // found in the profile is used.
-                    m_pilePlatformData.dPileProfileDia = a.Radius;
+                    // The first arc found in the profile gives the radius.
+                    m_pilePlatformData.dPileProfileRadius = a.Radius;
                     return true;
                 }
             }
