@@ -31,7 +31,7 @@ namespace Tests
 
         public RebarExecuteTests()
         {
-            JobHarness.NewDocument();
+            CommandHarness.NewDocument();
             m_exec = CRebarExecute.GetInstance;
         }
 
@@ -40,7 +40,7 @@ namespace Tests
             var recorder = new Recorder(name, m_log);
             recorder.Refuse.UnionWith(refuse);
             var param = new CParam { m_pMappingRebar = recorder };
-            JobHarness.Pending.Add(param);
+            CommandHarness.Pending.Add(param);
             return param;
         }
 
@@ -48,33 +48,33 @@ namespace Tests
         public void ACommandStopsAtTheLicenceCheckAndLeavesTheModelAsItWas()
         {
             CParam pending = Pending("a");
-            int count = new FilteredElementCollector(JobHarness.Doc).GetElementCount();
-            var uiApp = new UIApplication(JobHarness.Doc);
+            int count = new FilteredElementCollector(CommandHarness.Doc).GetElementCount();
+            var uiApp = new UIApplication(CommandHarness.Doc);
             string message = "";
 
             Result result = new LbRebarAppCmd.finishCmd().Execute(new ExternalCommandData(uiApp), ref message, new ElementSet());
 
             Assert.Equal(Result.Failed, result);
             Assert.Empty(m_log);
-            Assert.Same(pending, JobHarness.Pending.Single());
-            Assert.Equal(count, new FilteredElementCollector(JobHarness.Doc).GetElementCount());
+            Assert.Same(pending, CommandHarness.Pending.Single());
+            Assert.Equal(count, new FilteredElementCollector(CommandHarness.Doc).GetElementCount());
             Assert.NotSame(uiApp, CRevitMgr.GetInstance.GetRvtUIApp());
         }
 
         [Fact]
         public void ClearInvalidParamDropsAdjacentBadEntriesAndKeepsTheRestInOrder()
         {
-            JobHarness.Pending.Add(null);
-            JobHarness.Pending.Add(new CParam());
+            CommandHarness.Pending.Add(null);
+            CommandHarness.Pending.Add(new CParam());
             Pending("finished").m_CommandState = EParamState.eState_Finish;
-            JobHarness.Pending.Add(new CRebarParam { m_pMappingRebar = new Recorder("hostless", m_log) });
+            CommandHarness.Pending.Add(new CRebarParam { m_pMappingRebar = new Recorder("hostless", m_log) });
             CParam a = Pending("a");
-            JobHarness.Pending.Add(null);
+            CommandHarness.Pending.Add(null);
             CParam b = Pending("b");
 
-            JobHarness.Call(m_exec, "ClearInvalidParam");
+            CommandHarness.Call(m_exec, "ClearInvalidParam");
 
-            Assert.Equal(new[] { a, b }, JobHarness.Pending);
+            Assert.Equal(new[] { a, b }, CommandHarness.Pending);
             Assert.Empty(m_log);
         }
 
@@ -85,9 +85,9 @@ namespace Tests
             filled.m_CommandState = EParamState.eState_ParamFilled;
             CParam a = Pending("a"), b = Pending("b", FunctionType.enum_FillParam), c = Pending("c");
 
-            Assert.True((bool)JobHarness.Call(m_exec, "ContinueCommand", FunctionType.enum_Free_Edge));
+            Assert.True((bool)CommandHarness.Call(m_exec, "ContinueCommand", FunctionType.enum_Free_Edge));
             Assert.Empty(m_log);
-            Assert.False((bool)JobHarness.Call(m_exec, "ContinueCommand", FunctionType.enum_Profile_Rebar));
+            Assert.False((bool)CommandHarness.Call(m_exec, "ContinueCommand", FunctionType.enum_Profile_Rebar));
 
             Assert.Equal(new[] { "a:enum_FillParam", "b:enum_FillParam", "c:enum_FillParam" }, m_log);
             Assert.Equal(new[] { EParamState.eState_ParamFilled, EParamState.eState_Start, EParamState.eState_ParamFilled },
@@ -99,22 +99,22 @@ namespace Tests
         {
             CParam a = Pending("a"), b = Pending("b", FunctionType.enum_CheckRebarParamData);
 
-            Assert.False(JobHarness.Run(FunctionType.enum_Execute));
+            Assert.False(CommandHarness.Run(FunctionType.enum_Execute));
             Assert.Equal(new[] { "a:enum_FillParam", "b:enum_FillParam", "a:enum_CheckRebarParamData", "b:enum_CheckRebarParamData" }, m_log);
-            Assert.Equal(new[] { a, b }, JobHarness.Pending);
+            Assert.Equal(new[] { a, b }, CommandHarness.Pending);
 
             m_log.Clear();
             ((Recorder)b.m_pMappingRebar).Refuse.Clear();
-            Assert.True(JobHarness.Run(FunctionType.enum_Execute));
+            Assert.True(CommandHarness.Run(FunctionType.enum_Execute));
             Assert.Equal(new[] { "a:enum_CheckRebarParamData", "b:enum_CheckRebarParamData", "a:enum_Execute", "b:enum_Execute" }, m_log);
-            Assert.Empty(JobHarness.Pending);
-            Assert.Null(JobHarness.LastError);
+            Assert.Empty(CommandHarness.Pending);
+            Assert.Null(CommandHarness.LastError);
         }
 
         [Fact]
         public void CancelDeletesTheLinesOnTheSectionPlaneOnly()
         {
-            Document doc = JobHarness.Doc;
+            Document doc = CommandHarness.Doc;
             ModelCurve onPlane, pinned, offset;
             CRebarParam param = new CRebarParam { m_viewSection = new CViewSectionParam() };
             using (Transaction t = new Transaction(doc, "section"))
@@ -132,14 +132,14 @@ namespace Tests
                 offset = doc.Create.NewModelCurve(Line.CreateBound(new XYZ(0, 5, 0), new XYZ(5, 5, 0)), parallel);
                 t.Commit();
             }
-            JobHarness.Pending.Add(param);
+            CommandHarness.Pending.Add(param);
 
             m_exec.ClearViewData(true);
 
             Assert.False(onPlane.IsValidObject);
             Assert.False(pinned.IsValidObject);
             Assert.True(offset.IsValidObject);
-            Assert.Empty(JobHarness.Pending);
+            Assert.Empty(CommandHarness.Pending);
         }
     }
 }

@@ -7,17 +7,17 @@ using Autodesk.Revit.DB.Structure;
 using IxroBex.MappingRebar;
 using IxroBex.ShowDialog.PilePlatform;
 using Xunit;
-using static Tests.JobHarness;
+using static Tests.CommandHarness;
 
 namespace Tests
 {
-    /// <summary>The pile job (LbRebarPileCmd): the dialog, the picked pile, then all its bars in one step.</summary>
-    public class PileJobTests
+    /// <summary>The pile command (LbRebarPileCmd): the dialog, the picked pile, then all its bars in one step.</summary>
+    public class PileCommandTests
     {
-        public PileJobTests()
+        public PileCommandTests()
         {
             NewDocument();
-            // the hoop shape with its lap length A, which the job sets
+            // the hoop shape with its lap length A, which the command sets
             using (Transaction t = new Transaction(Doc, "shape"))
             {
                 t.Start();
@@ -196,7 +196,7 @@ namespace Tests
         }
 
         [Fact]
-        public void AMistakeEndsTheJobWithNothingCreated()
+        public void AMistakeEndsTheCommandWithNothingCreated()
         {
             FamilyInstance pile = AddPile(XYZ.Zero, Mm(600), Mm(12000));
             Action<Action<PilePlatformForm>, bool> run = (fill, ok) =>

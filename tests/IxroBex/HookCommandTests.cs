@@ -9,7 +9,7 @@ using IxroBex.CommonClasses;
 using IxroBex.MappingRebar;
 using IxroBex.ShowDialog.HookRebar;
 using Xunit;
-using static Tests.JobHarness;
+using static Tests.CommandHarness;
 using Transaction = Autodesk.Revit.DB.Transaction;
 
 namespace Tests
@@ -18,7 +18,7 @@ namespace Tests
     /// 拉钩筋: ties across sections of a beam 300 wide, 6000 long along X (axis at z = 300), laid inside an outline
     /// drawn on the section at the end face x = 6000: y from -110 to 110, z from 40 to 560 (all mm).
     /// </summary>
-    public class HookJobTests
+    public class HookCommandTests
     {
         const double X = 6000;
 
@@ -165,7 +165,7 @@ namespace Tests
         {
             Start(Beam());
             Draw(Outline);
-            // The second command fills the first job (its lines take the tie line style) and keeps the section.
+            // The second command fills the first pending batch (its lines take the tie line style) and keeps the section.
             using (var form = Answer<HookRebarForm>(f => f.Find<TextBox>("textBoxDirection").Text = "0"))
             {
                 Assert.True(Run(FunctionType.enum_Hook_Rebar));
@@ -174,7 +174,7 @@ namespace Tests
             Draw(-60, 100, 60, 100, 60, 500, -60, 500, -60, 100);
             Assert.True(Run(FunctionType.enum_Execute));
 
-            // The first job as in the default run; the second, level ties in y -60..60, z 100..500: from the
+            // The first batch as in the default run; the second, level ties in y -60..60, z 100..500: from the
             // top 500 - 5 = 495, the next 400 lower is out.
             IEnumerable<int> xs = Enumerable.Range(0, 15).Select(i => 5970 - 400 * i);
             Assert.Equal(xs.Select(x => Tie(x, -105, 560, -105, 40)).Concat(xs.Select(x => Tie(x, 60, 495, -60, 495))), Ties());
@@ -189,7 +189,7 @@ namespace Tests
             Assert.False(Run(FunctionType.enum_Execute));
             Assert.Empty(Bars());
             Assert.Single(Pending);
-            // cancelCmd then drops the job and the lines on the section.
+            // cancelCmd then drops the pending batches and the lines on the section.
             Assert.True(Run(FunctionType.enum_Cancel));
             Assert.Empty(Pending);
             Assert.Equal(0, new FilteredElementCollector(Doc).OfClass(typeof(ModelCurve)).GetElementCount());
@@ -236,7 +236,7 @@ namespace Tests
         }
 
         [Fact]
-        public void MistakesEndTheJobWithNothingCreated()
+        public void MistakesEndTheCommandWithNothingCreated()
         {
             // A cancelled dialog, a wrong pick (an edge where a face is asked, then Esc), an empty value.
             foreach (Action<FamilyInstance> mistake in new Action<FamilyInstance>[]

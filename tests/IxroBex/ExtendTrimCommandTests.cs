@@ -7,12 +7,12 @@ using Autodesk.Revit.DB.Structure;
 using IxroBex.MappingRebar;
 using IxroBex.ShowDialog.ExtendTrim;
 using Xunit;
-using static Tests.JobHarness;
+using static Tests.CommandHarness;
 
 namespace Tests
 {
     /// <summary>裁剪延伸: picked bars extended to, or trimmed at, a host face or a reference plane.</summary>
-    public class ExtendTrimJobTests
+    public class ExtendTrimCommandTests
     {
         readonly FamilyInstance m_slab;
         readonly Rebar m_short, m_long, m_arcIn, m_arcOut, m_hoop;
@@ -23,7 +23,7 @@ namespace Tests
         /// an L bar 500 -> 6500 at y = 2000 with a leg up at its end, two arcs on the circle about
         /// (2000, 0) of radius 5000: (2000, 5000) -> (5000, 4000) and (6800, 1400) -> (2000, 5000), and a hoop.
         /// </summary>
-        public ExtendTrimJobTests()
+        public ExtendTrimCommandTests()
         {
             Document doc = NewDocument();
             XYZ a = P(0, 0, 0), b = P(6000, 0, 0), c = P(6000, 6000, 0), d = P(0, 6000, 0);

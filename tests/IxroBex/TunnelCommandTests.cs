@@ -14,22 +14,22 @@ using Xunit;
 namespace Tests
 {
     /// <summary>
-    /// The tunnel lining job: 隧道钢筋 (dialog, host, end face), 指定二衬线 / 指定仰拱线 from edges or model lines,
+    /// The tunnel lining commands: 隧道钢筋 (dialog, host, end face), 指定二衬线 / 指定仰拱线 from edges or model lines,
     /// finish, cancel. Section x = 0, the tunnel runs 1000 along +X (mm): lining arch of radii 3000 / 2600 about
     /// the origin above the Y axis; invert arcs of radii 5000 / 4600 about (0, 0, 4000) spanning ±asin(0.6).
     /// </summary>
-    public class TunnelJobTests
+    public class TunnelCommandTests
     {
-        static double Mm(double mm) => JobHarness.Mm(mm);
+        static double Mm(double mm) => CommandHarness.Mm(mm);
         static readonly double s_half = Math.Asin(0.6);
         readonly Document m_doc;
         readonly Selection m_sel;
         readonly FamilyInstance m_lining;
 
-        public TunnelJobTests()
+        public TunnelCommandTests()
         {
-            m_doc = JobHarness.NewDocument();
-            m_sel = JobHarness.UIApp.ActiveUIDocument.Selection;
+            m_doc = CommandHarness.NewDocument();
+            m_sel = CommandHarness.UIApp.ActiveUIDocument.Selection;
             m_lining = m_doc.AddHost(BuiltInCategory.OST_StructuralFraming, Ring(Lining(3000), Lining(2600)), Line.CreateBound(XYZ.Zero, new XYZ(Mm(1000), 0, 0)));
         }
 
@@ -70,17 +70,17 @@ namespace Tests
         /// <summary>隧道钢筋: the dialog answered by fill and, if OK, the host picked, then its end face x = 0 (or the given picks).</summary>
         bool Start(Action<TunnelReinforcementForm> fill = null, bool ok = true, FamilyInstance host = null, params Reference[] facePicks)
         {
-            var answer = JobHarness.Answer(fill, ok);
+            var answer = CommandHarness.Answer(fill, ok);
             if (ok)
             {
                 m_sel.QueuePick(new Reference(host ?? m_lining));
                 m_sel.QueueFinish();
                 Pick(facePicks.Length > 0 ? facePicks : new[] { EndFace(host ?? m_lining).Reference });
             }
-            Assert.True(JobHarness.Run(FunctionType.enum_Start));
+            Assert.True(CommandHarness.Run(FunctionType.enum_Start));
             answer.Check();
-            Assert.Null(JobHarness.LastError);
-            return JobHarness.Pending.Count > 0;
+            Assert.Null(CommandHarness.LastError);
+            return CommandHarness.Pending.Count > 0;
         }
 
         int Count<T>() where T : Element => new FilteredElementCollector(m_doc).OfClass(typeof(T)).GetElementCount();
@@ -115,12 +115,12 @@ namespace Tests
             ModelCurve[] invert = ModelLines(Invert(5000), Invert(4600));
             Assert.True(Start());
             Pick(ArcEdges(m_lining));
-            Assert.True(JobHarness.Run(FunctionType.enum_Tunnel_Up_Edge));
+            Assert.True(CommandHarness.Run(FunctionType.enum_Tunnel_Up_Edge));
             Pick(invert);
-            Assert.True(JobHarness.Run(FunctionType.enum_Tunnel_Down_ModelCurve));
+            Assert.True(CommandHarness.Run(FunctionType.enum_Tunnel_Down_ModelCurve));
             Assert.Equal(new[] { "仰拱", "仰拱", "二衬", "二衬" }, new FilteredElementCollector(m_doc).OfClass(typeof(ModelCurve)).Cast<ModelCurve>().Select(l => l.LineStyle.Name));
-            Assert.True(JobHarness.Run(FunctionType.enum_Execute));
-            Assert.Null(JobHarness.LastError);
+            Assert.True(CommandHarness.Run(FunctionType.enum_Execute));
+            Assert.Null(CommandHarness.LastError);
 
             // Defaults: cover 25; rings 25 @200, longitudinal 16 @200, ties 10, node one.
             // Rings from 25 + 12.5 = 37.5 while < 1000 - 37.5: x 37.5 + 200k, k 0..4; one arc each on
@@ -161,7 +161,7 @@ namespace Tests
 
             // finishing removes the helper lines, the section and the rebar reference plane
             Assert.Equal(new[] { 0, 0, 0 }, new[] { Count<ModelCurve>(), Count<ViewSection>(), Count<ReferencePlane>() });
-            Assert.Empty(JobHarness.Pending);
+            Assert.Empty(CommandHarness.Pending);
         }
 
         [Fact]
@@ -180,11 +180,11 @@ namespace Tests
                 f.Find<TextBox>("textBoxA").Text = "400";
             }));
             Pick(lining);
-            Assert.True(JobHarness.Run(FunctionType.enum_Tunnel_Up_ModelCurve));
+            Assert.True(CommandHarness.Run(FunctionType.enum_Tunnel_Up_ModelCurve));
             Pick(ArcEdges(invert));
-            Assert.True(JobHarness.Run(FunctionType.enum_Tunnel_Down_Edge));
-            Assert.True(JobHarness.Run(FunctionType.enum_Execute));
-            Assert.Null(JobHarness.LastError);
+            Assert.True(CommandHarness.Run(FunctionType.enum_Tunnel_Down_Edge));
+            Assert.True(CommandHarness.Run(FunctionType.enum_Execute));
+            Assert.Null(CommandHarness.LastError);
 
             // Rings @300: x 37.5 + 300k < 962.5 (4). Node two closes the outer lining ring onto the inner one's
             // ends with two 2962.5 - 2637.5 = 325 legs.
@@ -222,10 +222,10 @@ namespace Tests
             {
                 Assert.True(Start(fill));
                 Pick(ArcEdges(m_lining));
-                Assert.True(JobHarness.Run(FunctionType.enum_Tunnel_Up_Edge));
-                Assert.True(JobHarness.Run(FunctionType.enum_Execute));
-                Assert.Null(JobHarness.LastError);
-                Assert.Empty(JobHarness.Pending);
+                Assert.True(CommandHarness.Run(FunctionType.enum_Tunnel_Up_Edge));
+                Assert.True(CommandHarness.Run(FunctionType.enum_Execute));
+                Assert.Null(CommandHarness.LastError);
+                Assert.Empty(CommandHarness.Pending);
             }
 
             // no outer lining bars by count or by spacing, so none inside them and no ties: the rings alone
@@ -246,16 +246,16 @@ namespace Tests
             ModelCurve[] lining = ModelLines(Lining(2600), Lining(3000), Line.CreateBound(new XYZ(0, 0, Mm(500)), new XYZ(0, 0, Mm(600))));
             Assert.True(Start());
             Pick(lining);
-            Assert.True(JobHarness.Run(FunctionType.enum_Tunnel_Up_ModelCurve));
+            Assert.True(CommandHarness.Run(FunctionType.enum_Tunnel_Up_ModelCurve));
 
             TaskDialog.QueueAnswer(TaskDialogResult.CommandLink1);
-            Assert.False(JobHarness.Run(FunctionType.enum_Execute));
+            Assert.False(CommandHarness.Run(FunctionType.enum_Execute));
             Assert.Empty(Bars());
             Assert.Equal(new[] { "二衬", "二衬", "异常模型线" }, lining.Select(l => l.LineStyle.Name));
-            Assert.Single(JobHarness.Pending);
+            Assert.Single(CommandHarness.Pending);
 
             TaskDialog.QueueAnswer(TaskDialogResult.CommandLink2);
-            Assert.True(JobHarness.Run(FunctionType.enum_Execute));
+            Assert.True(CommandHarness.Run(FunctionType.enum_Execute));
             Assert.Equal(new[] { "0:2637.5", "0:2962.5" }, Bars("25 HRB335").Select(r => Key((Arc)Curves(r).Single())).Distinct().OrderBy(k => k));
             Assert.Equal(5 * 2 + 2 * 46 + 5 * 46, Bars().Count);
         }
@@ -284,24 +284,24 @@ namespace Tests
         }
 
         [Fact]
-        public void FinishWithOneLiningLineCreatesNothingAndCancelClearsTheJob()
+        public void FinishWithOneLiningLineCreatesNothingAndCancelClearsThePendingBars()
         {
             View view = m_doc.ActiveView;
             Assert.True(Start());
             Assert.IsType<ViewSection>(m_doc.ActiveView);
             Pick(ArcEdges(m_lining).Take(1));
-            Assert.True(JobHarness.Run(FunctionType.enum_Tunnel_Up_Edge));
+            Assert.True(CommandHarness.Run(FunctionType.enum_Tunnel_Up_Edge));
             Assert.Equal(1, Count<ModelCurve>());
 
-            Assert.False(JobHarness.Run(FunctionType.enum_Execute));
+            Assert.False(CommandHarness.Run(FunctionType.enum_Execute));
             Assert.Empty(Bars());
-            Assert.Single(JobHarness.Pending);
+            Assert.Single(CommandHarness.Pending);
             Assert.Equal(new[] { 1, 1, 1 }, new[] { Count<ModelCurve>(), Count<ViewSection>(), Count<ReferencePlane>() });
 
-            Assert.True(JobHarness.Run(FunctionType.enum_Cancel));
+            Assert.True(CommandHarness.Run(FunctionType.enum_Cancel));
             Assert.Equal(new[] { 0, 0, 0 }, new[] { Count<ModelCurve>(), Count<ViewSection>(), Count<ReferencePlane>() });
             Assert.Same(view, m_doc.ActiveView);
-            Assert.Empty(JobHarness.Pending);
+            Assert.Empty(CommandHarness.Pending);
             Assert.Empty(Bars());
         }
     }

@@ -7,7 +7,7 @@ using Autodesk.Revit.DB.Structure;
 using IxroBex.MappingRebar;
 using IxroBex.ShowDialog.Platform;
 using Xunit;
-using static Tests.JobHarness;
+using static Tests.CommandHarness;
 
 namespace Tests
 {
@@ -15,7 +15,7 @@ namespace Tests
     /// 承台钢筋 (LbRebarPlatformCmd): pile caps 1000 high with a 25 mm cover, the reference edge picked on the bottom
     /// face. All numbers in mm.
     /// </summary>
-    public class PlatformJobTests
+    public class PlatformCommandTests
     {
         /// <summary>A prism 1000 high standing at z0 on the outline (x, y pairs); its location is the first corner.</summary>
         static FamilyInstance Prism(BuiltInCategory cat, double z0, params double[] xy)

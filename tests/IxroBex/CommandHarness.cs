@@ -21,11 +21,11 @@ using Xunit;
 namespace Tests
 {
     /// <summary>
-    /// The 005 jobs behind the licence check: a fresh stand-in project per test, the steps of
+    /// The 005 commands behind the licence check: a fresh stand-in project per test, the steps of
     /// CRebarExecute.Run after that check on the add-in's own instance, and the user's answers to
     /// its modal dialogs. Tests run one at a time (xunit.runner.json).
     /// </summary>
-    public static class JobHarness
+    public static class CommandHarness
     {
         public static Document Doc { get; private set; }
         public static UIApplication UIApp { get; private set; }
@@ -42,7 +42,7 @@ namespace Tests
         /// the ribbon, recorded dialog values and unanswered dialogs of the last test are dropped, and
         /// CRevitMgr is initialised on the new project.
         /// </summary>
-        public static Document NewDocument(string pathName = "job.rvt")
+        public static Document NewDocument(string pathName = "model.rvt")
         {
             foreach (IDisposable answer in s_answers) answer.Dispose();
             s_answers.Clear();

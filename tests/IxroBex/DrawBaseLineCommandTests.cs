@@ -6,13 +6,13 @@ using IxroBex.CommonClasses;
 using IxroBex.MappingRebar;
 using RevitMgr;
 using Xunit;
-using static Tests.JobHarness;
-using static Tests.ProfileJobTests;
+using static Tests.CommandHarness;
+using static Tests.ProfileCommandTests;
 
 namespace Tests
 {
     /// <summary>绘制基线: lines drawn on a face of a host without an axis, which the section bars then run along.</summary>
-    public class DrawBaseLineJobTests
+    public class DrawBaseLineCommandTests
     {
         /// <summary>A foundation (no location curve) with section bars started on its end face x 3000 and one line drawn there.</summary>
         static FamilyInstance BlockWithProfile()

@@ -9,12 +9,12 @@ using IxroBex.MappingRebar;
 using IxroBex.ShowDialog;
 using RevitMgr;
 using Xunit;
-using static Tests.JobHarness;
+using static Tests.CommandHarness;
 
 namespace Tests
 {
     /// <summary>剖面布筋: bars along a host, one on each point laid out on the profile lines drawn on a section of it.</summary>
-    public class ProfileJobTests
+    public class ProfileCommandTests
     {
         /// <summary>A new project with a box x 0..3000, y -half..half, z -300..300: a beam along its axis (0,0,0)-(3000,0,0),
         /// or a foundation placed at the origin (no location curve).</summary>

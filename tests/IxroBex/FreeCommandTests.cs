@@ -9,12 +9,12 @@ using IxroBex.MappingRebar;
 using IxroBex.ShowDialog;
 using RevitMgr;
 using Xunit;
-using static Tests.JobHarness;
+using static Tests.CommandHarness;
 
 namespace Tests
 {
     /// <summary>自由绘筋: bars along the host in the shape of model lines drawn on a section of it.</summary>
-    public class FreeJobTests
+    public class FreeCommandTests
     {
         internal static Solid Extrude(XYZ dir, double length, params XYZ[] loop) => GeometryCreationUtilities.CreateExtrusionGeometry(
             new List<CurveLoop> { CurveLoop.Create(loop.Select((p, i) => (Curve)Line.CreateBound(p, loop[(i + 1) % loop.Length])).ToList()) }, dir, length);
@@ -217,7 +217,7 @@ namespace Tests
         }
 
         [Fact]
-        public void HarmlessMistakesEndTheJobWithNothingCreatedAndCancelRemovesTheLines()
+        public void HarmlessMistakesEndTheCommandWithNothingCreatedAndCancelRemovesTheLines()
         {
             FamilyInstance beam = Beam(300, 0, 0, 6000, 0, 6000, 600, 0, 600);
             Autodesk.Revit.DB.View start = Doc.ActiveView;

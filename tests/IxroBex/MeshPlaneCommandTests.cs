@@ -8,18 +8,18 @@ using IxroBex.MappingRebar;
 using IxroBex.ShowDialog;
 using LBControls;
 using Xunit;
-using static Tests.JobHarness;
+using static Tests.CommandHarness;
 
 namespace Tests
 {
     /// <summary>平面布筋 (LbRebarMeshPlaneCmd): RebarMeshPlaneForm, a face, a horizontal and an optional vertical reference edge, finish.</summary>
-    public class MeshPlaneJobTests
+    public class MeshPlaneCommandTests
     {
         // A slab 3000 x 2000 x 200 mm whose corner stands at (1000, 500, 0) mm.
         readonly FamilyInstance m_host;
         readonly Solid m_solid;
 
-        public MeshPlaneJobTests()
+        public MeshPlaneCommandTests()
         {
             NewDocument();
             XYZ a = P(1000, 500, 0), b = P(4000, 500, 0), c = P(4000, 2500, 0), d = P(1000, 2500, 0);
