@@ -1294,7 +1294,7 @@ namespace CommonToolUnit
         /// <summary>
         /// 按控件名记下下拉框选择和文本，只更新已有的键
         /// </summary>
-        public static void RecordControlBoxValue(List<ComboBox> listComboBoxes, List<TextBox> listTextBoxes, Dictionary<string, string> dicValues)
+        public static void RecordControlBoxValue(IEnumerable<ComboBox> listComboBoxes, IEnumerable<TextBox> listTextBoxes, Dictionary<string, string> dicValues)
         {
             foreach (ComboBox comboBox in listComboBoxes)
             {
@@ -1309,6 +1309,17 @@ namespace CommonToolUnit
                 {
                     dicValues[textBox.Name] = textBox.Text;
                 }
+            }
+        }
+
+        /// <summary>
+        /// 按控件名记下复选框，保存值为 "1"/"0"，只更新已有的键
+        /// </summary>
+        public static void RecordControlBoxValue(CheckBox checkBox, Dictionary<string, string> dicValues)
+        {
+            if (dicValues.ContainsKey(checkBox.Name))
+            {
+                dicValues[checkBox.Name] = checkBox.Checked ? "1" : "0";
             }
         }
         #endregion

@@ -375,29 +375,9 @@ namespace IxroBex.ShowDialog
 
         private void ModifyXMLConfigParam()
         {
-            foreach (var cmbox in m_listComboBoxs)
-            {
-                // Only keys already present in the configuration are updated. A control with no
-                // saved entry is never added, so an empty map saves nothing new.
-                if (m_mapXMLConfigUIParam.ContainsKey(cmbox.Name))
-                {
-                    // With DropDownList style the selected item matches the Text. This is null
-                    // when nothing is selected.
-                    string text = cmbox.SelectedItem as string;
-                    if (text != m_mapXMLConfigUIParam[cmbox.Name])
-                    {
-                        m_mapXMLConfigUIParam[cmbox.Name] = text;
-                    }
-                }
-            }
-
-            foreach (var textbox in m_listTextBoxs)
-            {
-                if (m_mapXMLConfigUIParam.ContainsKey(textbox.Name) && textbox.Text != m_mapXMLConfigUIParam[textbox.Name])
-                {
-                    m_mapXMLConfigUIParam[textbox.Name] = textbox.Text;
-                }
-            }
+            // Only keys already present in the configuration are updated. A control with no
+            // saved entry is never added, so an empty map saves nothing new.
+            CommonTools.RecordControlBoxValue(m_listComboBoxs, m_listTextBoxs, m_mapXMLConfigUIParam);
             CDefaultParametersMgr.CreateInstance().SaveUIConfigInfo();
         }
         /// <summary>

@@ -70,10 +70,7 @@ namespace IxroBex.ShowDialog.Platform
                 return;
             }
             CommonTools.RecordControlBoxValue(m_allComboBox, m_allTextBox, m_mapXMLConfigUIParam);
-            if (m_mapXMLConfigUIParam.ContainsKey(checkBoxEnable.Name))
-            {
-                m_mapXMLConfigUIParam[checkBoxEnable.Name] = checkBoxEnable.Checked ? "1" : "0";
-            }
+            CommonTools.RecordControlBoxValue(checkBoxEnable, m_mapXMLConfigUIParam);
         }
 
         private void PlatformHookRebarForm_Load(object sender, EventArgs e)

@@ -83,42 +83,10 @@ namespace IxroBex.ShowDialog.Platform
             {
                 return;
             }
-            // combobox
-            foreach (ComboBox comboBox in this.m_allComboBox)
-            {
-                // Only keys already in the map are updated; nothing is added.
-                if (this.m_mapXMLConfigUIParam.ContainsKey(comboBox.Name))
-                {
-                    // Null when nothing is selected, and that null is stored.
-                    string strValue = comboBox.SelectedItem as string;
-                    if (strValue != this.m_mapXMLConfigUIParam[comboBox.Name])
-                    {
-                        this.m_mapXMLConfigUIParam[comboBox.Name] = strValue;
-                    }
-                }
-            }
-            // textbox
-            foreach (TextBox textbox in this.m_allTextBox)
-            {
-                if (this.m_mapXMLConfigUIParam.ContainsKey(textbox.Name))
-                {
-                    if (textbox.Text != this.m_mapXMLConfigUIParam[textbox.Name])
-                    {
-                        this.m_mapXMLConfigUIParam[textbox.Name] = textbox.Text;
-                    }
-                }
-            }
-            // checkbox
-            if (this.m_mapXMLConfigUIParam.ContainsKey(this.checkBoxEnable.Name))
-            {
-                // The check box is saved as "1" or "0".
-                string strValue = "0";
-                if (this.checkBoxEnable.Checked)
-                {
-                    strValue = "1";
-                }
-                this.m_mapXMLConfigUIParam[this.checkBoxEnable.Name] = strValue;
-            }
+            // Only keys already in the map are updated; nothing is added. A combo box with nothing
+            // selected stores null, and the check box is saved as "1" or "0".
+            CommonTools.RecordControlBoxValue(this.m_allComboBox, this.m_allTextBox, this.m_mapXMLConfigUIParam);
+            CommonTools.RecordControlBoxValue(this.checkBoxEnable, this.m_mapXMLConfigUIParam);
         }
         private void InitializeControlBox()
         {

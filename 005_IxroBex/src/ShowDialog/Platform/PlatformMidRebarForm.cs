@@ -67,38 +67,9 @@ namespace IxroBex.ShowDialog.Platform
             {
                 return;
             }
-            string szContent = "";
-            foreach (ComboBox cb in m_allComboBox)
-            {
-                if (m_mapXMLConfigUIParam.ContainsKey(cb.Name))
-                {
-                    szContent = cb.SelectedItem as string;
-                    if (szContent != m_mapXMLConfigUIParam[cb.Name])
-                    {
-                        m_mapXMLConfigUIParam[cb.Name] = szContent;
-                    }
-                }
-            }
-            foreach (TextBox tb in m_allTextBox)
-            {
-                if (m_mapXMLConfigUIParam.ContainsKey(tb.Name))
-                {
-                    if (tb.Text != m_mapXMLConfigUIParam[tb.Name])
-                    {
-                        m_mapXMLConfigUIParam[tb.Name] = tb.Text;
-                    }
-                }
-            }
             // The check box is stored as "1" or "0".
-            if (m_mapXMLConfigUIParam.ContainsKey(checkBoxEnable.Name))
-            {
-                szContent = "0";
-                if (checkBoxEnable.Checked)
-                {
-                    szContent = "1";
-                }
-                m_mapXMLConfigUIParam[checkBoxEnable.Name] = szContent;
-            }
+            CommonToolUnit.CommonTools.RecordControlBoxValue(m_allComboBox, m_allTextBox, m_mapXMLConfigUIParam);
+            CommonToolUnit.CommonTools.RecordControlBoxValue(checkBoxEnable, m_mapXMLConfigUIParam);
         }
         /// <summary>
         /// These lists decide which controls are loaded and saved, keyed by control Name. They are

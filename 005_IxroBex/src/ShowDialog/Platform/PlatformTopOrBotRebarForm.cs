@@ -182,16 +182,7 @@ namespace IxroBex.ShowDialog.Platform
             }
 
             // 处理复选框
-            if (m_mapXMLConfigUIParam.ContainsKey(this.checkBoxEnable.Name))
-            {
-                // The enable state is stored as "1" or "0".
-                string strCheckBox = "0";
-                if (checkBoxEnable.Checked)
-                {
-                    strCheckBox = "1";
-                }
-                m_mapXMLConfigUIParam[this.checkBoxEnable.Name] = strCheckBox;
-            }
+            CommonTools.RecordControlBoxValue(this.checkBoxEnable, m_mapXMLConfigUIParam);
             int iColumns = this.dataGridViewRebar.ColumnCount;
             //减1是因为表格有一行是DefaultNewRow
             int iRows = this.dataGridViewRebar.RowCount - 1;

@@ -248,32 +248,9 @@ namespace IxroBex.ShowDialog.Tunnel
                 return;
             }
 
-            string strSelectItem;
-            foreach(ComboBox cmb in m_listComboBox)
-            {
-                if(m_mapXMLConfigUIParam.ContainsKey(cmb.Name))
-                {
-                    // SelectedItem is null when nothing is selected, and that null is stored as
-                    // the new default.
-                    strSelectItem = cmb.SelectedItem as string;
-                    if(strSelectItem!=m_mapXMLConfigUIParam[cmb.Name])
-                    {
-                        m_mapXMLConfigUIParam[cmb.Name] = strSelectItem;
-                    }
-                }
-       
-                
-            }
-
-
-            foreach (TextBox textBox in m_listTextBox)
-            {
-                if ((m_mapXMLConfigUIParam.ContainsKey(textBox.Name))
-                    && (textBox.Text != m_mapXMLConfigUIParam[textBox.Name]))
-                {
-                    m_mapXMLConfigUIParam[textBox.Name] = textBox.Text;
-                }
-            }
+            // SelectedItem is null when nothing is selected, and that null is stored as the new
+            // default.
+            CommonTools.RecordControlBoxValue(m_listComboBox, m_listTextBox, m_mapXMLConfigUIParam);
             CDefaultParametersMgr.CreateInstance().SaveUIConfigInfo();
         }
 
