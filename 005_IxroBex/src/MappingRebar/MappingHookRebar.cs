@@ -595,12 +595,16 @@ namespace IxroBex.MappingRebar
             // The highlight below gives lines the free line style, which the weight check above
             // drops; the lines the user is left to mend get their own style back.
             IList<Element> listLineStyles = curModelCurves.Select(mc => mc.LineStyle).ToList();
-            if (!CheckModelCurvesLinked(linkedCurves, curModelCurves))
+            void RestoreLineStyles()
             {
                 RevitMgr.CRevitMgr.GetInstance.StartTransaction();
                 for (int i = 0; i < curModelCurves.Count; i++)
                     curModelCurves[i].LineStyle = listLineStyles[i];
                 RevitMgr.CRevitMgr.GetInstance.CommitTransaction();
+            }
+            if (!CheckModelCurvesLinked(linkedCurves, curModelCurves))
+            {
+                RestoreLineStyles();
                 return false;
             }
             IList<Curve> linkedCurves0 = linkedCurves[0];
@@ -622,10 +626,7 @@ namespace IxroBex.MappingRebar
                 TaskDialogResult HookDialogResult = hookDialog.Show();
                 if (TaskDialogResult.CommandLink2 != HookDialogResult)
                 {
-                    RevitMgr.CRevitMgr.GetInstance.StartTransaction();
-                    for (int i = 0; i < curModelCurves.Count; i++)
-                        curModelCurves[i].LineStyle = listLineStyles[i];
-                    RevitMgr.CRevitMgr.GetInstance.CommitTransaction();
+                    RestoreLineStyles();
                     return false;
                 }
 
