@@ -149,8 +149,16 @@ namespace SyraVioClient
 
             //安装窗口处理函数
             m_pNewProc = new WNDPROC(HideWndProc);
-           m_funOldProc = IntPtr.Size == 8 ? GetWindowLongPtr(m_handleHideWnd, GWL_WNDPROC) : GetWindowLong(m_handleHideWnd, GWL_WNDPROC);
-           if (IntPtr.Size == 8) ChangeWindowdProcPtr(m_handleHideWnd, GWL_WNDPROC, m_pNewProc); else ChangeWindowdProc(m_handleHideWnd, GWL_WNDPROC, m_pNewProc);
+            if (IntPtr.Size == 8)
+            {
+                m_funOldProc = GetWindowLongPtr(m_handleHideWnd, GWL_WNDPROC);
+                ChangeWindowdProcPtr(m_handleHideWnd, GWL_WNDPROC, m_pNewProc);
+            }
+            else
+            {
+                m_funOldProc = GetWindowLong(m_handleHideWnd, GWL_WNDPROC);
+                ChangeWindowdProc(m_handleHideWnd, GWL_WNDPROC, m_pNewProc);
+            }
 
             //初始化用户账号信息
             m_UserInfo = new Lb_UserInfo();
