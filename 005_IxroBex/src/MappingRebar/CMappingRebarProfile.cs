@@ -438,8 +438,9 @@ namespace IxroBex.MappingRebar
                     XYZ ptstart = binding.m_RebarPath.GetEndPoint(0);
                     XYZ ptEnd = binding.m_RebarPath.GetEndPoint(1);
 
-                    IntersectionResult result2 = edgeBinding.AsCurve().Project(ptstart);
-                    IntersectionResult result3 = edgeBinding.AsCurve().Project(ptEnd);
+                    Curve curveEdge = edgeBinding.AsCurve();
+                    IntersectionResult result2 = curveEdge.Project(ptstart);
+                    IntersectionResult result3 = curveEdge.Project(ptEnd);
 
                     // The path is reversed so it starts at the end nearer the bound edge; both are
                     // in the host's own coordinates.
