@@ -80,6 +80,9 @@ namespace Tests
         /// <summary>Millimetres in feet, Revit's internal length unit.</summary>
         public static double Mm(double mm) => mm / 304.8;
 
+        /// <summary>The project's bar type of that name.</summary>
+        public static RebarBarType BarType(string name) => new FilteredElementCollector(Doc).OfClass(typeof(RebarBarType)).Cast<RebarBarType>().Single(b => b.Name == name);
+
         /// <summary>A point in millimetres.</summary>
         public static XYZ P(double x, double y, double z) => new XYZ(Mm(x), Mm(y), Mm(z));
 

@@ -38,15 +38,13 @@ namespace Tests
                 m_arcIn = Bar("25 HRB335", XYZ.BasisZ, null, Arc.Create(P(2000, 5000, 100), P(5000, 4000, 100), P(3400, 4800, 100)));
                 m_arcOut = Bar("25 HRB335", XYZ.BasisZ, null, Arc.Create(P(6800, 1400, 150), P(2000, 5000, 150), P(5000, 4000, 150)));
                 m_hoop = Rebar.CreateFromRebarShape(doc, new FilteredElementCollector(doc).OfClass(typeof(RebarShape)).Cast<RebarShape>().First(s => s.Name == "38"),
-                    Type("10 HPB300"), m_slab, P(1000, 3000, 50), P(500, 0, 0), P(0, 500, 0));
+                    BarType("10 HPB300"), m_slab, P(1000, 3000, 50), P(500, 0, 0), P(0, 500, 0));
                 t.Commit();
             }
         }
 
-        static RebarBarType Type(string name) => new FilteredElementCollector(Doc).OfClass(typeof(RebarBarType)).Cast<RebarBarType>().Single(b => b.Name == name);
-
         Rebar Bar(string type, XYZ norm, RebarHookType startHook, params Curve[] curves) =>
-            Rebar.CreateFromCurves(Doc, RebarStyle.Standard, Type(type), startHook, null, m_slab, norm, curves, RebarHookOrientation.Left, RebarHookOrientation.Right, true, false);
+            Rebar.CreateFromCurves(Doc, RebarStyle.Standard, BarType(type), startHook, null, m_slab, norm, curves, RebarHookOrientation.Left, RebarHookOrientation.Right, true, false);
 
         static string Str(XYZ p) => string.Format("({0:0.#},{1:0.#},{2:0.#})", p.X * 304.8, p.Y * 304.8, p.Z * 304.8);
 

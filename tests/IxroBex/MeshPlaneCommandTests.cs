@@ -100,7 +100,7 @@ namespace Tests
         [Fact]
         public void ChangedValuesFollowTheCountSpacingListStartsExtensionsFaceCoverAndMinimumBend()
         {
-            RebarBarType bar16 = new FilteredElementCollector(Doc).OfClass(typeof(RebarBarType)).Cast<RebarBarType>().First(t => t.Name == "16 HRB335");
+            RebarBarType bar16 = BarType("16 HRB335");
             using (Transaction t = new Transaction(Doc, "cover"))
             {
                 t.Start();
